@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class AcceptCreateButton : MonoBehaviour {
+
+	void OnClick () {
+		MonoInstance<CreaterCtrl>.Instance.AcceptCustomize();
+	}
+}

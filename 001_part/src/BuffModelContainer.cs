@@ -1,0 +1,6 @@
+public class BuffModelContainer : Singleton<BuffModelContainer> {
+
+    public BuffTypeData buffTypeData { get; set; }
+
+    public BuffModelContainer() {}
+}

@@ -1,0 +1,4 @@
+public class ConditionClearStage : QuestCondition
+{
+    private int conditionValue;
+}

@@ -1,0 +1,4 @@
+public class ConditionGuardian : QuestCondition
+{
+    private int guardianID;
+}

@@ -1,0 +1,4 @@
+public class ConditionKillMonster : QuestCondition
+{
+    private int mobRefId;
+}

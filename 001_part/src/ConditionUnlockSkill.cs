@@ -1,0 +1,5 @@
+public class ConditionUnlockSkill : QuestCondition
+{
+    private int skillRefId;
+    private int lv;
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class FriendButton : MonoBehaviour
+{
+
+    void OnClick()
+    {
+        if(MonoInstance<GamePlayController>.Instance.ReadyToFriend())
+            MonoInstance<GamePlayController>.Instance.UseFriend();
+    }
+}

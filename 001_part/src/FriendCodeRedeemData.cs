@@ -1,0 +1,5 @@
+public class FriendCodeRedeemData
+{
+    public bool isFriendCodeRedeemed;
+    public InboxData inbox;
+}

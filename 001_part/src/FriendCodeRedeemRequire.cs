@@ -1,0 +1,9 @@
+public class FriendCodeRedeemRequire
+{
+    public string friendCode;
+
+    public FriendCodeRedeemRequire(string friendCode)
+    {
+        this.friendCode = friendCode;
+    }
+}

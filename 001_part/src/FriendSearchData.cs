@@ -1,0 +1,6 @@
+using System.Collections.Generic;
+
+public class FriendSearchData
+{
+    public List<Friend> searchFriendList;
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class GachaObejct
+{
+	public Type type;
+	public ItemInventory item;
+
+	public enum Type
+	{
+		Magic,
+		Gold,
+		Pet
+	}
+}

@@ -1,0 +1,9 @@
+public class GachaPurchaseRequire
+{
+    public GachaType type;
+    public int time;
+
+    public GachaPurchaseRequire ()
+    {
+    }
+}

@@ -1,0 +1,6 @@
+public class GuardianSlotUnlockData
+{
+    public int coin;
+    public int diamond;
+    public int guardianSlotUnlock;
+}

@@ -1,0 +1,5 @@
+public class GuardianSlotUnlockRequest
+{
+    public int GuardianSlotUnlock;
+    public PriceType priceType;
+}

@@ -1,0 +1,7 @@
+using CodeStage.AntiCheat.ObscuredTypes;
+
+public class InboxGiftReceiveData
+{
+	public MemberReward memberReward;
+	public InboxData inboxData;
+}

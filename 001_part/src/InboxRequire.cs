@@ -1,0 +1,6 @@
+using UnityEngine; 
+
+public class InboxRequire  
+{
+	public int memberInboxID = 0;
+}

@@ -1,0 +1,7 @@
+public class InventoryEquipData
+{
+    public int weaponID;
+    public int helmID;
+    public int shieldID;
+    public int suitID;
+}

@@ -1,0 +1,7 @@
+public class InventoryMethodFusionTutorial : InventoryMethodFusion
+{
+    public override string methodName
+    {
+        get { return base.methodName + ".tutorial"; }
+    }
+}

@@ -1,0 +1,6 @@
+public class InventoryResultData
+{
+    public int playerCoin;
+    public PlayerInventories playerInventories;
+    public UnlockedAchievements unlockedAchievements;
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class LevelButton : MonoBehaviour
+{
+	public StageGeneral stageHolding;
+
+	public void ChooseStage()
+	{
+		MonoInstance<WorldManage>.Instance.OpenReadyToPlayPanel(stageHolding);
+	}
+}

@@ -1,0 +1,62 @@
+using System;
+using UnityEngine;
+
+public class MemberFriendMethodDelete : MemberAPI_Method
+{
+    public delegate void DeleteCallback(int code, string message, MemberFriendData memberFriendData = null);
+
+    public class Code : API_Code
+    {
+    }
+
+    public DeleteCallback callback { get; set; }
+
+    public override string methodName
+    {
+        get
+        {
+            return "member.friends.delete";
+        }
+    }
+
+    public void Delete(FriendDeleteRequire require, DeleteCallback callback)
+    {
+        this.callback = callback;
+        WWWRequestForm wwwRequestForm = new WWWRequestForm();
+        AddDefaultToServerRequestForm(wwwRequestForm);
+        wwwRequestForm.AddField("memberFriendID", require.memberFriendID);
+
+        WWWRequest wwwRequest = new WWWRequest(monoBehaviour, methodServerUrl, wwwRequestForm);
+        monoBehaviour.StartCoroutine(RequestData(wwwRequest));
+    }
+
+    public override void ValidateServerRequestForm(ServerRequestForm serverRequestForm)
+    {
+        base.ValidateServerRequestForm(serverRequestForm);
+        ValidateServerRequestFormByKey(serverRequestForm, "memberFriendID");
+    }
+
+    public override void OnRequestDataSuccess(int code, string message, JSONObject result)
+    {
+        MemberFriendData memberFriendData = null;
+        if (API_Code.CodeIsSuccess(code))
+        {
+            try
+            {
+                memberFriendData = MemberFriendMethodDataParser.GetMemberFriendData(result["member"]);
+            }
+            catch (Exception e)
+            {
+                code = 500;
+                message = e.Message;
+            }
+        }
+
+        callback(code, message, memberFriendData);
+    }
+
+    public override void OnRequestDataFailed(int code, string message = null)
+    {
+        callback(code, message);
+    }
+}

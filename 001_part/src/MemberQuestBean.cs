@@ -1,0 +1,5 @@
+public class MemberQuestBean
+{
+    public PlayerAchievements achievement;
+    public PlayerDailyQuests dailyQuest;
+}

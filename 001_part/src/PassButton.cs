@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class PassButton : MonoBehaviour
+{
+    void OnClick()
+    {
+    }
+}

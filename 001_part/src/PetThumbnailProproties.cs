@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class PetThumbnailProproties : MonoBehaviour
+{
+    [HideInInspector]
+    public Guardians petProperties;
+}

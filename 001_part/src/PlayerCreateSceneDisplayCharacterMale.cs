@@ -1,0 +1,10 @@
+using UnityEngine;
+using UI;
+
+public class PlayerCreateSceneDisplayCharacterMale : PlayerCreateSceneDisplayCharacter
+{
+    public override void Init ()
+    {
+        gender = Gender.Male;
+    }
+}

@@ -1,0 +1,7 @@
+using System;
+
+public class PlayerDailyLogin
+{
+    public int dayCount;
+    public DateTime dailyLoginTimeStamp;
+}

@@ -1,0 +1,7 @@
+public class PlayerGuardianSlot
+{
+
+    public int id;
+    public int index;
+    public bool isUnlock;
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class PlayerLevelUpButton : MonoBehaviour {
+
+    public PlayerLevelUpDialog manageObj;
+
+    void OnClick()
+    {
+        manageObj.Destroy(true);
+    }
+}

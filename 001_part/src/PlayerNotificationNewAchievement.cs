@@ -1,0 +1,15 @@
+using SRF;
+
+public class PlayerNotificationNewAchievement
+{
+	public bool newAchievement;
+
+	public PlayerNotificationNewAchievement(bool newAchievement)
+	{
+		this.newAchievement = newAchievement;
+	}
+
+	public PlayerNotificationNewAchievement()
+	{
+	}
+}

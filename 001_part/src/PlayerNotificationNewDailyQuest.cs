@@ -1,0 +1,16 @@
+using SRF;
+
+public class PlayerNotificationNewDailyQuest
+{
+	
+	public bool newDailyQuest;
+
+	public PlayerNotificationNewDailyQuest(bool newDailyQuest)
+	{
+		this.newDailyQuest = newDailyQuest;
+	}
+
+	public PlayerNotificationNewDailyQuest()
+	{
+	}
+}

@@ -1,0 +1,10 @@
+using SRF;
+
+public class PlayerNotificationNewSkill{
+	public bool newSkill;
+	public PlayerNotificationNewSkill(){}
+	public PlayerNotificationNewSkill(bool isNewSkill)
+	{
+		newSkill = isNewSkill;
+	}
+}

@@ -1,0 +1,15 @@
+using SRF;
+
+public class PlayerNotificationTrainning
+{
+	public bool newTraining;
+
+	public PlayerNotificationTrainning()
+	{
+	}
+
+	public PlayerNotificationTrainning(bool newTraining)
+	{
+		this.newTraining = newTraining;
+	}
+}

@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+public class RegionDiamondMine : Region
+{
+	public List<StageSpecialDiamondMine> stageList;
+
+	public RegionDiamondMine()
+	{
+		regionName = RegionName.DiamondMine;
+	}
+}

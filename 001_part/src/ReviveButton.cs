@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class ReviveButton : MonoBehaviour {
+
+	void OnClick()
+	{
+		MonoSingleton<JallalixVungleManager>.Instance.PlayAds();
+	}
+	
+}

@@ -1,0 +1,5 @@
+public class Sequencetemporarily
+{
+    public int sequenceIndex;
+    public TutorialEventLists.SequenceType type;
+}

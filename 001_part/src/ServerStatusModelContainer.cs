@@ -1,0 +1,3 @@
+public class ServerStatusModelContainer : Singleton<ServerStatusModelContainer> {
+	public ServerStatusData serverStatusData { get; set; }
+}

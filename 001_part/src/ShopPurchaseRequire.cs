@@ -1,0 +1,8 @@
+public class ShopPurchaseRequire
+{
+    public int shopItemID;
+
+    public ShopPurchaseRequire ()
+    {
+    }
+}

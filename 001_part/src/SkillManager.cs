@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SkillManager : MonoBehaviour 
+{
+	public SkillModelContainer modelContainer = Singleton<SkillModelContainer>.Instance;
+}

@@ -1,0 +1,7 @@
+public class SkillMethodUpgradeTutorial : SkillMethodUpgrade
+{
+    public override string methodName
+    {
+        get { return base.methodName + ".tutorial"; }
+    }
+}

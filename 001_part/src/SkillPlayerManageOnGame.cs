@@ -1,0 +1,13 @@
+using System;
+using SEnum;
+
+public class SkillPlayerManageOnGame : ICloneable
+{
+    public PlayerSkillModel playerSkillModel;
+
+    public object Clone()
+    {
+        var ss = (SkillPlayerManageOnGame)this.MemberwiseClone();
+        return ss;
+    }
+}

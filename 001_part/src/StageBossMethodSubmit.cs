@@ -1,0 +1,70 @@
+using UnityEngine;
+
+public class StageBossMethodSubmit : MemberAPI_Method {
+    public delegate void DataCallback(int code, string message, StageSpecialSubmitData stageSpecialSubmitData = null);
+    public DataCallback callback { get; set; }
+
+    public override string methodName {
+        get { return "member.stage.boss.submit"; }
+    }
+
+    public void Submit(StageBossSubmitRequest requestData, DataCallback callback) {
+        this.callback = callback;
+
+        WWWRequestForm form = new WWWRequestForm();
+        AddDefaultToServerRequestForm(form);
+        form.AddField("stageBossID", requestData.stageBossID);
+        form.AddField("coin", requestData.coin);
+        form.AddField("bossRemainHp", requestData.bossRemainHp);
+
+        WWWRequest request = new WWWRequest(monoBehaviour,
+                                            methodServerUrl,
+                                            form);
+        monoBehaviour.StartCoroutine(RequestData(request));
+    }
+
+    public override void OnRequestDataSuccess(int code, string message, JSONObject result) {
+        StageSpecialSubmitData stageSpecialSubmitData = null;
+
+        if (API_Code.CodeIsSuccess(code)) {
+            try {
+                stageSpecialSubmitData = StageSubmitParserHelper.GetStageSpecialSubmitData(result);
+            }
+            catch (System.Exception e) {
+                code = 500;
+                message = e.Message;
+            }
+        }
+
+        callback(code, message, stageSpecialSubmitData);
+    }
+
+    public override void OnRequestDataFailed(int code, string message = null) {
+        callback(code, message);
+    }
+
+    public override void ValidateServerRequestForm(ServerRequestForm serverRequestForm) {
+        base.ValidateServerRequestForm(serverRequestForm);
+        ValidateServerRequestFormByKey(serverRequestForm, "stageBossID");
+        ValidateServerRequestFormByKey(serverRequestForm, "coin");
+        ValidateServerRequestFormByKey(serverRequestForm, "bossRemainHp");
+    }
+
+    public class Code : API_Code {
+        public const int INVALID_STAGE_DIAMOND_MINE_ID = 300;
+        public const int NOT_FOUND_COIN = 301;
+        public const int NOT_FOUND_BOSS_REMAIN_HP = 302;
+
+        public static bool CodeIsInvalidStageDiamondMineID(int code) {
+            return code == INVALID_STAGE_DIAMOND_MINE_ID;
+        }
+
+        public static bool CodeIsNotFoundCoin(int code) {
+            return code == NOT_FOUND_COIN;
+        }
+
+        public static bool CodeIsNotFoundBossRemainHp(int code) {
+            return code == NOT_FOUND_BOSS_REMAIN_HP;
+        }
+    }
+}

@@ -1,0 +1,5 @@
+public class StageReviveData
+{
+    public int playerDiamond;
+    public UnlockedAchievements unlockedAchievements;
+}

@@ -1,0 +1,5 @@
+public class StageReviveRequest
+{
+    public int round;
+    public bool isVungleFreeRevive;
+}

@@ -1,0 +1,4 @@
+public class StageSpecialBarbelTower : StageSpecial
+{
+    public int stageBarbelTowerID { get; set; }
+}

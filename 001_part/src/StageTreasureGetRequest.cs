@@ -1,0 +1,5 @@
+public class StageTreasureGetRequest
+{
+    public int stageBonusID;
+    public bool treasureBoost;
+}

@@ -1,0 +1,6 @@
+public class TutorialConsts {
+
+
+    public const int equipID = 3;
+
+}
