@@ -210,7 +210,7 @@ public class AllItemPopUpThumb : MonoBehaviour
 
 		foreach (var location in locations)
 		{
-			if (location.regionName != Main.Service.Region.RegionNoEvent)
+			if (location.regionName != RegionName.NullRegion)
 			{
 				var go = GameObjectUtil.Instance.AddChild(locationGrid.gameObject, locationPref);
 				var thumb = go.GetComponent<LocationThumb>();

@@ -1,5 +1,4 @@
 using UnityEngine;
-using BestHTTP.Extensions;
 
 public class AllItemThumb : MonoBehaviour
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using LWF;
-using Main;
 using UnityEngine;
 
 public class ComicLWF : LWFObject
@@ -26,7 +25,7 @@ public class ComicLWF : LWFObject
 			UIEventListener.Get(label.gameObject).onClick = Close;
 			linkage_name = "comic" + ((int)region.regionName + 1);
 			lwfLoadCallbacks = new List<Action<LWFObject>>();
-			AssetBundle bundle = AssetBundleManager.modelContainer.GetAssetBundleByID(8).www.assetBundle;
+			AssetBundle bundle = Main.AssetBundleManager.modelContainer.GetAssetBundleByID(8).www.assetBundle;
 			SetLoader((string name) => bundle.LoadAsset<TextAsset>("assets/assetbundles/assetdata/" + name + ".bytes").bytes, (string name) => bundle.LoadAsset<Texture2D>("assets/assetbundles/assetdata/" + name + ".png"), null);
 			Load("Comic/" + (int)region.regionName + "/" + linkage_name, "Comic/" + (int)region.regionName + "/", string.Empty, 0f, 1f, 0, null, null, true, false, null, load_callback, null, null, null, null);
 			return true;
@@ -84,9 +83,9 @@ public class ComicLWF : LWFObject
 			MonoInstance<WorldManage>.Instance.levelManage.isComicLoaded = false;
 			UnityEngine.Object.Destroy(base.gameObject);
 			MonoInstance<WorldManage>.Instance.levelManage.OpenLevelWithRegion(region);
-			if (TutorialManager.IsValidTutorialState() && TutorialManager.GetCurrentTutorialSequenceKey() == "WorldMap_2")
+			if (Main.TutorialManager.IsValidTutorialState() && Main.TutorialManager.GetCurrentTutorialSequenceKey() == "WorldMap_2")
 			{
-				TutorialManager.NextSequence();
+				Main.TutorialManager.NextSequence();
 			}
 		}
 		else

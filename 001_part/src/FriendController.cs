@@ -1,8 +1,3 @@
-using com.minolor.lightningframework.net;
-using com.minolor.lightningframework.net.api;
-using com.minolor.lightningframework.net.api.method;
-using com.minolor.pg2.net.api;
-using com.minolor.pg2.net.api.method;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -144,7 +139,7 @@ public class FriendController : SceneInstance<FriendController>, ITutorialContro
             friendImage.name = cfriend.ToString();
             cfriend++;
 
-            friendImage.GetComponent<FriendAvatar>().DrawFriend(myfriend);
+            friendImage.GetComponent<FriendChooseButton>().DrawFriend(myfriend);
             yield return new WaitForEndOfFrame();
             grid.GetComponent<UIGrid>().enabled = true;
 

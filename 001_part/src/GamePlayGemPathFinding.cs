@@ -1,5 +1,3 @@
-using config;
-using IxvoLor.Collections;
 using UnityEngine;
 using System.Collections.Generic;
 

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using Misc;
-using Config;
 
 public class GamePlayTutorialPlugin : MonoBehaviour, ITutorialController {
 

@@ -44,10 +44,10 @@ public class GuardianSupportCharacter : GuardianCharacter {
 
 	public void load_callback(LWFObject lwfobj) {
 
-		if (IsNotNull (lwf)) {
+		if (Extensions.IsNotNull (lwf)) {
 			LWF.Movie attached_m = lwf.rootMovie.AttachMovie (linkage_name, linkage_name + attached_movies.Count.ToString (), -1, false, null, null, null, null, null, null);
 
-			if (IsNotNull (attached_m)) {
+			if (Extensions.IsNotNull (attached_m)) {
 				attached_movies.Add (attached_m);
 
 				lwf.AddEventHandler ("end_of_atk",EndAttackCallback);
@@ -166,7 +166,7 @@ public class GuardianSupportCharacter : GuardianCharacter {
 
 		//guardian burst
 		Skill activePassiveSkill = Main.GameManager.player.playerSkillModel.GetSpacialPassive ("Guardian Burst");
-		if (IsNotNull (activePassiveSkill)) {
+		if (Extensions.IsNotNull (activePassiveSkill)) {
 			attackResult = Mathf.RoundToInt (attackResult * (activePassiveSkill.sl.value / 100f));
 		}
 		Debug.Log ("GuardianSupportCharacter CalculateAttackSupport atk after Guardian Burst :: " + attackResult);
@@ -174,7 +174,7 @@ public class GuardianSupportCharacter : GuardianCharacter {
 		//guardian element
 		float elementPercent = 0;
 		activePassiveSkill = Main.GameManager.player.playerSkillModel.GetSpacialPassive ("Guardian Elemental");
-		if (IsNotNull (activePassiveSkill)) {
+		if (Extensions.IsNotNull (activePassiveSkill)) {
 			elementPercent = Main.ElementManager.modelContainer.GetGuardianAttackDamagePercent (
 				guardian, MonoInstance<GamePlayController>.Instance.enemyCharacterObj.enemyObj, activePassiveSkill.sl.value);
 		} else {

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Io.BraleRo;
 
 public class GuardianThumb : MonoBehaviour, IGestureListener {
 	#region Public Delegate

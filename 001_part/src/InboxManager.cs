@@ -170,7 +170,7 @@ public class InboxManager : SceneInstance<InboxManager>
             }
             else
             {
-                AlertDialog.AnimateFinishedDelegate retryButtonAction = RefreshInbox;
+                AlertDialog.AnimateFinishedDelegate retryButtonAction = () => RefreshInbox();
                 System.Action action = () =>
                 {
                     APIAlertDialog.ShowWithConfirmButtonAction(code, message, retryButtonAction);
@@ -255,7 +255,7 @@ public class InboxManager : SceneInstance<InboxManager>
             }
             else
             {
-                AlertDialog.AnimateFinishedDelegate retryButtonAction = RefreshInbox;
+                AlertDialog.AnimateFinishedDelegate retryButtonAction = () => RefreshInbox();
                 System.Action action = () =>
                 {
                     APIAlertDialog.ShowWithConfirmButtonAction(code, message, retryButtonAction);

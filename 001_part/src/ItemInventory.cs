@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using RSG;
-using Message;
-using MiniJSON;
 
 public class ItemInventory : AbstractThumbData, ICloneable
 {

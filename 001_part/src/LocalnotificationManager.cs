@@ -54,7 +54,7 @@ public class LocalnotificationManager : MonoBehaviour {
 		switch (type) {
 			case NotificationType.GoldGacha:
 				if (Main.GameManager.player.IsGotPremiumShop ()) {
-					double Min = PremiumShop.GetNextGachaDate ().Subtract (Main.PG_TimeManager.Now).TotalMinutes;
+					double Min = PremiumShop.GetNextGachaDate ().Subtract (TimeManager.Now).TotalMinutes;
 					if (Min > 0.0d) {		
 						LocalNotification.SendNotification ((int) type, 
 							                                    System.TimeSpan.FromMinutes (Min), 
@@ -67,7 +67,7 @@ public class LocalnotificationManager : MonoBehaviour {
 			
 			case NotificationType.MagicGacha:
 				if (Main.GameManager.player.IsGotLevelShop ()) {					
-					double Min = LevelShop.GetNextGachaDate ().Subtract (Main.PG_TimeManager.Now).TotalMinutes;
+					double Min = LevelShop.GetNextGachaDate ().Subtract (TimeManager.Now).TotalMinutes;
 					if (Min > 0.0d) {					
 						LocalNotification.SendNotification ((int) type, 
 							                                    System.TimeSpan.FromMinutes (Min),
@@ -95,9 +95,9 @@ public class LocalnotificationManager : MonoBehaviour {
 				List<StageDaily> stagesUnlocked;
 				
 				
-				int month = Main.PG_TimeManager.Now.Month;
-				int year = Main.PG_TimeManager.Now.Year;
-				int day = Main.PG_TimeManager.Now.Day;
+				int month = TimeManager.Now.Month;
+				int year = TimeManager.Now.Year;
+				int day = TimeManager.Now.Day;
 				DateTime time = new DateTime (year, month, day);
 				
 				int i, j;
@@ -119,7 +119,7 @@ public class LocalnotificationManager : MonoBehaviour {
 						time = time.AddDays (j);
 						if (!player.arenaRewards.IsMaximumEnergyReward (stagesUnlocked[k], time))
 						{
-							var trigger = time.AddHours (12d) - Main.PG_TimeManager.Now;
+							var trigger = time.AddHours (12d) - TimeManager.Now;
 							if (trigger.TotalMinutes > 0) {
 								LocalNotification.SendNotification((int)type,
 									trigger, 

@@ -1,5 +1,4 @@
 using System;
-using Main;
 using RSG;
 using UnityEngine;
 

@@ -14,7 +14,7 @@ public class MemberAPI : MonoSingleton<MemberAPI>, IAPI_DataCallback
 				if (API_Code.CodeIsSuccess(code))
 				{
 					Main.GameManager.player = player;
-                    Main.GameManager.player.playparkSdkToken = Main.GameManager.playparkSdkToken;
+                    Main.GameManager.player.jalnorexSdkToken = Main.GameManager.playparkSdkToken;
                     Main.GameManager.player.authToken = Main.GameManager.authToken;
                     Main.GameManager.isTutorialComplete = (bool)player.isTutorialComplete;
                     resolve();

@@ -93,7 +93,7 @@ public class MemberFriendMethodDataParser : MonoBehaviour
         Friend friend = new Friend()
         {
             memberID = friendJson["id"].GetInteger(),
-            playparkUserID = friendJson["userID"].GetString(false),
+            jalnorexUserID = friendJson["userID"].GetString(false),
             name = friendJson["name"].GetString(false),
             level = friendJson["level"].GetInteger(),
             hair = friendJson["hair"].GetString(false),

@@ -44,7 +44,7 @@ public class MemberMethodDataParser
     {
         var playerAchievementList = new List<PlayerAchievement>();
         var jsonPlayerAchievementList = jsonMember["achievements"].GetJsonObjectList();
-        jsonPlayerAchievementList.ForEach(consumer: memberAchievementJson =>
+        jsonPlayerAchievementList.ForEach(memberAchievementJson =>
         {
             var achievement = GetPlayerAchievement(memberAchievementJson);
             playerAchievementList.Add(achievement);
@@ -69,8 +69,8 @@ public class MemberMethodDataParser
         var achievementLevelData            = achievement.GetAchievementLevelDataByLevel(playerLevel);
 
         var playerAchievement               = new PlayerAchievement(
-            id: playerAchievementID, achievementLevelID: achievementLevelID,
-            progressValue: value, success: success, claim: claim, 
+            id: playerAchievementID, memberAchievementLevelID: achievementLevelID,
+            value: value, isSuccess: success, isClaim: claim, 
             achievementData: achievement, achievementLevelData: achievementLevelData);
         return playerAchievement;
     }
@@ -80,7 +80,7 @@ public class MemberMethodDataParser
         var playerDailyQuestList      = new List<PlayerDailyQuest>();
         var playerDailyQuestJson      = jsonMember["dailyQuests"];
         var jsonPlayerDailyQuestList  = playerDailyQuestJson.GetJsonObjectList();
-        jsonPlayerDailyQuestList.ForEach(consumer: playerDailyQuestJson =>
+        jsonPlayerDailyQuestList.ForEach(playerDailyQuestJson =>
         {
             var id              = playerDailyQuestJson["id"].GetAsInteger();            
             var value           = playerDailyQuestJson["value"].GetAsInteger();
@@ -91,7 +91,7 @@ public class MemberMethodDataParser
 
             var playerDailyQuest            = new PlayerDailyQuest(
                 id: id, dailyQuestData: dailyQuestData,
-                progressValue: value, success: success, claim: claim);
+                value: value, isSuccess: success, isClaim: claim);
 
             playerDailyQuestList.Add(playerDailyQuest);
         });
@@ -320,7 +320,7 @@ public class MemberMethodDataParser
             GachaType type = (GachaType)freeGachaJson["type"].GetAsInteger();
             var timeStampString = freeGachaJson["timeStamp"].GetAsString(safetyParse: true);
             DateTime dateTime = DateTimeUtils.SafetyParse(timeStampString);
-            playerFreeGacha.SetTimeStamp(gachaType: type, timeStamp: dateTime);
+            playerFreeGacha.SetTimeStamp(type: type, timeStamp: dateTime);
         });
         return playerFreeGacha;
     }
@@ -358,7 +358,7 @@ public class MemberMethodDataParser
 
             switch (type)
             {
-                case InventoryType.Garbarge:
+                case InventoryType.Garbage:
                     {
                         GarbageInventory garbageInventory = InventoryModelContainer.Instance.GetGarbageByRefID(reftID);
                         garbageInventory.id = id;

@@ -155,7 +155,7 @@ public class MonsterMethodData : DataAPI_Method
             var skillJsonObject = monsterLevelJson["skill"];
             EnemySkillData enemySkillData = new EnemySkillData
             {
-                type        = (SkillType)skillJsonObject["type"].GetAsInteger(),
+                type        = (EnemySkillType)skillJsonObject["type"].GetAsInteger(),
                 value       = skillJsonObject["value"].GetAsInteger(),
                 turn        = skillJsonObject["turn"].GetAsInteger(),
                 frequency   = skillJsonObject["frequency"].GetAsInteger()

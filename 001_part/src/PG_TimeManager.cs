@@ -72,7 +72,7 @@ public class PG_TimeManager : TimeManager {
             if(Main.GameManager.onScene == GameManager.Scene.Shop)
             {
                 var currentShop = MonoInstance<ShopController>.Instance;
-                if(currentShop.type == ShopType.Normal)
+                if(currentShop.type == ShopType.Travel)
 	            {
                     currentShop.GetShopData(ShopType.None, false);
 	            }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using FnLib;
 using System.Linq;
 using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
@@ -12,7 +11,7 @@ public class Player : User {
 			return TimeManager.Now;
 		}
 		set {
-			Main.PG_TimeManager.SetSefetyTime (value);
+			TimeManager.SetSefetyTime (value);
 		}
 	}
 	
@@ -55,7 +54,7 @@ public class Player : User {
 	public PlayerDailyLogin dailyLogin = new PlayerDailyLogin();
 	public ObscuredBool isTutorialComplete = true;
 	public PlayerTutorials playerTutorials;
-	public PlayerNotification playerNotification;
+	public PlayerNotification playerNotification = new PlayerNotification();
 	
 	public void CheckEnergy () {
 		Main.PG_TimeManager.ClearEnergyModel ();

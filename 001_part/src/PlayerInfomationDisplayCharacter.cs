@@ -1,6 +1,5 @@
 using UnityEngine;
 using LWF;
-using LWFui;
 using System;
 
 public class PlayerInfomationDisplayCharacter : DisplayCharacter

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using RSG;
-using MiniJSON;
-using Message;
 
 public class PlayerInformationController : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SRF;
 
 public class PlayerNotificationNewItem{
 	

@@ -1,4 +1,3 @@
-using SRF;
 
 public class PlayerNotificationShop
 {		

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using GameEvent;
 
 public class QuestTabController : MonoBehaviour {
 

@@ -1,4 +1,3 @@
-using Main;
 using UnityEngine;
 
 public class SelectLanguageButton : MonoBehaviour

@@ -1,6 +1,5 @@
 using System;
 using RSG;
-using Facebook.MiniJSON;
 
 public class ServerStatusMethodData : DataAPI_Method
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using TapjoyUnity;
 
 [System.Serializable]
 public class SettingManage : MonoBehaviour {

@@ -1,5 +1,3 @@
-using Main;
-using SEnum;
 using UnityEngine;
 
 public class SkillBallCtrl : MonoBehaviour
@@ -23,7 +21,7 @@ public class SkillBallCtrl : MonoBehaviour
         {
             if (isOn)
             {
-                GameManager.player.playerSkillModel.SetPlayerSelectedSkillByRefID( skill.selfSkill.skillID );
+                Main.GameManager.player.playerSkillModel.SetPlayerSelectedSkillByRefID( skill.selfSkill.skillID );
                 MonoInstance<SkillSceneController>.Instance.SetSkillDesk(true);
             }
             Destroy(this.gameObject, 0.0f);

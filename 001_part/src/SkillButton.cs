@@ -1,4 +1,3 @@
-using Main;
 using UnityEngine;
 
 public class SkillButton : MonoBehaviour , IGestureListener {
@@ -59,7 +58,7 @@ public class SkillButton : MonoBehaviour , IGestureListener {
 
 		if (skillsceneController.IsSkillReadyToDrag(this) )
 		{
-		    GameManager.player.playerSkillModel.SetPlayerSelectedSkillByRefID(selfSkill.skillID);
+		    Main.GameManager.player.playerSkillModel.SetPlayerSelectedSkillByRefID(selfSkill.skillID);
 			skillsceneController.SetSkillDesk(true);
 			MonoInstance<ParticleEmitterUtil>.Instance.Emit(skillsceneController.particlePref, skillsceneController.particleLocate.transform.position);
 		}
@@ -167,9 +166,9 @@ public class SkillButton : MonoBehaviour , IGestureListener {
         for (int i = 0; i < selfSkill.skillCondition.Length; i++)
         {
             Skill skill = Main.SkillManager.modelContainer.GetSkillFromID(selfSkill.skillCondition[i].conditionSkillID);
-            if (GameManager.player.playerSkillModel.RefIDplayerSkillDict.ContainsKey(selfSkill.skillCondition[i].conditionSkillID))
+            if (Main.GameManager.player.playerSkillModel.RefIDplayerSkillDict.ContainsKey(selfSkill.skillCondition[i].conditionSkillID))
             {
-                skill = GameManager.player.playerSkillModel.GetSkillFromRefID(selfSkill.skillCondition[i].conditionSkillID);
+                skill = Main.GameManager.player.playerSkillModel.GetSkillFromRefID(selfSkill.skillCondition[i].conditionSkillID);
             }
 
 
@@ -177,7 +176,7 @@ public class SkillButton : MonoBehaviour , IGestureListener {
 			{
 					UI2DSprite conditionImg = MonoSingleton<GameObjectUtil>.Instance.FindChildGameObject(gameObject, "Condition" + (i + 1)).GetComponent<UI2DSprite>();
 					
-					if ((skill.level >= selfSkill.skillCondition[i].conditionSkillLevel) && ((int)GameManager.player.level >= selfSkill.unlockLevel))
+					if ((skill.level >= selfSkill.skillCondition[i].conditionSkillLevel) && ((int)Main.GameManager.player.level >= selfSkill.unlockLevel))
 					{
 						//성공 색깔
 						conditionImg.sprite2D
@@ -199,17 +198,17 @@ public class SkillButton : MonoBehaviour , IGestureListener {
         int cnt = 0;
         for (int i = 0; i < selfSkill.skillCondition.Length; i++)
         {
-            Skill skill = GameManager.player.playerSkillModel.GetSkillFromRefID(selfSkill.skillCondition[i].conditionSkillID);
+            Skill skill = Main.GameManager.player.playerSkillModel.GetSkillFromRefID(selfSkill.skillCondition[i].conditionSkillID);
             
             if(skill.IsNotNull())
             {
-                if ((skill.level >= selfSkill.skillCondition[i].conditionSkillLevel) && ((int)GameManager.player.level >= selfSkill.unlockLevel))
+                if ((skill.level >= selfSkill.skillCondition[i].conditionSkillLevel) && ((int)Main.GameManager.player.level >= selfSkill.unlockLevel))
                 {
                     ++cnt;
                 }
             }
         }
-        if (cnt >= selfSkill.skillCondition.Length && (int)GameManager.player.level >= selfSkill.unlockLevel && selfSkill.level < selfSkill.maxLevel)
+        if (cnt >= selfSkill.skillCondition.Length && (int)Main.GameManager.player.level >= selfSkill.unlockLevel && selfSkill.level < selfSkill.maxLevel)
         {
             return true;
         }

@@ -1,5 +1,4 @@
 using System;
-using SEnum;
 
 public class SkillPlayerManageOnGame : ICloneable
 {

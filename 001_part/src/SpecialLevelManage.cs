@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using PGUnityDB;
 
 public class SpecialLevelManage : MonoBehaviour {
 	public delegate void OnChooseChapter(string name);

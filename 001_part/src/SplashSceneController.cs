@@ -1,5 +1,4 @@
 using System.Collections;
-using Main;
 using UnityEngine;
 
 public class SplashSceneController : SceneInstance<SplashSceneController>
@@ -22,7 +21,7 @@ public class SplashSceneController : SceneInstance<SplashSceneController>
 	protected override void Awake()
 	{
 		base.Awake();
-		LocalnotificationManager.RegisterNoti();
+		Main.LocalnotificationManager.RegisterNoti();
 		LocalizeUtils.LoadFont();
 		versionLabel.GetComponent<UILabel>().text = Main.GameManager.GetBundleVersion();
 	}
@@ -52,6 +51,6 @@ public class SplashSceneController : SceneInstance<SplashSceneController>
 		jallalixLogo.SetActive(false);
 		yield return new WaitForSeconds(0.3f);
 		TweenAlpha.Begin(fader, 0.3f, 0f);
-		Main.GameManager.ChangeScene(Main.GameManager.Scene.Login);
+		Main.GameManager.ChangeScene(GameManager.Scene.Login);
 	}
 }

@@ -27,3 +27,13 @@ public class TrainingSubmitData {
     public PlayerTrainingData PlayerTraining;
     public int playerCoin;
 }
+
+public class TrainingAPI : MonoSingleton<TrainingAPI> {
+    public void Submit(TrainingSubmitAndIncreaseRequest request, TrainingLevelMethodSubmit.SubmitCallback callback) {
+        new TrainingLevelMethodSubmit { monoBehaviour = this }.Submit(request, callback);
+    }
+
+    public void Increase(TrainingSubmitAndIncreaseRequest request, TrainingLevelMethodIncrease.IncreaseCallback callback) {
+        new TrainingLevelMethodIncrease { monoBehaviour = this }.Increase(request, callback);
+    }
+}

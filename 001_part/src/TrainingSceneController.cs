@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Utils;
 
 public class TrainingSceneController : SceneInstance<TrainingSceneController>, ITutorialController
 {

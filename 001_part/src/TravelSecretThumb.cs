@@ -1,6 +1,4 @@
 using UnityEngine;
-using Main;
-using SEnum;
 using System.Collections.Generic;
 
 public class TravelSecretThumb : MonoBehaviour
@@ -93,15 +91,15 @@ public class TravelSecretThumb : MonoBehaviour
                 switch( item.priceType )
                 {
                     case PriceType.Coin:
-                      if( GameManager.player.playerCoin < item.price )
-                            PurchaseAlertDialog.Show(AlertDialog.DialogType.NoCoin, new List<object> { item.price.ToCurrency(), ((int)GameManager.player.playerCoin).ToCurrency() });
+                      if( Main.GameManager.player.playerCoin < item.price )
+                            PurchaseAlertDialog.Show(AlertDialog.DialogType.NoCoin, new List<object> { item.price.ToCurrency(), ((int)Main.GameManager.player.playerCoin).ToCurrency() });
                         else
                             shopPanel.GetItemFromServerAndManagePlayer(item, ShowSuccessPopup);
                         break;
 
                     case PriceType.Diamond:
-                        if( GameManager.player.playerDiamond < item.price )
-                            PurchaseAlertDialog.Show(AlertDialog.DialogType.NoDiamond, new List<object> { item.price.ToCurrency(), ((int)GameManager.player.playerDiamond).ToCurrency() });
+                        if( Main.GameManager.player.playerDiamond < item.price )
+                            PurchaseAlertDialog.Show(AlertDialog.DialogType.NoDiamond, new List<object> { item.price.ToCurrency(), ((int)Main.GameManager.player.playerDiamond).ToCurrency() });
                         else
                             shopPanel.GetItemFromServerAndManagePlayer(item, ShowSuccessPopup);
                         break;

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using EvsaNor;
-using MiniJSON;
 using System.Linq;
 
 public class UserAppearanceDataPaser

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using com.minolor.pg2.net.api.method;
 
 public class UserEquipment : MonoBehaviour {
 

@@ -1,0 +1,5 @@
+public class AchievementClaimData
+{
+	public PlayerAchievements playerAchievements;
+	public MemberReward memberReward;
+}

@@ -1,0 +1,6 @@
+public class BonusEnergy : Bonus
+{
+	public int value;
+
+	public override BonusTreasureType type { get { return BonusTreasureType.Energy; } }
+}

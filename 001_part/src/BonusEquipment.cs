@@ -1,0 +1,7 @@
+public class BonusEquipment : Bonus
+{
+	public int refID;
+	public int level;
+
+	public override BonusTreasureType type { get { return BonusTreasureType.Equipment; } }
+}

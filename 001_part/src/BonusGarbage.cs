@@ -1,0 +1,6 @@
+public class BonusGarbage : Bonus
+{
+	public int refID;
+
+	public override BonusTreasureType type { get { return BonusTreasureType.Garbage; } }
+}

@@ -1,0 +1,5 @@
+public class BuffTypeModel
+{
+	public BuffType buffType;
+	public string path;
+}

@@ -1,0 +1,7 @@
+public class DailyQuestAPI : MonoSingleton<DailyQuestAPI>
+{
+	public void Claim(DailyQuestClaimRequest request, DailyQuestMethodClaim.ClaimCallback callback)
+	{
+		new DailyQuestMethodClaim { monoBehaviour = this }.Claim(request, callback);
+	}
+}

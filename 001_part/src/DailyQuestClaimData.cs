@@ -1,0 +1,5 @@
+public class DailyQuestClaimData
+{
+	public PlayerDailyQuests playerDailyQuests;
+	public MemberReward memberReward;
+}

@@ -1,0 +1,9 @@
+public class DailyQuestClaimRequest
+{
+    public int memberDailyQuestID;
+
+    public DailyQuestClaimRequest(int memberDailyQuestID)
+    {
+        this.memberDailyQuestID = memberDailyQuestID;
+    }
+}

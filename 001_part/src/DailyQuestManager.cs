@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class DailyQuestManager : MonoBehaviour
+{
+	public DailyQuestsModelContainer modelContainer = Singleton<DailyQuestsModelContainer>.Instance;
+}

@@ -1,0 +1,4 @@
+public abstract class DataAPI_Method : API_Method
+{
+	protected abstract string fileName { get; }
+}

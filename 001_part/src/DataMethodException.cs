@@ -1,0 +1,13 @@
+using System;
+
+public class DataMethodException : Exception
+{
+	public DataMethodException(string methodName, int code, string message) : base(message)
+	{
+		this.methodName = methodName;
+		Code = code;
+	}
+
+	public string methodName { get; private set; }
+	public int Code { get; private set; }
+}

@@ -1,0 +1,5 @@
+public enum DialogButtonType
+{
+	Confirm,
+	YesNo
+}

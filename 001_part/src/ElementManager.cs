@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ElementManager : MonoBehaviour
+{
+	public ElementModelContainer modelContainer = Singleton<ElementModelContainer>.Instance;
+}

@@ -1,0 +1,7 @@
+public class EnemySkillData
+{
+	public EnemySkillType type;
+	public int value;
+	public int turn;
+	public int frequency;
+}

@@ -1,0 +1,4 @@
+public enum EnemySkillType
+{
+	AttackByPercent = 1
+}

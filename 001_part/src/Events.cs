@@ -1,0 +1,9 @@
+namespace TutorialEventLists
+{
+	// What the pointer asks the player to do.
+	public enum Events
+	{
+		Click,
+		Drag
+	}
+}

@@ -1,0 +1,9 @@
+public class FriendDeleteRequire
+{
+    public int memberFriendID;
+
+    public FriendDeleteRequire(int memberFriendID)
+    {
+        this.memberFriendID = memberFriendID;
+    }
+}

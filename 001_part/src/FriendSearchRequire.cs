@@ -1,0 +1,9 @@
+public class FriendSearchRequire
+{
+    public string keyword;
+
+    public FriendSearchRequire(string keyword)
+    {
+        this.keyword = keyword;
+    }
+}

@@ -1,0 +1,4 @@
+public class GameEvent
+{
+	public float value;
+}

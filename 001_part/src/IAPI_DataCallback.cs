@@ -1,0 +1,6 @@
+using RSG;
+
+public interface IAPI_DataCallback
+{
+	IPromise DataCallback();
+}

@@ -1,0 +1,4 @@
+public interface ITutorialController
+{
+	bool OnSequenceDone(string key, int currentSequence, TutorialEventLists.SequenceType currentSequenceType);
+}

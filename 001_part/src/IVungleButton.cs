@@ -1,0 +1,5 @@
+public interface IVungleButton
+{
+	void OnVungleComplete();
+	void OnVungleFail();
+}

@@ -1,0 +1,7 @@
+using System.Collections.Generic;
+
+public class InboxData
+{
+	public List<GiftData> gifts;
+	public List<MailData> mails;
+}

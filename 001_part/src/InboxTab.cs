@@ -1,0 +1,7 @@
+public enum InboxTab
+{
+	None,
+	Gift,
+	Mail,
+	News
+}

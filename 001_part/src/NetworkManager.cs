@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// Main's network member; the requests themselves go through the *API classes.
+public class NetworkManager : MonoBehaviour
+{
+}

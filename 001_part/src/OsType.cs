@@ -1,0 +1,5 @@
+public enum OsType
+{
+	Android = 0,
+	IOS = 1
+}

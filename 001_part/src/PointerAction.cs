@@ -1,0 +1,9 @@
+namespace TutorialEventLists
+{
+	public enum PointerAction
+	{
+		Click,
+		Hold,
+		Drag
+	}
+}

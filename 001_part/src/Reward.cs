@@ -1,0 +1,4 @@
+public abstract class Reward
+{
+	public abstract RewardType type { get; }
+}

@@ -1,0 +1,6 @@
+public class RewardCoin : Reward
+{
+	public int value;
+
+	public override RewardType type { get { return RewardType.Coin; } }
+}

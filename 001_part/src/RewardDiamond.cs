@@ -1,0 +1,6 @@
+public class RewardDiamond : Reward
+{
+	public int value;
+
+	public override RewardType type { get { return RewardType.Diamond; } }
+}

@@ -1,0 +1,6 @@
+public class RewardEnergy : Reward
+{
+	public int value;
+
+	public override RewardType type { get { return RewardType.Energy; } }
+}

@@ -1,0 +1,6 @@
+public enum ServerStatusType
+{
+	Online = 0,
+	Maintenance = 1,
+	StaffOnly = 2
+}

@@ -1,0 +1,5 @@
+public class SkillUpgradeData
+{
+	public int playerCoin;
+	public Skill playerSkill;
+}

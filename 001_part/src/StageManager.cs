@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class StageManager : MonoBehaviour
+{
+	public StageModelContainer modelContainer = Singleton<StageModelContainer>.Instance;
+}

@@ -1,0 +1,4 @@
+public interface StageVisitor
+{
+	void Visit(Stage stage);
+}

@@ -1,0 +1,7 @@
+public enum Topics
+{
+	Quest,
+	News,
+	Boss,
+	Special
+}

@@ -1,0 +1,41 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class TrainningManager : MonoBehaviour
+{
+	public TrainingsModelContainer modelContainer = Singleton<TrainingsModelContainer>.Instance;
+
+	// The trainings whose time is over and whose increase is not taken yet.
+	private readonly HashSet<TrainingType> completeTrainings = new HashSet<TrainingType>();
+
+	public TrainingLevel GetLevelFromTypeAndLevel(TrainingType type, int level)
+	{
+		return modelContainer.GetTrainingLevelByTypeAndLevel(type, level);
+	}
+
+	// Counts down to the training's end; it is complete from then on.
+	public void AddTrainingTimeModel(DateTime finishTime, TrainingType type)
+	{
+		completeTrainings.Remove(type);
+		TimeModel timeModel = new TimeModel(finishTime, TimeManager.Now, () => completeTrainings.Add(type), null);
+		Main.PG_TimeManager.AddTrainingTimeModel(timeModel, type);
+	}
+
+	public bool GetTrainingComplete(TrainingType type)
+	{
+		return completeTrainings.Contains(type);
+	}
+
+	public bool GetTrainingComplete()
+	{
+		return completeTrainings.Count > 0;
+	}
+
+	// The training's increase was taken: no longer complete, no countdown.
+	public void ClearFlagTrainingComplete(TrainingType type)
+	{
+		completeTrainings.Remove(type);
+		Main.PG_TimeManager.ClearTrainingModel(type);
+	}
+}

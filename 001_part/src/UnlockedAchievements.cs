@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+public class UnlockedAchievements
+{
+	public UnlockedAchievements(List<PlayerAchievement> playerAchievementList)
+	{
+		this.playerAchievementList = playerAchievementList;
+	}
+
+	public List<PlayerAchievement> playerAchievementList { get; private set; }
+}

@@ -1,0 +1,469 @@
+// Stand-in for the Unity engine's player loop: object registry, lifecycle messages found by reflection, coroutines, Invoke,
+// Instantiate/Destroy, scene loading and the blank placeholders that stand in for unwritten scenes and prefabs.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	public class YieldInstruction { }
+	public sealed class Coroutine : YieldInstruction
+	{
+		internal MonoBehaviour owner; internal IEnumerator root; internal string method;
+		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+		internal object wait; internal float resumeAt; internal bool done;
+	}
+	public sealed class WaitForSeconds : YieldInstruction { internal readonly float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
+	public sealed class WaitForEndOfFrame : YieldInstruction { }
+	public sealed class WaitForFixedUpdate : YieldInstruction { }
+	public abstract class CustomYieldInstruction : IEnumerator
+	{
+		public abstract bool keepWaiting { get; }
+		public object Current => null;
+		public bool MoveNext() => keepWaiting;
+		public void Reset() { }
+	}
+	public sealed class WaitForSecondsRealtime : CustomYieldInstruction
+	{
+		readonly float until;
+		public WaitForSecondsRealtime(float time) { until = Time.realtimeSinceStartup + time; }
+		public override bool keepWaiting => Time.realtimeSinceStartup < until;
+	}
+	public sealed class WaitUntil : CustomYieldInstruction { readonly Func<bool> p; public WaitUntil(Func<bool> predicate) { p = predicate; } public override bool keepWaiting => !p(); }
+	public sealed class WaitWhile : CustomYieldInstruction { readonly Func<bool> p; public WaitWhile(Func<bool> predicate) { p = predicate; } public override bool keepWaiting => p(); }
+	public class AsyncOperation : YieldInstruction
+	{
+		public bool isDone { get; internal set; } = true;
+		public float progress => isDone ? 1f : 0f;
+		public int priority { get; set; }
+		public bool allowSceneActivation { get; set; } = true;
+	}
+
+	internal static class Engine
+	{
+		internal const int MaxBlankDepth = 3;
+		internal static readonly List<GameObject> objects = new List<GameObject>();
+		internal static readonly List<Coroutine> routines = new List<Coroutine>();
+		internal sealed class Invoker { public MonoBehaviour owner; public string method; public float at, repeat; }
+		internal static readonly List<Invoker> invokes = new List<Invoker>();
+		static readonly List<KeyValuePair<Object, float>> toDestroy = new List<KeyValuePair<Object, float>>();
+		static readonly Dictionary<string, Type[]> scenes = new Dictionary<string, Type[]>();
+		static readonly List<string> sceneOrder = new List<string>();
+		internal static string activeScene = "", pendingScene;
+		internal static bool quit;
+
+		internal static GameObject[] Live() => objects.Where(g => !g.destroyed).ToArray();
+		static MonoBehaviour[] Behaviours() => objects.ToArray().SelectMany(g => g.components.ToArray()).OfType<MonoBehaviour>().ToArray();
+
+		#region reflection
+		static readonly Dictionary<(Type, string), MethodInfo[]> methods = new Dictionary<(Type, string), MethodInfo[]>();
+		// The methods of that name declared by the most-derived type that declares any, private or not.
+		static MethodInfo[] Methods(Type type, string name)
+		{
+			if (methods.TryGetValue((type, name), out var found)) return found;
+			found = new MethodInfo[0];
+			for (var t = type; t != null && t != typeof(object); t = t.BaseType)
+			{
+				var ms = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Where(m => m.Name == name && m.GetParameters().Length <= 1 && !m.ContainsGenericParameters).ToArray();
+				if (ms.Length > 0) { found = ms; break; }
+			}
+			return methods[(type, name)] = found;
+		}
+		// Calls a method by name with an optional argument; true when there was such a method. Exceptions are logged, as Unity does.
+		internal static bool Call(object target, string name, object arg, out object result)
+		{
+			result = null;
+			var ms = Methods(target.GetType(), name);
+			var m = ms.FirstOrDefault(x => x.GetParameters().Length == (arg == null ? 0 : 1)) ?? ms.FirstOrDefault();
+			if (m == null) return false;
+			var ps = m.GetParameters();
+			object[] args = ps.Length == 0 ? new object[0] : new[] { arg ?? (ps[0].HasDefaultValue ? ps[0].DefaultValue : null) };
+			try { result = m.Invoke(target, args); }
+			catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
+			catch (ArgumentException e) { Debug.LogException(e); }
+			return true;
+		}
+		internal static object Call(object target, string name) { Call(target, name, null, out var r); return r; }
+		internal static object Invoke(MonoBehaviour target, string name, object arg)
+		{
+			if (!Call(target, name, arg, out var r)) Debug.LogError($"Method '{name}' not found on {target.GetType().Name}");
+			return r;
+		}
+		internal static void SendMessage(IEnumerable<GameObject> gos, string name, object arg, SendMessageOptions options)
+		{
+			bool any = false;
+			foreach (var g in gos.Where(g => g.activeInHierarchy).ToArray()) foreach (var mb in g.components.OfType<MonoBehaviour>().ToArray()) any |= Call(mb, name, arg, out _);
+			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError($"SendMessage {name} has no receiver!");
+		}
+		#endregion
+
+		#region components and activation
+		static int requiring; // RequireComponent nesting, bounded against cycles
+		internal static bool CanAdd(Type t) => typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && !t.ContainsGenericParameters && t != typeof(Transform);
+
+		internal static Component AddComponent(GameObject go, Type type, int depth)
+		{
+			if (type == typeof(Transform)) return go.transform;
+			if (!CanAdd(type)) { Debug.LogError($"AddComponent: can't add a component of type {type}"); return null; }
+			if (requiring < 4)
+			{
+				requiring++;
+				foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
+					foreach (var t in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
+						if (t != null && CanAdd(t) && !go.components.Any(t.IsInstanceOfType)) AddComponent(go, t, depth);
+				requiring--;
+			}
+			var c = (Component)Activator.CreateInstance(type, true);
+			c.Attach(go);
+			go.components.Add(c);
+			if (depth >= 0 && depth < MaxBlankDepth) FillFields(c, depth);
+			if (c is MonoBehaviour mb) Refresh(mb);
+			return c;
+		}
+
+		// Brings one behaviour's Awake/OnEnable/OnDisable state in line with its object's active state.
+		static void Refresh(MonoBehaviour mb)
+		{
+			if (mb.destroyed) return;
+			var active = mb.gameObject.activeInHierarchy;
+			if (active && !mb.awoken) { mb.awoken = true; Call(mb, "Awake"); }
+			if (mb.destroyed) return;
+			bool should = active && mb.enabledFlag;
+			if (should && !mb.onEnabled) { mb.onEnabled = true; Call(mb, "OnEnable"); }
+			else if (!should && mb.onEnabled) { mb.onEnabled = false; Call(mb, "OnDisable"); }
+			if (!active) StopCoroutines(mb, c => true);
+		}
+		internal static void ActiveChanged(GameObject go, bool wasActive)
+		{
+			if (go.activeInHierarchy == wasActive) return;
+			foreach (var g in go.Tree()) foreach (var mb in g.components.OfType<MonoBehaviour>().ToArray()) Refresh(mb);
+		}
+		internal static void SetActive(GameObject go, bool value)
+		{
+			if (go.activeSelfFlag == value) return;
+			var was = go.activeInHierarchy;
+			go.activeSelfFlag = value;
+			ActiveChanged(go, was);
+		}
+		internal static void SetEnabled(Behaviour b, bool value)
+		{
+			if (b.enabledFlag == value) return;
+			b.enabledFlag = value;
+			if (b is MonoBehaviour mb && b.gameObject != null) Refresh(mb);
+		}
+		#endregion
+
+		#region blank placeholders
+		static bool Serialized(FieldInfo f) => !f.IsStatic && !f.IsInitOnly && !f.IsLiteral && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !typeof(Delegate).IsAssignableFrom(f.FieldType);
+		static IEnumerable<FieldInfo> Fields(Type type, bool all)
+		{
+			for (var t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (all ? !f.IsLiteral : Serialized(f)) yield return f;
+		}
+		static bool IsStub(Type t) => t.Assembly == typeof(Engine).Assembly;
+
+		// A new blank object for a field, under the owner (a prefab's blanks are prefab parts too).
+		static GameObject BlankFor(Component owner, string name, int depth)
+		{
+			var g = GameObject.Blank(name, depth, owner.gameObject.isPrefab);
+			g.transform.SetParent(owner.transform, false);
+			return g;
+		}
+		static object BlankValue(Component owner, FieldInfo f, int depth)
+		{
+			var t = f.FieldType;
+			bool refsAllowed = !f.IsDefined(typeof(HideInInspector), true);
+			if (t == typeof(string)) return "";
+			if (t.IsArray) return Array.CreateInstance(t.GetElementType(), 0);
+			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(t);
+			if (!refsAllowed) return null;
+			if (t == typeof(GameObject)) return BlankFor(owner, f.Name, depth + 1);
+			if (t == typeof(Transform)) return BlankFor(owner, f.Name, depth + 1).transform;
+			if (CanAdd(t)) return BlankFor(owner, f.Name, depth + 1).AddComponent(t);
+			if (typeof(Object).IsAssignableFrom(t) && !typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null)
+			{ var a = (Object)Activator.CreateInstance(t); a.name = f.Name; return a; }
+			if (t.IsClass && !IsStub(t) && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Object).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null)
+				return Activator.CreateInstance(t);
+			return null;
+		}
+		// Gives each null serialized field of a game script what the unwritten scene or prefab would have given it.
+		static void FillFields(Component c, int depth)
+		{
+			if (IsStub(c.GetType())) return;
+			foreach (var f in Fields(c.GetType(), false))
+			{
+				if (f.DeclaringType != null && IsStub(f.DeclaringType) || f.FieldType.IsValueType || f.GetValue(c) != null) continue;
+				try { var v = BlankValue(c, f, depth); if (v != null) f.SetValue(c, v); }
+				catch (Exception e) { Debug.LogWarning($"blank {c.GetType().Name}.{f.Name}: {(e.InnerException ?? e).Message}"); }
+			}
+		}
+		#endregion
+
+		#region instantiate and destroy
+		internal static Object Instantiate(Object original, Transform parent, Vector3? pos, Quaternion? rot, bool worldStays)
+		{
+			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
+			var srcGo = original as GameObject ?? (original as Component)?.gameObject;
+			if (srcGo == null) { var a = original.CloneAsset(); a.name = original.name + "(Clone)"; return a; }
+			var map = new Dictionary<object, object>();
+			var clone = CloneTree(srcGo, map, true);
+			foreach (var kv in map.ToArray()) if (kv.Key is Component sc && !(sc is Transform)) CopyFields(sc, (Component)kv.Value, map);
+			clone.name = srcGo.name + "(Clone)";
+			var st = srcGo.transform; var ct = clone.transform;
+			ct.localPosition = st.localPosition; ct.localRotation = st.localRotation; ct.localScale = st.localScale;
+			if (parent != null) ct.SetParent(parent, worldStays);
+			if (pos.HasValue) ct.position = pos.Value;
+			if (rot.HasValue) ct.rotation = rot.Value;
+			clone.activeSelfFlag = srcGo.activeSelfFlag;
+			ActiveChanged(clone, false);
+			return original is Component ? (Object)map[original] : clone;
+		}
+		static GameObject CloneTree(GameObject src, Dictionary<object, object> map, bool root)
+		{
+			var g = new GameObject(src.name) { tag = src.tag, layer = src.layer, blankDepth = src.blankDepth, activeSelfFlag = !root && src.activeSelfFlag };
+			map[src] = g; map[src.transform] = g.transform;
+			foreach (var c in src.components)
+			{
+				if (c is Transform) continue;
+				var n = (Component)Activator.CreateInstance(c.GetType(), true);
+				n.Attach(g); g.components.Add(n); map[c] = n;
+				if (c is Behaviour b) ((Behaviour)n).enabledFlag = b.enabledFlag;
+			}
+			foreach (var child in src.transform.children)
+			{
+				var cg = CloneTree(child.gameObject, map, false);
+				cg.transform.SetParent(g.transform, false);
+				cg.transform.localPosition = child.localPosition; cg.transform.localRotation = child.localRotation; cg.transform.localScale = child.localScale;
+			}
+			return g;
+		}
+		static object Remap(object v, Dictionary<object, object> map)
+		{
+			if (v == null) return null;
+			if (map.TryGetValue(v, out var m)) return m;
+			if (v is Array arr && !(v is string))
+			{
+				var copy = Array.CreateInstance(arr.GetType().GetElementType(), arr.Length);
+				for (int i = 0; i < arr.Length; i++) copy.SetValue(Remap(arr.GetValue(i), map), i);
+				return copy;
+			}
+			var t = v.GetType();
+			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+			{
+				var list = (IList)Activator.CreateInstance(t);
+				foreach (var x in (IList)v) list.Add(Remap(x, map));
+				return list;
+			}
+			return v;
+		}
+		static void CopyFields(Component src, Component dst, Dictionary<object, object> map)
+		{
+			foreach (var f in Fields(src.GetType(), IsStub(src.GetType())))
+			{
+				if (IsStub(src.GetType()) && f.IsInitOnly) continue;
+				f.SetValue(dst, Remap(f.GetValue(src), map));
+			}
+		}
+
+		internal static void Destroy(Object obj, float t)
+		{
+			if (obj == null) return;
+			toDestroy.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
+		}
+		static void Destroyed(MonoBehaviour mb)
+		{
+			StopCoroutines(mb, c => true);
+			invokes.RemoveAll(i => i.owner == mb);
+		}
+		internal static void DestroyNow(Object obj)
+		{
+			if (obj == null) return;
+			if (obj is GameObject go)
+			{
+				var tree = go.Tree().ToArray();
+				go.transform.parent?.children.Remove(go.transform);
+				foreach (var g in tree) foreach (var mb in g.components.OfType<MonoBehaviour>().ToArray())
+					if (mb.onEnabled) { mb.onEnabled = false; Call(mb, "OnDisable"); }
+				foreach (var g in tree)
+				{
+					foreach (var c in g.components.ToArray())
+					{
+						if (c is MonoBehaviour mb) { if (mb.awoken) Call(mb, "OnDestroy"); Destroyed(mb); }
+						c.destroyed = true;
+					}
+					g.destroyed = true;
+				}
+				objects.RemoveAll(g => g.destroyed);
+			}
+			else if (obj is Component c)
+			{
+				if (c is Transform) { Debug.LogError("Destroying the transform component is not permitted."); return; }
+				if (c is MonoBehaviour mb)
+				{
+					if (mb.onEnabled) { mb.onEnabled = false; Call(mb, "OnDisable"); }
+					if (mb.awoken) Call(mb, "OnDestroy");
+					Destroyed(mb);
+				}
+				c.gameObject.components.Remove(c);
+				c.destroyed = true;
+			}
+			else obj.destroyed = true;
+		}
+		static void ProcessDestroys()
+		{
+			var due = toDestroy.Where(kv => kv.Value <= Time.time).ToArray();
+			foreach (var kv in due) { toDestroy.Remove(kv); DestroyNow(kv.Key); }
+		}
+		internal static void DontDestroyOnLoad(Object target)
+		{
+			var g = target as GameObject ?? (target as Component)?.gameObject;
+			if (g != null) g.transform.root.gameObject.keep = true;
+		}
+		#endregion
+
+		#region find
+		internal static GameObject Find(string name)
+		{
+			if (name == null) return null;
+			var parts = name.Trim('/').Split('/');
+			foreach (var g in Live())
+			{
+				if (!g.activeInHierarchy || g.name != parts[parts.Length - 1]) continue;
+				var t = g.transform; int i = parts.Length - 1;
+				while (i > 0 && t.parent != null && t.parent.gameObject.name == parts[i - 1]) { t = t.parent; i--; }
+				if (i == 0 && (!name.StartsWith("/") || t.parent == null)) return g;
+			}
+			return null;
+		}
+		internal static IEnumerable<Object> FindObjects(Type type)
+		{
+			var live = Live().Where(g => g.activeInHierarchy);
+			if (type == typeof(GameObject)) return live;
+			return live.SelectMany(g => g.components).Where(type.IsInstanceOfType);
+		}
+		#endregion
+
+		#region coroutines and invoke
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method = null)
+		{
+			if (routine == null) throw new NullReferenceException("routine is null");
+			if (!owner.gameObject.activeInHierarchy)
+			{
+				Debug.LogError($"Coroutine couldn't be started because the the game object '{owner.name}' is inactive!");
+				return null;
+			}
+			var c = new Coroutine { owner = owner, root = routine, method = method };
+			c.stack.Push(routine);
+			routines.Add(c);
+			Advance(c);
+			return c;
+		}
+		static void Advance(Coroutine c)
+		{
+			while (!c.done)
+			{
+				if (c.stack.Count == 0) { c.done = true; break; }
+				var top = c.stack.Peek();
+				bool more;
+				try { more = top.MoveNext(); }
+				catch (Exception e) { Debug.LogException(e); c.done = true; break; }
+				if (!more) { c.stack.Pop(); continue; }
+				var y = top.Current;
+				if (y is IEnumerator e2 && !(y is CustomYieldInstruction)) { c.stack.Push(e2); continue; }
+				c.wait = y;
+				if (y is WaitForSeconds ws) c.resumeAt = Time.time + ws.seconds;
+				return;
+			}
+			routines.Remove(c);
+		}
+		internal static void StopCoroutines(MonoBehaviour owner, Func<Coroutine, bool> which)
+		{
+			foreach (var c in routines.Where(c => c.owner == owner && which(c)).ToArray()) { c.done = true; routines.Remove(c); }
+		}
+		static bool Ready(Coroutine c, bool endOfFrame)
+		{
+			var w = c.wait;
+			if (w is WaitForEndOfFrame) return endOfFrame;
+			if (endOfFrame) return false;
+			switch (w)
+			{
+				case WaitForSeconds _: return Time.time >= c.resumeAt;
+				case Coroutine co: return co.done;
+				case CustomYieldInstruction cy: return !cy.keepWaiting;
+				case WWW www: return www.isDone;
+				case AsyncOperation op: return op.isDone;
+				default: return true;
+			}
+		}
+		static void ResumeRoutines(bool endOfFrame)
+		{
+			foreach (var c in routines.ToArray())
+				if (!c.done && (c.owner == null ? StopAll(c) : Ready(c, endOfFrame))) Advance(c);
+		}
+		static bool StopAll(Coroutine c) { c.done = true; routines.Remove(c); return false; }
+
+		internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
+			=> invokes.Add(new Invoker { owner = owner, method = method, at = Time.time + time, repeat = repeat });
+		static void RunInvokes()
+		{
+			foreach (var i in invokes.ToArray())
+			{
+				if (i.owner == null) { invokes.Remove(i); continue; }
+				if (Time.time < i.at || !invokes.Contains(i)) continue;
+				if (i.repeat <= 0) invokes.Remove(i); else i.at += i.repeat;
+				Invoke(i.owner, i.method, null);
+			}
+		}
+		#endregion
+
+		#region frame loop and scenes
+		internal static void Step(float dt)
+		{
+			Time.Advance(dt);
+			ProcessScene();
+			foreach (var mb in Behaviours())
+				if (!mb.started && !mb.destroyed && mb.isActiveAndEnabled)
+				{
+					mb.started = true;
+					if (Call(mb, "Start") is IEnumerator e) StartCoroutine(mb, e);
+				}
+			var all = Behaviours();
+			foreach (var mb in all) if (mb.started && !mb.destroyed && mb.isActiveAndEnabled) Call(mb, "FixedUpdate");
+			foreach (var mb in all) if (mb.started && !mb.destroyed && mb.isActiveAndEnabled) Call(mb, "Update");
+			RunInvokes();
+			ResumeRoutines(false);
+			foreach (var mb in Behaviours()) if (mb.started && !mb.destroyed && mb.isActiveAndEnabled) Call(mb, "LateUpdate");
+			ResumeRoutines(true);
+			ProcessDestroys();
+			ProcessScene();
+		}
+
+		internal static void RegisterScene(string name, Type[] components)
+		{
+			if (!scenes.ContainsKey(name)) sceneOrder.Add(name);
+			scenes[name] = components;
+		}
+		internal static string SceneName(int index) => index >= 0 && index < sceneOrder.Count ? sceneOrder[index] : null;
+		internal static int SceneIndex(string name) => sceneOrder.IndexOf(name);
+		static void ProcessScene()
+		{
+			var name = pendingScene;
+			if (name == null) return;
+			pendingScene = null;
+			foreach (var g in Live()) if (g.transform.parent == null && !g.keep && !g.isPrefab) DestroyNow(g);
+			toDestroy.RemoveAll(kv => kv.Key == null);
+			activeScene = name;
+			Time.levelLoadTime = Time.time;
+			if (!scenes.TryGetValue(name, out var types)) { Debug.LogWarning($"Scene '{name}' is not registered"); types = new Type[0]; }
+			// All scene objects exist, with their fields filled, before any Awake, as in a loaded scene.
+			var built = types.Select(t => { var g = GameObject.Blank(t.Name, 0, false); g.activeSelfFlag = false; g.AddComponent(t); return g; }).ToArray();
+			foreach (var g in built) g.activeSelfFlag = true;
+			foreach (var g in built) ActiveChanged(g, false);
+			SceneManagement.SceneManager.RaiseLoaded(name);
+		}
+		#endregion
+	}
+}
