@@ -83,7 +83,7 @@ public class AllItemThumb : MonoBehaviour
 
 	public void SetNormalBorder()
 	{
-		if (item.catagory == ItemInventory.Catagory.magic || item.catagory == ItemInventory.Catagory.Helm ||
+		if (item.catagory == ItemInventory.Catagory.Weapon || item.catagory == ItemInventory.Catagory.Helm ||
 		    item.catagory == ItemInventory.Catagory.Suite || item.catagory == ItemInventory.Catagory.Shield)
 		{
 			border.sprite2D = MonoInstance<SpriteSheetUtil>.Instance.GetSpriteByName("panel_equipment");

@@ -112,7 +112,7 @@ public class ClaimDailyQuestButton : MonoBehaviour
         Main.AnalyticManager.Send(AnalyticCategory.Guardians, AnalyticAction.Unlock_Guardian, analyticLabel);
         GuardianLevelUpDialog gdlevelUp = new GuardianLevelUpDialog((int)gdLevelUp.guardian.refID, gdLevelUp.oldLevel, gdLevelUp.guardian.guardianLevel, () => {
         });
-        gdlevelUp.Show();
+        gdlevelUp.Show(true);
     }
     #endregion CheckGuardianLevelup
 }

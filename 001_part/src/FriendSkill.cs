@@ -64,7 +64,7 @@ public class FriendSkill : MonoBehaviour {
         Main.SoundManager.PlaySFXFromEnum(SoundManager.SfxName.AttackSound1);
 
         if (MonoInstance<GamePlayController>.Instance.enemyCharacterObj.IsNotNull() && !MonoInstance<GamePlayController>.Instance.enemyCharacterObj.isDeath)
-            MonoInstance<GamePlayController>.Instance.enemyCharacterObj.SetHurtDamage(attack);
+            MonoInstance<GamePlayController>.Instance.enemyCharacterObj.SetHurtDamage(attack, false);
     }
     public void FriendUsingSkill()
     {

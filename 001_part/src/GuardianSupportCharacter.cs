@@ -15,7 +15,7 @@ public class GuardianSupportCharacter : GuardianCharacter {
 
 		guardian = guardianValue;
 		linkage_name = guardian.linkage_name;
-		GARBEZO.AssetBundle.AssetBundleContainer container = Main.AssetBundleManager.modelContainer;
+		AssetBundleModelContainer container = Main.AssetBundleManager.modelContainer;
 		AssetBundle bundle = container.GetAssetBundleByID (guardian.assetBundlePathID).www.assetBundle;
 
 		SetPathCharacter (guardian.pathByte, guardian.pathTexture, bundle);

@@ -71,7 +71,7 @@ public class InboxManager : SceneInstance<InboxManager>
 
     public void CancelCallback()
     {
-        MonoInstance<HotTopicManager>.Instance.onClickBackButton();
+        MonoInstance<HotTopicManager>.Instance.onClickBackButton(null);
     }
     
     public void RefreshInbox(InboxData newInbox = null)

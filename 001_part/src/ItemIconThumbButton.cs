@@ -42,7 +42,7 @@ public class ItemIconThumbButton : MonoBehaviour
 	public void SetNormalBorder()
 	{
 		UI2DSprite component = base.gameObject.GetComponent<UI2DSprite>();
-		if (itemInventory.catagory == ItemInventory.Catagory.Helm || itemInventory.catagory == ItemInventory.Catagory.Suite || itemInventory.catagory == ItemInventory.Catagory.Shield || itemInventory.catagory == ItemInventory.Catagory.None)
+		if (itemInventory.catagory == ItemInventory.Catagory.Helm || itemInventory.catagory == ItemInventory.Catagory.Suite || itemInventory.catagory == ItemInventory.Catagory.Shield || itemInventory.catagory == ItemInventory.Catagory.Weapon)
 		{
 			component.sprite2D = MonoInstance<SpriteSheetUtil>.Instance.GetSpriteByName("panel_equipment");
 		}

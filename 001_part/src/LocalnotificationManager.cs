@@ -53,8 +53,8 @@ public class LocalnotificationManager : MonoBehaviour {
 	public void PushNotification(NotificationType type) {
 		switch (type) {
 			case NotificationType.GoldGacha:
-				if (Main.GameManager.player.IsGotPremiumShop ()) {
-					double Min = PremiumShop.GetNextGachaDate ().Subtract (TimeManager.Now).TotalMinutes;
+				if (Main.GameManager.player.freeGacha.IsNotNull ()) {
+					double Min = Main.GameManager.player.freeGacha.GetTimeStamp (GachaType.Gold).AddSeconds (PGConstants.FREE_GOLD_GACHA_TIME).Subtract (TimeManager.Now).TotalMinutes;
 					if (Min > 0.0d) {		
 						LocalNotification.SendNotification ((int) type, 
 							                                    System.TimeSpan.FromMinutes (Min), 
@@ -66,8 +66,8 @@ public class LocalnotificationManager : MonoBehaviour {
 				break;
 			
 			case NotificationType.MagicGacha:
-				if (Main.GameManager.player.IsGotLevelShop ()) {					
-					double Min = LevelShop.GetNextGachaDate ().Subtract (TimeManager.Now).TotalMinutes;
+				if (Main.GameManager.player.freeGacha.IsNotNull ()) {					
+					double Min = Main.GameManager.player.freeGacha.GetTimeStamp (GachaType.Magic).AddSeconds (PGConstants.FREE_MAGIC_GACHA_TIME).Subtract (TimeManager.Now).TotalMinutes;
 					if (Min > 0.0d) {					
 						LocalNotification.SendNotification ((int) type, 
 							                                    System.TimeSpan.FromMinutes (Min),
@@ -114,10 +114,10 @@ public class LocalnotificationManager : MonoBehaviour {
 					if (days > 365)
 						days -= 365;
 					
-					stagesUnlocked = Main.PlayerManager.GetUnlockedDungeonsByDay (days);
+					stagesUnlocked = player.stages.playerStageDailyList.FindAll (daily => daily.stageDaily.dayOfWeek == new DateTime (year, 1, 1).AddDays (days - 1).DayOfWeek).ConvertAll (daily => daily.stageDaily);
 					for (int k = 0; k < stagesUnlocked.Count; k++) {
 						time = time.AddDays (j);
-						if (!player.arenaRewards.IsMaximumEnergyReward (stagesUnlocked[k], time))
+						if (!player.stages.playerStageDailyList.Exists (daily => daily.stageDaily == stagesUnlocked[k] && daily.isPlayed && time.Date == TimeManager.Now.Date))
 						{
 							var trigger = time.AddHours (12d) - TimeManager.Now;
 							if (trigger.TotalMinutes > 0) {

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// The one component of its type, kept across scene changes; made on a new GameObject on first asking.
+// The one component of its type: the scene's, or one made on a new GameObject on first asking and kept across scene changes.
 public class MonoSingleton<T> : MonoBehaviour where T : MonoBehaviour
 {
 	private static T instance;
@@ -15,8 +15,8 @@ public class MonoSingleton<T> : MonoBehaviour where T : MonoBehaviour
 				if (instance == null)
 				{
 					instance = new GameObject(typeof(T).Name).AddComponent<T>();
+					DontDestroyOnLoad(instance.gameObject);
 				}
-				DontDestroyOnLoad(instance.gameObject);
 			}
 			return instance;
 		}

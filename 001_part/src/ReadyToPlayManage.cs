@@ -200,7 +200,7 @@ public class ReadyToPlayManage : MonoBehaviour
         {
             ItemInventory itemInventory = Main.InventoryManager.modelContainer.GetItemByReward(stageRewardDrop.reward);
             ItemIconThumbButton itemButton = GameObjectUtil.Instance.AddChild(itemIconGrid.gameObject, itemIconPrefab).GetComponent<ItemIconThumbButton>();
-            itemButton.SetItem(itemInventory);
+            itemButton.SetItem(itemInventory, false);
         });
 
         itemIconGrid.Reposition();

@@ -53,13 +53,13 @@ public class SceneInstance<T> : MonoBehaviour where T : MonoBehaviour
 		});
 	}
 
-	// The button's name names the scene it leads to (e.g. "Home", "GuardiansBTN"); the world's start button leads to the friends.
+	// The button's name begins with the scene it leads to (e.g. "HomeBTN", "guardianButton"); the world's start button leads to the friends.
 	public virtual void ChangeScene(GameObject button)
 	{
 		GameManager.Scene scene = button.name == "StartButton" ? GameManager.Scene.Friends : GameManager.Scene.Home;
 		foreach (GameManager.Scene each in EnumUtil.GetListOfEnum<GameManager.Scene>())
 		{
-			if (button.name.StartsWith(each.ToString(), StringComparison.OrdinalIgnoreCase))
+			if (button.name.StartsWith(each.ToString().TrimEnd('s'), StringComparison.OrdinalIgnoreCase))
 			{
 				scene = each;
 			}

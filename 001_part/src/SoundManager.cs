@@ -80,12 +80,11 @@ public class SoundManager : MonoBehaviour
 
 	public void PlayBGMFromEnum(BgmName name)
 	{
-		AudioClip clip = Resources.Load<AudioClip>("Sounds/BGM/" + name);
-		if (bgmSource.clip == clip && bgmSource.isPlaying)
+		if (bgmSource.clip != null && bgmSource.clip.name == name.ToString() && bgmSource.isPlaying)
 		{
 			return;
 		}
-		bgmSource.clip = clip;
+		bgmSource.clip = Resources.Load<AudioClip>("Sounds/BGM/" + name);
 		bgmSource.mute = !isBgmEnabled;
 		bgmSource.Play();
 	}

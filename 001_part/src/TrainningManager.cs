@@ -6,8 +6,24 @@ public class TrainningManager : MonoBehaviour
 {
 	public TrainingsModelContainer modelContainer = Singleton<TrainingsModelContainer>.Instance;
 
+	public const string TRAINING_DATA_PATH = "Data/Training";
+
 	// The trainings whose time is over and whose increase is not taken yet.
 	private readonly HashSet<TrainingType> completeTrainings = new HashSet<TrainingType>();
+
+	// The training levels, Resources/Data/Training: [{"type", "level", "value", "price", "timeToTrain"}, ...] (none without the file).
+	private void Start()
+	{
+		List<TrainingLevel> levels = new List<TrainingLevel>();
+		TextAsset data = Resources.Load<TextAsset>(TRAINING_DATA_PATH);
+		if (data != null)
+		{
+			new JSONObject(data.text).GetJsonObjectList().ForEach(level => levels.Add(new TrainingLevel(
+				EnumUtil.ConvertToEnum<TrainingType>(level["type"].GetAsInteger()), level["level"].GetAsInteger(),
+				level["value"].GetAsInteger(), level["price"].GetAsInteger(), level["timeToTrain"].GetAsInteger())));
+		}
+		modelContainer.SetTrainingLevelData(levels);
+	}
 
 	public TrainingLevel GetLevelFromTypeAndLevel(TrainingType type, int level)
 	{

@@ -53,7 +53,7 @@ public class TravelSecretThumb : MonoBehaviour
 
         itemSprite.sprite2D = myItem.item.GetSprite();
 
-        if( myItem.item.catagory == ItemInventory.Catagory.None || myItem.item.catagory == ItemInventory.Catagory.Helm
+        if( myItem.item.catagory == ItemInventory.Catagory.Weapon || myItem.item.catagory == ItemInventory.Catagory.Helm
           || myItem.item.catagory == ItemInventory.Catagory.Suite || myItem.item.catagory == ItemInventory.Catagory.Shield)
         {
             border.sprite2D = MonoInstance<SpriteSheetUtil>.Instance.GetSpriteByName("panel_equipment");

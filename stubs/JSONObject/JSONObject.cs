@@ -1,6 +1,7 @@
 // Replacement for JSONObject (the Unity JSON object library, global namespace): a JSON tree; parsing and writing go through Newtonsoft.Json.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -18,7 +19,6 @@ public class JSONObject
 
 	public float n => (float)number;
 	public int i => (int)number;
-	public long l => (long)number;
 	public double d => number;
 
 	public bool IsNull => type == Type.NULL;
@@ -40,22 +40,18 @@ public class JSONObject
 	public JSONObject(bool value) { type = Type.BOOL; b = value; }
 	public JSONObject(int value) : this((long)value) { }
 	public JSONObject(long value) { type = Type.NUMBER; number = value; isInteger = true; }
-	public JSONObject(float value) : this((double)value) { }
+	public JSONObject(float value) : this(double.Parse(value.ToString("R", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture)) { }
 	public JSONObject(double value) { type = Type.NUMBER; number = value; }
 	public JSONObject(string text, int maxDepth = -2, bool storeExcessLevels = false, bool strict = false)
 	{
 		if (string.IsNullOrWhiteSpace(text)) return;
-		FromToken(JsonConvert.DeserializeObject<JToken>(text, ParseSettings));
+		var token = JsonConvert.DeserializeObject<JToken>(text, ParseSettings);
+		if (token != null) FromToken(token);
 	}
 	private JSONObject(JToken token) { FromToken(token); }
 	private static readonly JsonSerializerSettings ParseSettings = new JsonSerializerSettings { DateParseHandling = DateParseHandling.None };
 
 	public static JSONObject StringObject(string value) => new JSONObject { type = Type.STRING, str = value };
-	public static JSONObject Create() => new JSONObject();
-	public static JSONObject Create(Type t) => new JSONObject(t);
-	public static JSONObject obj => new JSONObject(Type.OBJECT);
-	public static JSONObject arr => new JSONObject(Type.ARRAY);
-	public static JSONObject nullJO => new JSONObject();
 
 	private void FromToken(JToken token)
 	{
@@ -139,12 +135,6 @@ public class JSONObject
 	public void SetField(string name, double value) => SetField(name, new JSONObject(value));
 	public void SetField(string name, string value) => SetField(name, StringObject(value));
 
-	public void RemoveField(string name)
-	{
-		int k = keys == null ? -1 : keys.IndexOf(name);
-		if (k >= 0) { keys.RemoveAt(k); list.RemoveAt(k); }
-	}
-
 	public JSONObject GetField(string name)
 	{
 		if (type != Type.OBJECT) return null;
@@ -152,11 +142,6 @@ public class JSONObject
 		return k < 0 ? null : list[k];
 	}
 	public bool HasField(string name) => type == Type.OBJECT && keys.Contains(name);
-	public bool HasFields(string[] names)
-	{
-		foreach (var name in names) if (!HasField(name)) return false;
-		return true;
-	}
 
 	public JSONObject this[string name]
 	{
@@ -174,26 +159,10 @@ public class JSONObject
 		type = Type.NULL; list = null; keys = null; str = null; b = false; number = 0; isInteger = false;
 	}
 
-	public JSONObject Copy() => Clone();
 	public JSONObject Clone() => new JSONObject(ToToken());
-
-	public Dictionary<string, string> ToDictionary()
-	{
-		if (type != Type.OBJECT) return null;
-		var result = new Dictionary<string, string>();
-		for (int k = 0; k < list.Count; k++)
-		{
-			var v = list[k];
-			if (v == null || v.isContainer || v.IsNull) continue;
-			result[keys[k]] = v.IsString ? v.str : v.ToString();
-		}
-		return result;
-	}
 	#endregion
 
 	public string Print(bool pretty = false) => ToToken().ToString(pretty ? Formatting.Indented : Formatting.None);
 	public override string ToString() => Print();
 	public string ToString(bool pretty) => Print(pretty);
-
-	public static implicit operator bool(JSONObject o) => o != null;
 }

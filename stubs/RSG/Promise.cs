@@ -27,9 +27,6 @@ namespace RSG
 		IPromise Then(Func<IPromise> onResolved, Action<Exception> onRejected);
 		IPromise<T> Then<T>(Func<IPromise<T>> onResolved);
 		IPromise Catch(Action<Exception> onRejected);
-		IPromise Finally(Action onComplete);
-		IPromise ThenAll(Func<IEnumerable<IPromise>> chain);
-		IPromise ThenSequence(Func<IEnumerable<Func<IPromise>>> chain);
 		void Done();
 		void Done(Action onResolved);
 		void Done(Action onResolved, Action<Exception> onRejected);
@@ -44,7 +41,6 @@ namespace RSG
 		IPromise<R> Then<R>(Func<T, R> transform);
 		IPromise<T> Catch(Func<Exception, T> onRejected);
 		IPromise<T> Catch(Action<Exception> onRejected);
-		IPromise Finally(Action onComplete);
 		void Done();
 		void Done(Action<T> onResolved);
 		void Done(Action<T> onResolved, Action<Exception> onRejected);
@@ -101,7 +97,7 @@ namespace RSG
 		{
 			var handler = Promise.unhandledException;
 			if (handler != null) handler(sender, new ExceptionEventArgs(ex));
-			else Console.Error.WriteLine("Unhandled promise rejection: " + ex);
+			else UnityEngine.Debug.LogException(ex);
 		}
 	}
 
@@ -145,14 +141,6 @@ namespace RSG
 			AddHandlers(next, next.Resolve, ex => { onRejected(ex); next.Resolve(); });
 			return next;
 		}
-		public IPromise Finally(Action onComplete)
-		{
-			var next = new Promise();
-			AddHandlers(next, () => { onComplete(); next.Resolve(); }, ex => { onComplete(); next.Reject(ex); });
-			return next;
-		}
-		public IPromise ThenAll(Func<IEnumerable<IPromise>> chain) => Then(() => All(chain()));
-		public IPromise ThenSequence(Func<IEnumerable<Func<IPromise>>> chain) => Then(() => Sequence(chain()));
 
 		public void Done() => Catch(ex => PropagateUnhandled(this, ex));
 		public void Done(Action onResolved) => Then(onResolved).Catch(ex => PropagateUnhandled(this, ex));
@@ -175,17 +163,6 @@ namespace RSG
 		// Runs the functions one after another, each when the previous promise has resolved.
 		public static IPromise Sequence(params Func<IPromise>[] fns) => Sequence((IEnumerable<Func<IPromise>>)fns);
 		public static IPromise Sequence(IEnumerable<Func<IPromise>> fns) => fns.Aggregate(Resolved(), (prev, fn) => prev.Then(fn));
-
-		// Settles as the first of the promises settles.
-		public static IPromise Race(params IPromise[] promises) => Race((IEnumerable<IPromise>)promises);
-		public static IPromise Race(IEnumerable<IPromise> promises)
-		{
-			var result = new Promise();
-			foreach (var p in promises)
-				p.Then(() => { if (result.CurState == PromiseState.Pending) result.Resolve(); },
-					ex => { if (result.CurState == PromiseState.Pending) result.Reject(ex); });
-			return result;
-		}
 	}
 
 	public class Promise<T> : PromiseBase<T>, IPromise<T>
@@ -234,12 +211,6 @@ namespace RSG
 		{
 			var next = new Promise<T>();
 			AddHandlers(next, () => next.Resolve(value), ex => { onRejected(ex); next.Resolve(default(T)); });
-			return next;
-		}
-		public IPromise Finally(Action onComplete)
-		{
-			var next = new Promise();
-			AddHandlers(next, () => { onComplete(); next.Resolve(); }, ex => { onComplete(); next.Reject(ex); });
 			return next;
 		}
 		public void Done() => Catch(ex => PropagateUnhandled(this, ex));

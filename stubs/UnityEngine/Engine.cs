@@ -453,7 +453,8 @@ namespace UnityEngine
 			var name = pendingScene;
 			if (name == null) return;
 			pendingScene = null;
-			foreach (var g in Live()) if (g.transform.parent == null && !g.keep && !g.isPrefab) DestroyNow(g);
+			// Objects the host made before the first scene count as part of it: only a loaded scene is unloaded.
+			if (activeScene != "") foreach (var g in Live()) if (g.transform.parent == null && !g.keep) DestroyNow(g);
 			toDestroy.RemoveAll(kv => kv.Key == null);
 			activeScene = name;
 			Time.levelLoadTime = Time.time;
