@@ -84,7 +84,7 @@ public partial class GameServer
 		var drops = new List<JObject>();
 		foreach (var category in ((JObject)data["stageItems"]).Properties())
 			foreach (JObject drop in category.Value)
-				if (rng.Next(100) < (int)drop["chance"])
+				if (rng.Next(100) < (int)drop["chance"] * Math.Max(EventValue("dropRate"), 1f))
 				{
 					var d = (JObject)drop.DeepClone();
 					d["category"] = int.Parse(category.Name);

@@ -60,7 +60,10 @@ public partial class GameServer
 			Id = nextMemberID++, UserID = userID, Coin = (int)start["coin"], Diamond = (int)start["diamond"], Energy = (int)start["energy"],
 			Level = (int)start["level"], Exp = (int)start["exp"], MaxWallet = (int)start["maxWallet"], GuardianSlotUnlock = (int)start["guardianSlotUnlock"],
 			EnergyTime = Now, DailyLoginTime = Never, ShopTravelFree = Never, ShopSecretFree = Never,
-			Trainings = (JArray)data["trainings"].DeepClone(), Achievements = (JArray)data["achievements"].DeepClone(), DailyQuests = (JArray)data["dailyQuests"].DeepClone()
+			Trainings = new JArray(data["trainingLevels"].Where(l => (int)l["level"] == 0).Select(l => new JObject
+				{ ["id"] = nextID++, ["type"] = l["type"], ["level"] = 0, ["isTraining"] = false, ["timeStamp"] = Fmt(Never) })),
+			Achievements = new JArray(data["achievements"].Select(a => new JObject
+				{ ["id"] = nextID++, ["achievementID"] = a["id"], ["value"] = 0, ["currentLevel"] = AchievementLevelJson(a["levels"][0], 0) }))
 		};
 		foreach (int refID in start["guardians"]) m.Guardians.Add(new Owned { Id = nextID++, RefID = refID });
 		m.Decks[0][0] = m.Guardians.Select(g => g.Id).FirstOrDefault();
@@ -76,6 +79,26 @@ public partial class GameServer
 		foreach (JObject gift in start["gifts"]) AddInbox(m, gift, (JObject)gift["reward"]);
 		members[m.Id] = m;
 		return m;
+	}
+
+	static JObject AchievementLevelJson(JToken level, int value) =>
+		new JObject { ["id"] = level["id"], ["level"] = level["level"], ["success"] = value >= (int)level["target"], ["claim"] = false };
+
+	// The day's quests, renewed when the day changes (with the daily stages).
+	void ResetDaily(Member m)
+	{
+		if (m.DailyDay == Now.Date) return;
+		m.DailyDay = Now.Date;
+		m.DailyPlayed.Clear();
+		m.DailyQuests = new JArray(data["dailyQuests"].Select(q => new JObject
+			{ ["id"] = nextID++, ["dailyQuestID"] = q["id"], ["value"] = 0, ["success"] = (int)q["target"] <= 0, ["claim"] = false }));
+	}
+
+	// A running event's value (event.data), else 0.
+	float EventValue(string key)
+	{
+		var e = data["events"][key];
+		return e != null && (DateTime)e["startDate"] <= Now && Now < (DateTime)e["endDate"] ? (float)e["value"] : 0f;
 	}
 
 	Member ByUserID(string userID) => members.Values.FirstOrDefault(m => m.UserID == userID);

@@ -110,7 +110,11 @@ public partial class GameServer
 		int free = (int)price["freeSeconds"];
 		if (r.Tutorial) { }
 		else if (time == 1 && free > 0 && (!m.FreeGacha.TryGetValue(type, out var last) || (Now - last).TotalSeconds >= free)) m.FreeGacha[type] = Now;
-		else Pay(m, (string)price["currency"] == "diamond", (int)price["price"] * time, 302, 303);
+		else
+		{
+			int full = (int)price["price"] * time;
+			Pay(m, (string)price["currency"] == "diamond", full - (int)System.Math.Ceiling(full * EventValue("gachaDiscount")), 302, 303);
+		}
 		var pool = (JArray)data["gacha"]["pools"][r.Tutorial ? "tutorial" : type.ToString()];
 		var drawn = new JArray();
 		for (int i = 0; i < time; i++)

@@ -33,7 +33,6 @@ public partial class GameServer
 		AddM("member.stage.treasure.get", TreasureGet);
 		AddM("member.stage.daily.data", r =>
 		{
-			ResetDaily(r.M);
 			return new JObject
 			{
 				["timeStamp"] = Fmt(Now),
@@ -44,7 +43,6 @@ public partial class GameServer
 		{
 			int id = r.Int("stageDailyID");
 			var stage = StageDaily(id) ?? throw new ApiError(300, "Invalid stage daily ID.");
-			ResetDaily(r.M);
 			if (r.M.DailyPlayed.Contains(id)) throw new ApiError(302, "Already played this round.");
 			var result = StartStage(r, "daily:" + id, stage, 301);
 			r.M.DailyPlayed.Add(id);
@@ -110,7 +108,8 @@ public partial class GameServer
 	// Takes the stage's energy (not in the tutorial) and rolls its drops, which the submit gives.
 	JObject StartStage(Req r, string key, JObject stage, int notEnoughEnergy)
 	{
-		if (!r.Tutorial) TakeEnergy(r.M, (int)stage["energy"], notEnoughEnergy);
+		float energyRate = System.Math.Clamp(EventValue("energy"), 0f, 1f);
+		if (!r.Tutorial) TakeEnergy(r.M, (int)System.Math.Ceiling((int)stage["energy"] * (energyRate == 0f ? 1f : energyRate)), notEnoughEnergy);
 		r.M.PendingStage = key;
 		r.M.PendingDrops = RollDrops();
 		return new JObject
@@ -128,7 +127,7 @@ public partial class GameServer
 		var m = r.M;
 		m.Coin += coin;
 		m.Diamond += diamond;
-		AddExp(m, (int)stage["exp"]);
+		AddExp(m, (int)((int)stage["exp"] * System.Math.Max(EventValue("exp"), 1f)));
 		if (m.PendingStage == key)
 			foreach (var d in m.PendingDrops)
 			{
@@ -159,13 +158,6 @@ public partial class GameServer
 	}
 
 	static int RemainRound(Member m, JObject stage) => m.SpecialRounds.TryGetValue((int)stage["stageSpecialID"], out var left) ? left : (int)stage["maxRound"];
-
-	void ResetDaily(Member m)
-	{
-		if (m.DailyDay == Now.Date) return;
-		m.DailyDay = Now.Date;
-		m.DailyPlayed.Clear();
-	}
 
 	// stageBonusID: a boss's bonus; one of its treasures by chance, doubled with treasureBoost (prices.treasureBoost diamonds, 302).
 	JToken TreasureGet(Req r)

@@ -2,7 +2,7 @@
 using System;
 using System.Threading;
 
-public static class Program
+public static class ServerProgram
 {
 	public static void Main(string[] args)
 	{

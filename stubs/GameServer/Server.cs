@@ -66,6 +66,7 @@ public partial class GameServer
 		AddMemberMethods();
 		AddItemMethods();
 		AddStageMethods();
+		AddProgressMethods();
 		listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
 	}
 
@@ -151,6 +152,7 @@ public partial class GameServer
 		var token = r.Str("authToken");
 		if (!members.TryGetValue(id, out var m) || m.Token != token) throw new ApiError(401, "Invalid auth token.");
 		RegenEnergy(m);
+		ResetDaily(m);
 		return m;
 	}
 }

@@ -157,11 +157,12 @@ namespace UnityEngine
 
 		#region blank placeholders
 		static bool Serialized(FieldInfo f) => !f.IsStatic && !f.IsInitOnly && !f.IsLiteral && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !typeof(Delegate).IsAssignableFrom(f.FieldType);
-		static IEnumerable<FieldInfo> Fields(Type type, bool all)
+		// The fields an instance's copy carries: a game script's serialized fields, and all the fields of stand-in types.
+		static IEnumerable<FieldInfo> Fields(Type type)
 		{
 			for (var t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (all ? !f.IsLiteral : Serialized(f)) yield return f;
+					if (IsStub(t) ? !f.IsInitOnly && !typeof(Delegate).IsAssignableFrom(f.FieldType) : Serialized(f)) yield return f;
 		}
 		static bool IsStub(Type t) => t.Assembly == typeof(Engine).Assembly;
 
@@ -193,9 +194,9 @@ namespace UnityEngine
 		static void FillFields(Component c, int depth)
 		{
 			if (IsStub(c.GetType())) return;
-			foreach (var f in Fields(c.GetType(), false))
+			foreach (var f in Fields(c.GetType()))
 			{
-				if (f.DeclaringType != null && IsStub(f.DeclaringType) || f.FieldType.IsValueType || f.GetValue(c) != null) continue;
+				if (IsStub(f.DeclaringType) || f.FieldType.IsValueType || f.GetValue(c) != null) continue;
 				try { var v = BlankValue(c, f, depth); if (v != null) f.SetValue(c, v); }
 				catch (Exception e) { Debug.LogWarning($"blank {c.GetType().Name}.{f.Name}: {(e.InnerException ?? e).Message}"); }
 			}
@@ -261,11 +262,7 @@ namespace UnityEngine
 		}
 		static void CopyFields(Component src, Component dst, Dictionary<object, object> map)
 		{
-			foreach (var f in Fields(src.GetType(), IsStub(src.GetType())))
-			{
-				if (IsStub(src.GetType()) && f.IsInitOnly) continue;
-				f.SetValue(dst, Remap(f.GetValue(src), map));
-			}
+			foreach (var f in Fields(src.GetType())) f.SetValue(dst, Remap(f.GetValue(src), map));
 		}
 
 		internal static void Destroy(Object obj, float t)
