@@ -42,19 +42,28 @@ public static class Program
 	// Each scene by the name GameManager.Scene gives it, with the controllers it holds.
 	public static void RegisterScenes()
 	{
-		EngineHost.RegisterScene("Splash", typeof(SplashSceneController));
-		EngineHost.RegisterScene("Login", typeof(LoginSceneController));
-		EngineHost.RegisterScene("Loading", typeof(AssetBundleManageUI));
-		EngineHost.RegisterScene("CreateNew", typeof(CreaterCtrl));
-		EngineHost.RegisterScene("Home", typeof(HomeSceneController), typeof(InboxManager), typeof(InAppPurchaseController));
-		EngineHost.RegisterScene("World", typeof(WorldManage));
-		EngineHost.RegisterScene("Game", typeof(GamePlayController));
-		EngineHost.RegisterScene("Guardians", typeof(GuardianSceneController));
-		EngineHost.RegisterScene("Status", typeof(StatusManage));
-		EngineHost.RegisterScene("Inventory", typeof(RevolutionInventoryController));
-		EngineHost.RegisterScene("Skill", typeof(SkillSceneController));
-		EngineHost.RegisterScene("Training", typeof(TrainingSceneController));
-		EngineHost.RegisterScene("Shop", typeof(ShopController));
-		EngineHost.RegisterScene("Friends", typeof(FriendController));
+		Scene("Splash", typeof(SplashSceneController));
+		Scene("Login", typeof(LoginSceneController));
+		Scene("Loading", typeof(AssetBundleManageUI));
+		Scene("CreateNew", typeof(CreaterCtrl));
+		Scene("Home", typeof(HomeSceneController), typeof(StatusBar), typeof(HotTopicManager), typeof(InboxManager), typeof(InAppPurchaseController));
+		Scene("World", typeof(WorldManage), typeof(StatusBar));
+		Scene("Game", typeof(GamePlayController));
+		Scene("Guardians", typeof(GuardianSceneController), typeof(StatusBar));
+		Scene("Status", typeof(StatusManage), typeof(StatusBar));
+		Scene("Inventory", typeof(RevolutionInventoryController), typeof(StatusBar));
+		Scene("Skill", typeof(SkillSceneController), typeof(StatusBar));
+		Scene("Training", typeof(TrainingSceneController), typeof(StatusBar));
+		Scene("Shop", typeof(ShopController), typeof(StatusBar), typeof(ShopTimeManager));
+		Scene("Friends", typeof(FriendController), typeof(StatusBar));
+	}
+
+	// Every scene has the NGUI root beside its controllers.
+	private static void Scene(string name, params Type[] controllers)
+	{
+		Type[] objects = new Type[controllers.Length + 1];
+		objects[0] = typeof(UIRoot);
+		controllers.CopyTo(objects, 1);
+		EngineHost.RegisterScene(name, objects);
 	}
 }

@@ -36,9 +36,10 @@ public class CameraUtil : MonoInstance<CameraUtil>
 	{
 	}
 
+	// The scene's NGUI root (one is made if the scene has none).
 	public GameObject GetUIRoot()
 	{
-		return FindObjectOfType<UIRoot>().gameObject;
+		return MonoInstance<UIRoot>.Instance.gameObject;
 	}
 
 	// The world position of the pivot on the object's widget (the object's position when it has no widget).

@@ -457,7 +457,8 @@ namespace UnityEngine
 			Time.levelLoadTime = Time.time;
 			if (!scenes.TryGetValue(name, out var types)) { Debug.LogWarning($"Scene '{name}' is not registered"); types = new Type[0]; }
 			// All scene objects exist, with their fields filled, before any Awake, as in a loaded scene.
-			var built = types.Select(t => { var g = GameObject.Blank(t.Name, 0, false); g.activeSelfFlag = false; g.AddComponent(t); return g; }).ToArray();
+			var built = types.Select(t => { var g = GameObject.Blank(t == typeof(UIRoot) ? "UI Root" : t.Name, 0, false); // NGUI names its root "UI Root"
+				 g.activeSelfFlag = false; g.AddComponent(t); return g; }).ToArray();
 			foreach (var g in built) g.activeSelfFlag = true;
 			foreach (var g in built) ActiveChanged(g, false);
 			SceneManagement.SceneManager.RaiseLoaded(name);
