@@ -44,17 +44,17 @@ public static class Program
 	{
 		Scene("Splash", typeof(SplashSceneController));
 		Scene("Login", typeof(LoginSceneController));
-		Scene("Loading", typeof(AssetBundleManageUI));
+		Scene("Loading", typeof(AssetBundleManageUI), typeof(LoadingSceneController));
 		Scene("CreateNew", typeof(CreaterCtrl));
-		Scene("Home", typeof(HomeSceneController), typeof(StatusBar), typeof(HotTopicManager), typeof(InboxManager), typeof(InAppPurchaseController));
+		Scene("Home", typeof(HomeSceneController), typeof(StatusBar), typeof(TimeCounter), typeof(HotTopicManager), typeof(InboxManager), typeof(InAppPurchaseController), typeof(HomeSceneLoadAPI), typeof(SocialSceneController), typeof(FriendListManager), typeof(AddFriendManager), typeof(FriendCodeController), typeof(ItemCodeController), typeof(NotificationButton), typeof(EventController), typeof(ServerMessageController));
 		Scene("World", typeof(WorldManage), typeof(StatusBar));
-		Scene("Game", typeof(GamePlayController));
-		Scene("Guardians", typeof(GuardianSceneController), typeof(StatusBar));
-		Scene("Status", typeof(StatusManage), typeof(StatusBar));
-		Scene("Inventory", typeof(RevolutionInventoryController), typeof(StatusBar));
+		Scene("Game", typeof(GamePlayController), typeof(StatusBar), typeof(ServerMessageController));
+		Scene("Guardians", typeof(GuardianSceneController), typeof(StatusBar), typeof(HelpButton));
+		Scene("Status", typeof(StatusManage), typeof(StatusBar), typeof(HelpButton));
+		Scene("Inventory", typeof(RevolutionInventoryController), typeof(StatusBar), typeof(HelpButton));
 		Scene("Skill", typeof(SkillSceneController), typeof(StatusBar));
-		Scene("Training", typeof(TrainingSceneController), typeof(StatusBar));
-		Scene("Shop", typeof(ShopController), typeof(StatusBar), typeof(ShopTimeManager));
+		Scene("Training", typeof(TrainingSceneController), typeof(StatusBar), typeof(HelpButton));
+		Scene("Shop", typeof(ShopController), typeof(StatusBar), typeof(ShopTimeManager), typeof(ShopRefreshTimer));
 		Scene("Friends", typeof(FriendController), typeof(StatusBar));
 	}
 

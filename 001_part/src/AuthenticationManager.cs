@@ -92,6 +92,14 @@ public class AuthenticationManager : MonoBehaviour
 		MonoSingleton<MemberAPI>.Instance.Login(new MemberLoginRequest(userID, token), delegate(int code, string message, MemberLoginData loginData, MemberLoginBanData banData)
 		{
 			apiLoading.StopAPILoading();
+			if (banData != null)
+			{
+				string banMessage = banData.memberStatusType == MemberStatusType.TemporaryBan
+					? string.Format(Localization.Get("dialog_ban_temporary_message"), DateTimeUtils.ConvertToStringFormat(banData.endDate))
+					: Localization.Get("dialog_ban_permanent_message");
+				AlertDialog.ShowCautionPopup(Localization.Get("dialog_ban_title"), banMessage);
+				return;
+			}
 			if (!API_Code.CodeIsSuccess(code))
 			{
 				APIAlertDialog.ShowWithConfirmButtonAction(code, message);
@@ -108,7 +116,7 @@ public class AuthenticationManager : MonoBehaviour
 		});
 	}
 
-	// The game's data, then the member's; the energy, training and shop countdowns; then the character's creation or home.
+	// The game's data, then the member's; the energy, training and shop countdowns; then the asset bundles' loading scene.
 	private void LoadGameData()
 	{
 		List<IAPI_DataCallback> dataCallbacks = new List<IAPI_DataCallback>
@@ -140,8 +148,10 @@ public class AuthenticationManager : MonoBehaviour
 			Player player = Main.GameManager.player;
 			player.CheckEnergy();
 			player.trainings.CheckTrainingTimeOnStartGame();
+			Singleton<LocationModelContainer>.Instance.SetItemLocationToInventoryModelContainer();
 			Main.PG_TimeManager.AddShopTimeModel();
-			Main.GameManager.ChangeScene(player.isCreatedCharacter ? GameManager.Scene.Home : GameManager.Scene.CreateNew);
+			DailyLoginDataPaser.GetDailyLoginData();
+			Main.GameManager.ChangeScene(GameManager.Scene.Loading);
 		}, delegate(Exception e)
 		{
 			apiLoading.StopAPILoading();

@@ -69,6 +69,7 @@ public class CreaterCtrl : SceneInstance<CreaterCtrl>, ITutorialController
 
 		MonoInstance<SpriteSheetUtil>.Instance.Init(Main.GameManager.onScene.ToString());
 
+        UserAppearanceDataPaser.GetAppearanceData();
         CreateHair();
         CreateEye();
         CreateMouth();

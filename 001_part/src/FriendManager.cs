@@ -30,6 +30,8 @@ public class FriendManager : MonoBehaviour
 			shield = player.shield,
 			helm = player.helm,
 			suite = player.suite,
+			trainingAttack = player.trainings.playerTrainingDataDict[TrainingType.Attack].trainingLevel,
+			playerSkillModel = player.playerSkillModel,
 			friendStance = FriendStance.FriendList
 		};
 		pj.GenerateStat();

@@ -14,9 +14,13 @@ public class InAppPurchaseManager : MonoBehaviour
 
 	private InAppPurchaser purchaser;
 
-	// The store's products: the diamond packages.
+	// The store's products: the diamond packages (the store keeps the first purchaser as its listener).
 	public void InitInAppStoreProduct()
 	{
+		if (purchaser != null)
+		{
+			return;
+		}
 		purchaser = new InAppPurchaser(diamondList);
 		purchaser.onProcessPurchaseCallback = OnProcessPurchase;
 		purchaser.onPurchaseFailedCallback = delegate(Product product, PurchaseFailureReason failureReason)

@@ -22,7 +22,7 @@ public class InboxButtonController : MonoBehaviour
             var displayNumber = Mathf.Min(count, 99);
             var displayOverNum = count >= 100 ? 1 : 0;
 
-            countLabel.text = $"{displayNumber}{displayOverNum:+;;}";
+            countLabel.text = $"{displayNumber}{(displayOverNum > 0 ? "+" : "")}";
         }
         else
         {

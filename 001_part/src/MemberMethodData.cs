@@ -83,6 +83,7 @@ public class MemberMethodData : MemberAPI_Method
         fullMember.SetPlayerEquipped(playerEquipped);
         fullMember.achievements = GetMemberAchievements(jsonMember);
         fullMember.dailyQuests = GetMemberDailyQuest(jsonMember);
+        fullMember.playerTutorials = GetMemberTutorials(jsonMember);
         fullMember.appVersion = jsonResult["appVersion"].GetAsInteger();
         fullMember.storeUrl = jsonResult["storeUrl"].GetAsString();
         return fullMember;

@@ -206,6 +206,7 @@ public class PlayerCharacter : Character {
 		onSKill = false;
 		onGuardiansBuff = false;
 		SetIdle();
+		GamePlayController.Instance.enemyCharacterObj.CheckDeathWithOutFlow();
 	}
 
 	public void SetHurtDamage(int damage, bool critical) {
@@ -263,6 +264,7 @@ public class PlayerCharacter : Character {
 		attribute.hp = Mathf.RoundToInt(attribute.maxHp * (percent / 100f));
 		GamePlayController.Instance.manageUI.SetBarUI();
 		SetIdle();
+		GamePlayController.Instance.GamePlayGenerateSequenceQueue();
 	}
 	#endregion
 

@@ -9,6 +9,7 @@ public class SocialFriendAvatar : AbstractReuseScrollItem
 	public GameObject requestButton;
 	public GameObject giftButton;
 	public GameObject deleteButton;
+	public GameObject acceptButton;
 	public Friend friend;
 
 	public override void Init(AbstractThumbData data)
@@ -54,12 +55,8 @@ public class SocialFriendAvatar : AbstractReuseScrollItem
 	{
 		if (API_Code.CodeIsSuccess(code))
 		{
-			Singleton<FriendsModelContainer>.Instance.SetMemberFriendData(memberFriendData);
 			requestButton.SetActive(false);
 		}
-		else
-		{
-			APIAlertDialog.ShowWithConfirmButtonAction(code, message);
-		}
+		MonoInstance<SocialSceneController>.Instance.OnFriendData(code, message, memberFriendData);
 	}
 }

@@ -2,13 +2,20 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-// The social panel: the friend list, and the Facebook friends to ask or to invite.
+// The social panel: the friend list, the requests to accept, the search, and the Facebook friends to ask or to invite.
 public class SocialSceneController : MonoInstance<SocialSceneController>
 {
 	public RequestFriendsPopup requestFriendsPopup;
+	public UIGrid pendingGrid;
+	public GameObject friendAvatarPrefab;
 
 	private AddFriendManager addFriendManager;
 	private FriendListManager friendListManager;
+
+	private void Start()
+	{
+		requestFriendsPopup.gameObject.SetActive(false);
+	}
 
 	public void RegisterAddFriendManager(AddFriendManager manager)
 	{
@@ -18,6 +25,68 @@ public class SocialSceneController : MonoInstance<SocialSceneController>
 	public void RegisterFriendListManager(FriendListManager manager)
 	{
 		friendListManager = manager;
+	}
+
+	// Opens the panel: the friend list from the member's friends data.
+	public void Init()
+	{
+		MonoSingleton<FriendAPI>.Instance.FriendData(OnFriendData);
+	}
+
+	public void OnFriendData(int code, string message, MemberFriendData memberFriendData)
+	{
+		if (API_Code.CodeIsSuccess(code))
+		{
+			Singleton<FriendsModelContainer>.Instance.SetMemberFriendData(memberFriendData);
+			friendListManager.Init();
+			addFriendManager.Init();
+			DrawPending(memberFriendData.pendingData);
+			if (requestFriendsPopup.gameObject.activeSelf)
+			{
+				requestFriendsPopup.RefreshSearch();
+			}
+		}
+		else
+		{
+			APIAlertDialog.ShowWithConfirmButtonAction(code, message);
+		}
+	}
+
+	// The requests other players sent, each with its accept button.
+	private void DrawPending(List<Friend> pendingData)
+	{
+		MonoSingleton<GameObjectUtil>.Instance.DestroyAllChildren(pendingGrid.gameObject);
+		pendingData.ForEach(friend =>
+		{
+			SocialFriendAvatar avatar = MonoSingleton<GameObjectUtil>.Instance.AddChild(pendingGrid.gameObject, friendAvatarPrefab).GetComponent<SocialFriendAvatar>();
+			avatar.DrawFriend(friend, true, false);
+			UIEventListener.Get(avatar.acceptButton).onClick = delegate
+			{
+				AcceptFriend(friend);
+			};
+		});
+		pendingGrid.enabled = true;
+	}
+
+	// The players found by ID or name, to send a friend request to.
+	public void SearchFriend(string keyword)
+	{
+		MonoSingleton<FriendAPI>.Instance.FriendSearch(new FriendSearchRequire(keyword), delegate(int code, string message, FriendSearchData friendSearchData)
+		{
+			if (API_Code.CodeIsSuccess(code))
+			{
+				requestFriendsPopup.Init(friendSearchData.searchFriendList);
+			}
+			else
+			{
+				APIAlertDialog.ShowWithConfirmButtonAction(code, message);
+			}
+		});
+	}
+
+	public void AcceptFriend(Friend friend)
+	{
+		MonoSingleton<FriendAPI>.Instance.FriendAccept(new FriendAcceptRequire(friend.memberfriendID), OnFriendData);
 	}
 
 	public void FacebookFriends()

@@ -30,11 +30,18 @@ public class TrainningManager : MonoBehaviour
 		return modelContainer.GetTrainingLevelByTypeAndLevel(type, level);
 	}
 
-	// Counts down to the training's end; it is complete from then on.
+	// Counts down to the training's end; it is complete from then on (the training scene, when open, shows it).
 	public void AddTrainingTimeModel(DateTime finishTime, TrainingType type)
 	{
 		completeTrainings.Remove(type);
-		TimeModel timeModel = new TimeModel(finishTime, TimeManager.Now, () => completeTrainings.Add(type), null);
+		TimeModel timeModel = new TimeModel(finishTime, TimeManager.Now, () =>
+		{
+			completeTrainings.Add(type);
+			if (Main.GameManager.onScene == GameManager.Scene.Training)
+			{
+				MonoInstance<TrainingSceneController>.Instance.SetCompleteTraining(type);
+			}
+		}, null);
 		Main.PG_TimeManager.AddTrainingTimeModel(timeModel, type);
 	}
 

@@ -41,7 +41,7 @@ public class TutorialManager : MonoBehaviour {
 
 	void Load() {
 		Player player = Main.GameManager.player;
-		if (player == _loadedPlayer || (player != null && Singleton<TutorialModelContainer>.Instance.forceQueue != null)) {
+		if (player == _loadedPlayer || (player != null && _loadedPlayer != null && (int)player.memberID == (int)_loadedPlayer.memberID && Singleton<TutorialModelContainer>.Instance.forceQueue != null)) {
 			return;
 		}
 		_loadedPlayer = player;
@@ -183,7 +183,8 @@ public class TutorialManager : MonoBehaviour {
 		if (step != _stepCount) {
 			return;
 		}
-		if (current.type == SequenceType.Save || (isDefault && (isNpcWithPointer || !IsPointing()))) {
+		// A pointer over the dark background waits for its tap; a drag's pointer only shows the way.
+		if (current.type == SequenceType.Save || (isDefault && (isNpcWithPointer || !IsPointing() || !_pointer.background.activeSelf))) {
 			NextSequence();
 		} else if (isDefault) {
 			_isWaitingPointer = true;
@@ -193,6 +194,10 @@ public class TutorialManager : MonoBehaviour {
 	public void ChangeScene(GameManager.Scene scene) {
 		ClearNpcAndPointer();
 		ClearDelegate();
+		if (scene == GameManager.Scene.Game && tutorials != null && tutorials.Count > 0 && tutorials.Peek().sequenceType == TutorialSequenceType.GamePlay) {
+			// The first battle is fought on the forest's first stage.
+			Main.GameManager.gameScence.SetGameSence(Main.StageManager.modelContainer.GetRegion(RegionName.Forest).stageGeneralList[0], new List<Reward>());
+		}
 		Main.GameManager.ChangeScene(scene);
 	}
 

@@ -9,10 +9,15 @@ using Newtonsoft.Json.Linq;
 public partial class GameServer
 {
 	JObject data;
+	// The master data as loaded, for a host that changes a setting while running (e.g. server.status).
+	public JObject MasterData => data;
 	readonly Random rng = new Random(20160101);
 
 	static readonly DateTime Never = new DateTime(2000, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-	static DateTime Now => DateTime.UtcNow;
+	static TimeSpan clock;
+	static DateTime Now => DateTime.UtcNow + clock;
+	// Moves the server's clock on (energy, trainings, shop and free gacha times pass), for a host that cannot wait.
+	public void AdvanceClock(TimeSpan by) => clock += by;
 	static string Fmt(DateTime t) => t.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
 
 	void LoadData(string path)
@@ -24,7 +29,12 @@ public partial class GameServer
 				?? throw new FileNotFoundException("data.json not found beside the game server.");
 		}
 		data = JObject.Parse(File.ReadAllText(path));
-		foreach (var o in (JArray)data["otherMembers"]) CreateCharacter(NewMember((string)o["userID"]), (JObject)o);
+		foreach (JObject o in (JArray)data["otherMembers"])
+		{
+			var m = NewMember((string)o["userID"]);
+			if (o["name"] != null) CreateCharacter(m, o);
+			Preset(m, o);
+		}
 	}
 
 	int E(string enumName, string member) => (int)data["enums"][enumName][member];

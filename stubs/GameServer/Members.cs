@@ -21,6 +21,7 @@ internal class Member
 	public readonly HashSet<string> ItemCodes = new HashSet<string>();
 	public JArray Trainings = new JArray(), Achievements = new JArray(), DailyQuests = new JArray();
 	public List<JObject> PendingDrops = new List<JObject>();
+	public JObject Ban; // {"memberStatusType": 1 temporary | 2 permanent, "endDate"}: member.login answers 302
 	public string PendingStage;
 }
 
@@ -59,6 +60,7 @@ public partial class GameServer
 		{
 			Id = nextMemberID++, UserID = userID, Coin = (int)start["coin"], Diamond = (int)start["diamond"], Energy = (int)start["energy"],
 			Level = (int)start["level"], Exp = (int)start["exp"], MaxWallet = (int)start["maxWallet"], GuardianSlotUnlock = (int)start["guardianSlotUnlock"],
+			Hair = (string)start["hair"], UpperFace = (string)start["upperFace"], LowerFace = (string)start["lowerFace"],
 			EnergyTime = Now, DailyLoginTime = Never, ShopTravelFree = Never, ShopSecretFree = Never,
 			Trainings = new JArray(data["trainingLevels"].Where(l => (int)l["level"] == 0).Select(l => new JObject
 				{ ["id"] = nextID++, ["type"] = l["type"], ["level"] = 0, ["isTraining"] = false, ["timeStamp"] = Fmt(Never) })),
@@ -112,6 +114,27 @@ public partial class GameServer
 		m.Gender = (int)look["gender"];
 		m.FBID = (string)look["FBID"] ?? m.FBID;
 		m.CreatedCharacter = true;
+	}
+
+	// A preset member's further state (data.json otherMembers): tutorial, wallet, level, what it owns, its deck and friends.
+	void Preset(Member m, JObject o)
+	{
+		m.TutorialComplete = (bool?)o["tutorialComplete"] ?? false;
+		m.Ban = (JObject)o["ban"];
+		foreach (int sequenceType in o["tutorials"] ?? new JArray()) m.Tutorials.Add(sequenceType);
+		m.Coin = (int?)o["coin"] ?? m.Coin;
+		m.Diamond = (int?)o["diamond"] ?? m.Diamond;
+		m.Energy = (int?)o["energy"] ?? m.Energy;
+		m.Level = (int?)o["level"] ?? m.Level;
+		m.Exp = (int?)o["exp"] ?? m.Exp;
+		m.GuardianSlotUnlock = (int?)o["guardianSlotUnlock"] ?? m.GuardianSlotUnlock;
+		foreach (int refID in o["guardians"] ?? new JArray()) AddSoul(m, refID, 0);
+		foreach (int refID in o["skills"] ?? new JArray()) m.Skills.Add(new Owned { Id = nextID++, RefID = refID });
+		foreach (int refID in o["equipment"] ?? new JArray()) AddEquipment(m, refID, 1);
+		foreach (int refID in o["items"] ?? new JArray()) AddGarbage(m, refID);
+		if (o["deck"] != null) m.Decks[0] = o["deck"].Select(refID => m.Guardians.First(g => g.RefID == (int)refID).Id).ToArray();
+		foreach (string userID in o["friends"] ?? new JArray()) friendships.Add(new Friendship { Id = nextID++, From = m.Id, To = ByUserID(userID).Id, Accepted = true });
+		foreach (string userID in o["requestsFrom"] ?? new JArray()) friendships.Add(new Friendship { Id = nextID++, From = ByUserID(userID).Id, To = m.Id });
 	}
 
 	string SlotOf(JObject equipment)

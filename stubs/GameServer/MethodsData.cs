@@ -31,7 +31,7 @@ public partial class GameServer
 		});
 	}
 
-	// userID, sdkToken, nonce (missing: 300); an empty sdkToken fails verification (301).
+	// userID, sdkToken, nonce (missing: 300); an empty sdkToken fails verification (301); a banned member gets 302 with the ban.
 	JToken MemberLogin(Req r)
 	{
 		r.FormCode = 300;
@@ -40,6 +40,11 @@ public partial class GameServer
 		r.Str("nonce");
 		if (userID == "" || sdkToken == "") throw new ApiError(301, "Sign-in token verification failed.");
 		var m = ByUserID(userID);
+		if (m?.Ban != null)
+		{
+			r.Code = 302;
+			return m.Ban.DeepClone();
+		}
 		bool isNew = m == null;
 		m ??= NewMember(userID);
 		m.LoginCount++;

@@ -236,8 +236,9 @@ public partial class GameServer
 		var master = SkillMaster(refID) ?? throw new ApiError(300, "Invalid skill ID.");
 		var owned = m.Skills.FirstOrDefault(s => s.RefID == refID);
 		int next = owned == null ? 1 : owned.Level + 1;
-		var level = master["skillLevel"].FirstOrDefault(l => (int)l["level"] == next);
-		if (level == null || (int)master["unlockLevel"] > m.Level) throw new ApiError(300, "Skill cannot be upgraded.");
+		// A level's price buys the next one.
+		var level = master["skillLevel"].FirstOrDefault(l => (int)l["level"] == next - 1);
+		if (level == null || !master["skillLevel"].Any(l => (int)l["level"] == next) || (int)master["unlockLevel"] > m.Level) throw new ApiError(300, "Skill cannot be upgraded.");
 		if (!r.Tutorial) Pay(m, false, (int)level["price"], 301, 301);
 		if (owned == null) m.Skills.Add(owned = new Owned { Id = nextID++, RefID = refID, Level = 0 });
 		owned.Level = next;

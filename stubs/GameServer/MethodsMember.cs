@@ -47,7 +47,8 @@ public partial class GameServer
 		{
 			var keyword = r.Str("keyword").Trim();
 			var found = members.Values.Where(f => f != r.M && f.CreatedCharacter && keyword != ""
-				&& (f.Name.Contains(keyword, StringComparison.OrdinalIgnoreCase) || f.Id.ToString() == keyword));
+				&& (f.Name.Contains(keyword, StringComparison.OrdinalIgnoreCase) || f.Id.ToString() == keyword)).ToList();
+			if (found.Count == 0) throw new ApiError(300, "No member found.");
 			return new JObject { ["searchFriends"] = new JArray(found.Select(FriendJson)) };
 		});
 		AddM("member.friends.stage.data", r =>

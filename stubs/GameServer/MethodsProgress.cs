@@ -55,6 +55,41 @@ public partial class GameServer
 		});
 	}
 
+	// For tests: the event (an event.data key) runs with this value from now for the given time.
+	public void RunEvent(string key, float value, TimeSpan length)
+	{
+		lock (gate) data["events"][key] = new JObject { ["value"] = value, ["startDate"] = Now.AddMinutes(-1), ["endDate"] = Now.Add(length) };
+	}
+
+	// A successful member call adds 1 to the achievements and daily quests of its method; an achievement level reached is unlocked.
+	JToken Progress(Req r, JToken result)
+	{
+		string method = r.Tutorial ? r.Method.Substring(0, r.Method.Length - ".tutorial".Length) : r.Method;
+		var unlocked = new JArray();
+		foreach (JObject a in r.M.Achievements.Where(a => (string)Master("achievements", a["achievementID"])["method"] == method))
+		{
+			a["value"] = (int)a["value"] + 1;
+			var level = Master("achievements", a["achievementID"])["levels"].First(l => (int)l["id"] == (int)a["currentLevel"]["id"]);
+			if ((bool)a["currentLevel"]["success"] || (int)a["value"] < (int)level["target"]) continue;
+			a["currentLevel"]["success"] = true;
+			unlocked.Add(a.DeepClone());
+		}
+		foreach (JObject q in r.M.DailyQuests.Where(q => (string)Master("dailyQuests", q["dailyQuestID"])["method"] == method))
+		{
+			q["value"] = (int)q["value"] + 1;
+			q["success"] = (int)q["value"] >= (int)Master("dailyQuests", q["dailyQuestID"])["target"];
+		}
+		if (result is JObject o && o["unlockedAchievements"] != null)
+		{
+			o["unlockedAchievements"] = unlocked;
+			o["member"]["achievements"] = r.M.Achievements.DeepClone();
+			o["member"]["dailyQuests"] = r.M.DailyQuests.DeepClone();
+		}
+		return result;
+	}
+
+	JToken Master(string list, JToken id) => data[list].First(x => (int)x["id"] == (int)id);
+
 	// A completed, unclaimed achievement level or daily quest: its reward, then claimed (301 already claimed).
 	void Claim(Member m, JObject state, JToken master)
 	{

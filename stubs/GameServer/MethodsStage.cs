@@ -85,9 +85,9 @@ public partial class GameServer
 		});
 		AddM("member.stage.boss.submit", r =>
 		{
-			int id = r.Int("stageBossID"), hp = r.Int("bossRemainHp");
+			// A beaten boss's hp may have gone below zero (the client sends it as it is): nothing is left.
+			int id = r.Int("stageBossID"), hp = System.Math.Max(0, r.Int("bossRemainHp"));
 			var stage = Special("stageBosses", "stageBossID", id) ?? throw new ApiError(300, "Invalid stage boss ID.");
-			if (hp < 0) throw new ApiError(302, "Invalid boss remain hp.");
 			var result = SubmitSpecial(r, "stageBossID", x => stage, "special:");
 			r.M.BossHp[id] = System.Math.Min(hp, (int)stage["maxHp"]);
 			result["member"] = MemberJson(r.M);

@@ -99,8 +99,10 @@ public partial class GameServer
 
 	void Handle(HttpListenerContext ctx)
 	{
-		var answer = Answer(ctx.Request.Url.AbsolutePath, new StreamReader(ctx.Request.InputStream, Encoding.UTF8).ReadToEnd());
-		var bytes = Encoding.UTF8.GetBytes(answer.ToString(Formatting.None));
+		var path = ctx.Request.Url.AbsolutePath;
+		// An asset bundle (GET /asset_bundle/<name>): the client's engine stand-in makes blank assets of it, so it is empty.
+		var bytes = path.StartsWith("/asset_bundle/") ? new byte[0]
+			: Encoding.UTF8.GetBytes(Answer(path, new StreamReader(ctx.Request.InputStream, Encoding.UTF8).ReadToEnd()).ToString(Formatting.None));
 		ctx.Response.StatusCode = 200;
 		ctx.Response.ContentType = "application/json; charset=utf-8";
 		ctx.Response.ContentLength64 = bytes.Length;
@@ -142,7 +144,7 @@ public partial class GameServer
 	// A member method: memberID + authToken must name a signed-in member.
 	void AddM(string name, Func<Req, JToken> handler, bool withTutorial = false)
 	{
-		methods[name] = r => { r.M = Auth(r); return handler(r); };
+		methods[name] = r => { r.M = Auth(r); return Progress(r, handler(r)); };
 		if (withTutorial) methods[name + ".tutorial"] = methods[name];
 	}
 

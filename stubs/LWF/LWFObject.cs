@@ -12,7 +12,7 @@ public class LWFObject : MonoBehaviour
 
 	public LWF.LWF lwf;
 	public string lwfName;
-	public bool isAlive => lwf != null;
+	public bool isAlive { get; private set; } = true; // until the component is destroyed
 	protected List<Action<LWFObject>> lwfLoadCallbacks = new List<Action<LWFObject>>();
 	protected List<Action<LWFObject>> lwfDestroyCallbacks = new List<Action<LWFObject>>();
 	protected bool autoUpdate = true;
@@ -66,5 +66,5 @@ public class LWFObject : MonoBehaviour
 		lwf = null;
 	}
 
-	void OnDestroy() => DestroyLWF();
+	void OnDestroy() { isAlive = false; DestroyLWF(); }
 }

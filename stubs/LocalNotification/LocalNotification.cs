@@ -24,6 +24,12 @@ public static class LocalNotification
 		Debug.Log($"LocalNotification {id} scheduled in {delay}: {title} - {body}");
 	}
 
+	// The notification scheduled under that id, or null.
+	public static Scheduled Find(int id)
+	{
+		lock (scheduled) return scheduled.TryGetValue(id, out var n) ? n : null;
+	}
+
 	public static void CancelNotification(int id)
 	{
 		bool removed;

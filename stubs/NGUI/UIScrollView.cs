@@ -28,7 +28,12 @@ public class UIGrid : MonoBehaviour
 		else if (sorting == Sorting.Vertical) list.Sort((a, b) => b.localPosition.y.CompareTo(a.localPosition.y));
 		return list;
 	}
-	public Transform GetChild(int index) { var list = GetChildList(); return index < list.Count ? list[index] : null; }
+	public Transform GetChild(int index)
+	{
+		// A blank grid (an unwritten prefab's) carries the cells asked of it.
+		for (var go = gameObject; go.blankDepth >= 0 && transform.childCount <= index;) GameObject.Blank("Cell" + transform.childCount, go.blankDepth, go.isPrefab).transform.SetParent(transform, false);
+		var list = GetChildList(); return index < list.Count ? list[index] : null;
+	}
 
 	void Start() => Reposition();
 	void Update() { if (repositionNow) Reposition(); }

@@ -58,7 +58,7 @@ public class UILabel : UIWidget
 
 public class UI2DSprite : UIWidget
 {
-	public Sprite sprite2D;
+	public Sprite sprite2D = new Sprite(); // the placeholder picture a scene's sprite holds
 	public override void MakePixelPerfect()
 	{
 		if (sprite2D == null) return;

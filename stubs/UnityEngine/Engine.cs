@@ -166,24 +166,96 @@ namespace UnityEngine
 		}
 		static bool IsStub(Type t) => t.Assembly == typeof(Engine).Assembly;
 
-		// A new blank object for a field, under the owner (a prefab's blanks are prefab parts too).
-		static GameObject BlankFor(Component owner, string name, int depth)
+		// What the unwritten scenes lay out where the code depends on it (Resources/StandIn/SceneLayout.json):
+		// "OwnerType.field": "Path/Under/Owner" or {"path", "name" (of the object), "set": {"field": value} (of the component made),
+		// "children": [{"name", "add": component type, "set"}], "count": objects of an array or list ("fill": true: made at the owner's depth, fields filled), "parts": {"PathPart": [component types]},
+		// "add": [component types on the object made]}; "." puts the component on the owner's own object; "^" takes the one above it; null leaves the field unset.
+		// "Prefabs/Path": {"children": [...]} lays out an unwritten prefab that Resources.Load gives.
+		static Newtonsoft.Json.Linq.JObject layout;
+		static Newtonsoft.Json.Linq.JToken Layout(Component owner, FieldInfo f)
 		{
-			var g = GameObject.Blank(name, depth, owner.gameObject.isPrefab);
-			g.transform.SetParent(owner.transform, false);
-			return g;
+			if (layout == null)
+			{
+				var file = System.IO.Path.Combine(EngineHost.ResourcesRoot, "StandIn", "SceneLayout.json");
+				layout = System.IO.File.Exists(file) ? Newtonsoft.Json.Linq.JObject.Parse(System.IO.File.ReadAllText(file)) : new Newtonsoft.Json.Linq.JObject();
+			}
+			return owner == null ? null : layout[owner.GetType().Name + "." + f.Name];
+		}
+		internal static Newtonsoft.Json.Linq.JToken Layout(string key) { Layout(null, null); return layout[key]; }
+		// A new blank object for a field, under the owner or where the layout puts it (a prefab's blanks are prefab parts too).
+		static Component Placed(Component owner, FieldInfo f, int depth)
+		{
+			var entry = Layout(owner, f);
+			if (entry != null && entry.Type == Newtonsoft.Json.Linq.JTokenType.Null) return null;
+			if ((string)(entry as Newtonsoft.Json.Linq.JValue) == "^") return owner.transform.parent?.gameObject.GetComponentInParent(f.FieldType);
+			if ((string)(entry as Newtonsoft.Json.Linq.JValue) == ".") return f.FieldType == typeof(GameObject) ? owner.transform : owner.gameObject.GetComponent(f.FieldType) ?? owner.gameObject.AddComponent(f.FieldType);
+			var obj = entry as Newtonsoft.Json.Linq.JObject;
+			var path = obj == null ? (string)entry : (string)obj["path"];
+			var at = owner.transform;
+			if (!string.IsNullOrEmpty(path)) foreach (var part in path.Split('/')) { var g = GameObject.Blank(part, depth + 1, owner.gameObject.isPrefab); g.transform.SetParent(at, false); at = g.transform; Add(g, obj?["parts"]?[part]); }
+			var made = GameObject.Blank((string)obj?["name"] ?? f.Name, depth + 1, owner.gameObject.isPrefab);
+			made.transform.SetParent(at, false);
+			Add(made, obj?["add"]);
+			Children(made, obj);
+			if (f.FieldType == typeof(GameObject)) return made.transform;
+			return Set(f.FieldType == typeof(Transform) ? made.transform : made.AddComponent(f.FieldType), obj);
+		}
+		// The layout's "children": [{"name", "add": component type, "set"}] under a blank object.
+		internal static void Children(GameObject made, Newtonsoft.Json.Linq.JToken entry)
+		{
+			foreach (Newtonsoft.Json.Linq.JObject child in (entry as Newtonsoft.Json.Linq.JObject)?["children"] ?? new Newtonsoft.Json.Linq.JArray())
+			{
+				var g = GameObject.Blank((string)child["name"], made.blankDepth, made.isPrefab);
+				g.transform.SetParent(made.transform, false);
+				if (child["add"] != null) Set(g.AddComponent(TypeNamed((string)child["add"])), child);
+			}
+		}
+		static Type TypeNamed(string name) => AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name)).First(t => t != null);
+		static void Add(GameObject g, Newtonsoft.Json.Linq.JToken types) { foreach (var t in types ?? new Newtonsoft.Json.Linq.JArray()) g.AddComponent(TypeNamed((string)t)); }
+		// The layout's "set": {"field": value} on a component.
+		static Component Set(Component c, Newtonsoft.Json.Linq.JObject entry)
+		{
+			if (entry?["set"] is Newtonsoft.Json.Linq.JObject set)
+				foreach (var p in set.Properties())
+				{
+					var field = c.GetType().GetField(p.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+					if (p.Value is Newtonsoft.Json.Linq.JObject part) { field.SetValue(c, Part(c, p.Name, field.FieldType, part)); continue; }
+					field.SetValue(c, field.FieldType.IsEnum ? Enum.Parse(field.FieldType, (string)p.Value) : p.Value.ToObject(field.FieldType));
+				}
+			return c;
+		}
+		// An object-valued "set": {"add": component type, "set"} makes a blank object (a prefab too) under the component, with that component.
+		static object Part(Component c, string name, Type type, Newtonsoft.Json.Linq.JObject part)
+		{
+			var g = GameObject.Blank(name, 1, c.gameObject.isPrefab);
+			g.transform.SetParent(c.transform, false);
+			if (part["add"] != null) Set(g.AddComponent(AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType((string)part["add"])).First(t => t != null)), part);
+			return type == typeof(GameObject) ? g : type == typeof(Transform) ? g.transform : (object)g.GetComponent(type);
+		}
+		// A serialized array or list: the layout's {"count": n} blank objects (of the element's component), else empty.
+		static Array Row(Component owner, FieldInfo f, Type element, int depth)
+		{
+			var entry = Layout(owner, f) as Newtonsoft.Json.Linq.JObject;
+			var row = Array.CreateInstance(element, (int?)entry?["count"] ?? 0);
+			for (int i = 0; i < row.Length; i++)
+			{
+				// "fill": true gives the row's objects their own fields even at the owner's depth limit.
+				var g = GameObject.Blank(f.Name + i, (bool?)entry?["fill"] == true ? depth : depth + 1, owner.gameObject.isPrefab);
+				g.transform.SetParent(owner.transform, false);
+				row.SetValue(element == typeof(GameObject) ? g : element == typeof(Transform) ? g.transform : (object)g.AddComponent(element), i);
+			}
+			return row;
 		}
 		static object BlankValue(Component owner, FieldInfo f, int depth)
 		{
 			var t = f.FieldType;
 			bool refsAllowed = !f.IsDefined(typeof(HideInInspector), true);
 			if (t == typeof(string)) return "";
-			if (t.IsArray) return Array.CreateInstance(t.GetElementType(), 0);
-			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(t);
+			if (t.IsArray) return Row(owner, f, t.GetElementType(), depth);
+			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(t, Row(owner, f, t.GetGenericArguments()[0], depth));
 			if (!refsAllowed) return null;
-			if (t == typeof(GameObject)) return BlankFor(owner, f.Name, depth + 1);
-			if (t == typeof(Transform)) return BlankFor(owner, f.Name, depth + 1).transform;
-			if (CanAdd(t)) return BlankFor(owner, f.Name, depth + 1).AddComponent(t);
+			if (t == typeof(GameObject)) return Placed(owner, f, depth)?.gameObject;
+			if (t == typeof(Transform) || CanAdd(t)) return Placed(owner, f, depth);
 			if (typeof(Object).IsAssignableFrom(t) && !typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null)
 			{ var a = (Object)Activator.CreateInstance(t); a.name = f.Name; return a; }
 			if (t.IsClass && !IsStub(t) && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Object).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null)
@@ -196,7 +268,8 @@ namespace UnityEngine
 			if (IsStub(c.GetType())) return;
 			foreach (var f in Fields(c.GetType()))
 			{
-				if (IsStub(f.DeclaringType) || f.FieldType.IsValueType || f.GetValue(c) != null) continue;
+				var value = f.GetValue(c); // an empty list the script starts with is what the scene's row replaces
+				if (IsStub(f.DeclaringType) || f.FieldType.IsValueType || value != null && !(value is System.Collections.ICollection row && row.Count == 0 && Layout(c, f) != null)) continue;
 				try { var v = BlankValue(c, f, depth); if (v != null) f.SetValue(c, v); }
 				catch (Exception e) { Debug.LogWarning($"blank {c.GetType().Name}.{f.Name}: {(e.InnerException ?? e).Message}"); }
 			}
@@ -210,8 +283,12 @@ namespace UnityEngine
 			var srcGo = original as GameObject ?? (original as Component)?.gameObject;
 			if (srcGo == null) { var a = original.CloneAsset(); a.name = original.name + "(Clone)"; return a; }
 			var map = new Dictionary<object, object>();
-			var clone = CloneTree(srcGo, map, true);
+			// A copy made by Instantiate is a prefab's (a whole asset): its blanks count their depth from its own root, as a
+			// Resources.Load prefab's do, not from where the scene happened to reference the original.
+			var clone = CloneTree(srcGo, map, true, srcGo.blankDepth >= 0 ? 1 - srcGo.blankDepth : 0);
 			foreach (var kv in map.ToArray()) if (kv.Key is Component sc && !(sc is Transform)) CopyFields(sc, (Component)kv.Value, map);
+			// Parts the original lacked only for its depth there are filled at the copy's own depth.
+			foreach (var c in map.Values.OfType<Component>().ToArray()) if (c.gameObject.blankDepth >= 0 && c.gameObject.blankDepth < MaxBlankDepth && !(c is Transform)) FillFields(c, c.gameObject.blankDepth);
 			clone.name = srcGo.name + "(Clone)";
 			var st = srcGo.transform; var ct = clone.transform;
 			ct.localPosition = st.localPosition; ct.localRotation = st.localRotation; ct.localScale = st.localScale;
@@ -222,9 +299,9 @@ namespace UnityEngine
 			ActiveChanged(clone, false);
 			return original is Component ? (Object)map[original] : clone;
 		}
-		static GameObject CloneTree(GameObject src, Dictionary<object, object> map, bool root)
+		static GameObject CloneTree(GameObject src, Dictionary<object, object> map, bool root, int shift)
 		{
-			var g = new GameObject(src.name) { tag = src.tag, layer = src.layer, blankDepth = src.blankDepth, activeSelfFlag = !root && src.activeSelfFlag };
+			var g = new GameObject(src.name) { tag = src.tag, layer = src.layer, blankDepth = src.blankDepth < 0 ? -1 : Math.Max(0, src.blankDepth + shift), activeSelfFlag = !root && src.activeSelfFlag };
 			map[src] = g; map[src.transform] = g.transform;
 			foreach (var c in src.components)
 			{
@@ -235,7 +312,7 @@ namespace UnityEngine
 			}
 			foreach (var child in src.transform.children)
 			{
-				var cg = CloneTree(child.gameObject, map, false);
+				var cg = CloneTree(child.gameObject, map, false, shift);
 				cg.transform.SetParent(g.transform, false);
 				cg.transform.localPosition = child.localPosition; cg.transform.localRotation = child.localRotation; cg.transform.localScale = child.localScale;
 			}
@@ -333,7 +410,8 @@ namespace UnityEngine
 				while (i > 0 && t.parent != null && t.parent.gameObject.name == parts[i - 1]) { t = t.parent; i--; }
 				if (i == 0 && (!name.StartsWith("/") || t.parent == null)) return g;
 			}
-			return null;
+			// An object the unwritten scene would hold: a blank root of that name.
+			return activeScene != "" && parts.Length == 1 && name != "" ? GameObject.Blank(name, 0, false) : null;
 		}
 		internal static IEnumerable<Object> FindObjects(Type type)
 		{
@@ -430,12 +508,42 @@ namespace UnityEngine
 			var all = Behaviours();
 			foreach (var mb in all) if (mb.started && !mb.destroyed && mb.isActiveAndEnabled) Call(mb, "FixedUpdate");
 			foreach (var mb in all) if (mb.started && !mb.destroyed && mb.isActiveAndEnabled) Call(mb, "Update");
+			Contacts();
 			RunInvokes();
 			ResumeRoutines(false);
 			foreach (var mb in Behaviours()) if (mb.started && !mb.destroyed && mb.isActiveAndEnabled) Call(mb, "LateUpdate");
 			ResumeRoutines(true);
 			ProcessDestroys();
 			ProcessScene();
+		}
+
+		// Physics, as far as the game drags things onto others: an object whose scripts take OnTriggerEnter/OnCollisionEnter
+		// meets each enabled box collider whose box (x, y) holds its position; Enter and Exit go to that object's scripts.
+		static readonly HashSet<(GameObject, Collider)> touching = new HashSet<(GameObject, Collider)>();
+		static void Contacts()
+		{
+			var live = Live().Where(g => g.activeInHierarchy).ToArray();
+			var boxes = live.SelectMany(g => g.components.OfType<BoxCollider>()).Where(c => c.enabled).ToArray();
+			foreach (var g in live)
+			{
+				var scripts = g.components.OfType<MonoBehaviour>().Where(mb => Methods(mb.GetType(), "OnTriggerEnter").Length > 0 || Methods(mb.GetType(), "OnCollisionEnter").Length > 0).ToArray();
+				if (scripts.Length == 0) continue;
+				foreach (var box in boxes)
+				{
+					if (box.gameObject == g) continue;
+					var d = g.transform.position - (box.transform.position + box.center);
+					var half = Vector3.Scale(box.transform.lossyScale, box.size) * 0.5f;
+					bool inside = Mathf.Abs(d.x) <= Mathf.Abs(half.x) && Mathf.Abs(d.y) <= Mathf.Abs(half.y);
+					if (inside == touching.Contains((g, box))) continue;
+					if (inside) touching.Add((g, box)); else touching.Remove((g, box));
+					foreach (var mb in scripts)
+					{
+						Call(mb, inside ? "OnTriggerEnter" : "OnTriggerExit", box, out _);
+						Call(mb, inside ? "OnCollisionEnter" : "OnCollisionExit", new Collision { collider = box }, out _);
+					}
+				}
+			}
+			touching.RemoveWhere(t => t.Item1.destroyed || t.Item2.destroyed);
 		}
 
 		internal static void RegisterScene(string name, Type[] components)

@@ -36,7 +36,9 @@ namespace UnityEngine
 			{
 				if (Time.time >= end || Engine.quit) return done();
 				Step(frameTime);
-				if (WWW.pending > 0) Thread.Sleep(1); // requests finish on real time
+				// Requests finish on real time: a frame waits for those in flight (bounded), so their answers come within a frame
+				// of game time however fast the frames run or busy the machine is, not after a number of frames that varies.
+				for (var sw = Stopwatch.StartNew(); WWW.pending > 0 && sw.ElapsedMilliseconds < 10000;) Thread.Sleep(1);
 			}
 			return true;
 		}
@@ -116,7 +118,7 @@ namespace UnityEngine
 		// A prefab that is not written: a blank GameObject that grows the components asked of it.
 		static GameObject Prefab(string path)
 		{
-			if (!prefabs.TryGetValue(path, out var g) || g == null) prefabs[path] = g = GameObject.Blank(Path.GetFileName(path), 1, true);
+			if (!prefabs.TryGetValue(path, out var g) || g == null) { prefabs[path] = g = GameObject.Blank(Path.GetFileName(path), 1, true); Engine.Children(g, Engine.Layout(path)); }
 			return g;
 		}
 		public static Object Load(string path) => (Object)Text(path) ?? Prefab(path);

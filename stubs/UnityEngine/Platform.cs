@@ -43,7 +43,7 @@ namespace UnityEngine
 		public static int loadedLevel => SceneManagement.SceneManager.GetActiveScene().buildIndex;
 		public static void LoadLevel(string name) => SceneManagement.SceneManager.LoadScene(name);
 		public static void LoadLevel(int index) => SceneManagement.SceneManager.LoadScene(index);
-		public static void OpenURL(string url) => Console.WriteLine("OpenURL: " + url);
+		public static void OpenURL(string url) => Debug.Log("OpenURL: " + url);
 		public static void Quit()
 		{
 			foreach (var g in Engine.Live()) foreach (var mb in g.components.OfType<MonoBehaviour>().ToArray()) Engine.Call(mb, "OnApplicationQuit");

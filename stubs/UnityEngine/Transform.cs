@@ -74,7 +74,12 @@ namespace UnityEngine
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp) { var d = worldPosition - position; if (d != Vector3.zero) rotation = Quaternion.LookRotation(d, worldUp); }
 		public void LookAt(Transform target) => LookAt(target.position);
 
-		public Transform GetChild(int index) => children[index];
+		public Transform GetChild(int index)
+		{
+			// A blank placeholder has the children asked of it, as the real prefab or scene object would.
+			while (index >= children.Count && gameObject.blankDepth >= 0) GameObject.Blank("Child" + children.Count, gameObject.blankDepth, gameObject.isPrefab).transform.SetParent(this, false);
+			return children[index];
+		}
 		public Transform Find(string n)
 		{
 			Transform cur = this;
@@ -82,6 +87,13 @@ namespace UnityEngine
 			{
 				Transform next = null;
 				foreach (var c in cur.children) if (c.gameObject.name == part) { next = c; break; }
+				if (next == null && cur.gameObject.blankDepth >= 0)
+				{
+					// A blank placeholder carries the children asked of it, as the real prefab or scene object would.
+					var g = GameObject.Blank(part, cur.gameObject.blankDepth, cur.gameObject.isPrefab);
+					g.transform.SetParent(cur, false);
+					next = g.transform;
+				}
 				if (next == null) return null;
 				cur = next;
 			}

@@ -29,6 +29,84 @@ public sealed class GameFixture : IDisposable
 		return EngineHost.RunUntil(done, maxSeconds);
 	}
 
+	// Brings the game to Home signed in as the DraneMex user: a running battle is left first, as its Home button does;
+	// already signed in as them, a fresh Home (what the last test left open there, dialogs and panels, goes with the old
+	// scene); signed in as another, a logout as Settings does; then the Login scene as a player goes through it.
+	public static void SignIn(string userID)
+	{
+		LeaveBattle();
+		if (Singleton<SaveManager>.Instance.userID != userID)
+		{
+			SignOut();
+		}
+		if (Main.GameManager.player == null)
+		{
+			Assert.Equal(GameManager.Scene.Home, LogIn(userID));
+		}
+		else
+		{
+			Main.GameManager.ChangeScene(GameManager.Scene.Home);
+		}
+		Assert.True(RunUntil(() => HomeSceneController.Instance != null && HomeSceneController.Instance.gameObject.activeInHierarchy, 30f), "Home did not open.");
+		RunUntil(() => false, 1f);
+	}
+
+	// Logs out as Settings does (AuthenticationManager.Logout), when signed in (a running battle left first).
+	public static void SignOut()
+	{
+		LeaveBattle();
+		if (Main.GameManager.player != null)
+		{
+			Main.AuthenticationManager.Logout();
+		}
+	}
+
+	// A running battle is left as its Home button does (GamePlayController.QuitToHome).
+	private static void LeaveBattle()
+	{
+		if (Main.GameManager.player != null && Main.GameManager.onScene == GameManager.Scene.Game && GamePlayController.Instance != null)
+		{
+			GamePlayController.Instance.QuitToHome();
+			RunUntil(() => Main.GameManager.onScene != GameManager.Scene.Game, 10f);
+		}
+	}
+
+	// From wherever the game is (not signed in): the Login scene, the DraneMex user set, the terms and privacy boxes ticked,
+	// tap to start, frames until the member's data is loaded and Login is left (or not: a refused sign-in), the start button
+	// once the Loading scene has the asset bundles. The scene reached.
+	public static GameManager.Scene LogIn(string userID)
+	{
+		Assert.True(RunUntil(() => Main.GameManager.onScene == GameManager.Scene.Login && LoginSceneController.Instance != null
+			&& LoginSceneController.Instance.tapToStart.activeSelf && UIEventListener.Get(LoginSceneController.Instance.tapToStart).onClick != null, 60f), "Login did not open.");
+		Environment.SetEnvironmentVariable("DRANEMEX_USER_ID", userID);
+		LoginSceneController login = LoginSceneController.Instance;
+		if (!login.isAcceptTerm) Tap(login.termCheckBox);
+		if (!login.isAcceptPrivacy) Tap(login.privacyCheckBox);
+		Tap(login.tapToStart);
+		RunUntil(() => Main.GameManager.onScene != GameManager.Scene.Login, 60f);
+		if (Main.GameManager.onScene == GameManager.Scene.Loading)
+		{
+			AssetBundleManageUI loading = UnityEngine.Object.FindObjectOfType<AssetBundleManageUI>();
+			Assert.True(RunUntil(() => loading.startBtn.activeSelf && UIEventListener.Get(loading.startBtn).onClick != null, 30f), "The asset bundles did not load.");
+			Tap(loading.startBtn);
+		}
+		RunUntil(() => false, 1f);
+		return Main.GameManager.onScene;
+	}
+
+	// The dialog shown last (AlertDialog, on the UI root), or null.
+	public static AlertDialog LastDialog()
+	{
+		AlertDialog[] dialogs = UnityEngine.Object.FindObjectsOfType<AlertDialog>();
+		return dialogs.Length > 0 ? dialogs[dialogs.Length - 1] : null;
+	}
+
+	// A tap on the button, as NGUI sends it.
+	public static void Tap(GameObject button)
+	{
+		UIEventListener.Get(button).onClick(button);
+	}
+
 	public void Dispose()
 	{
 		Server.Stop();

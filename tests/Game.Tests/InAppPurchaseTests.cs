@@ -1,0 +1,76 @@
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using Xunit;
+
+[Collection("Game")]
+public class InAppPurchaseTests
+{
+	readonly GameFixture fixture;
+
+	public InAppPurchaseTests(GameFixture fixture)
+	{
+		this.fixture = fixture;
+	}
+
+	JToken Member()
+	{
+		return fixture.Server.Server.Answer("/api/10000/member.data", "memberID=" + Main.GameManager.player.memberID + "&authToken=" + Main.GameManager.authToken)["result"]["member"];
+	}
+
+	// What a purchase changes: money, energy, items.
+	string Wealth()
+	{
+		var m = Member();
+		return string.Join("|", new[] { "coin", "diamond", "energy", "inventory" }.Select(k => m[k].ToString()));
+	}
+
+	// Home's status bar lists the diamond packages of iap.data; a tap on one's buy button, then Yes.
+	static InAppPurchaseThumb BuyDiamonds(string storeID)
+	{
+		GameFixture.SignIn("merchant");
+		var thumbs = MonoInstance<StatusBar>.Instance.diamondGrid.GetComponentsInChildren<InAppPurchaseThumb>(true);
+		Assert.Equal(new[] { "diamond_small", "starter_pack" }, thumbs.Select(t => t.iapObject.storeId));
+		var thumb = thumbs.First(t => t.iapObject.storeId == storeID);
+		GameFixture.Tap(thumb.buyBtn);
+		GameFixture.Tap(Object.FindObjectsOfType<AlertDialog>().Last().yesButton);
+		GameFixture.RunUntil(() => false, 1.5f);
+		return thumb;
+	}
+
+	[Fact]
+	public void AnUnpaidStorePurchaseShowsTheFailureAndGivesNothing()
+	{
+		GameFixture.SignIn("merchant");
+		var before = Wealth();
+		BuyDiamonds("diamond_small");
+		var failure = Object.FindObjectsOfType<AlertDialog>().Last();
+		Assert.Equal(Localization.Get("in_app_purchase_failed_title"), failure.titleLabel.text);
+		Assert.Equal(PurchaseFailureReason.PaymentDeclined.ToString(), failure.messageLabel.text);
+		Assert.Equal(before, Wealth());
+		GameFixture.Tap(failure.confirmButton);
+	}
+
+	[Fact]
+	public void APaidPackageGivesItsDiamondsAndRewards()
+	{
+		GameFixture.SignIn("merchant");
+		var before = Member();
+		StoreStandIn.PayForTests = true;
+		try
+		{
+			BuyDiamonds("starter_pack");
+		}
+		finally
+		{
+			StoreStandIn.PayForTests = false;
+		}
+		var after = Member();
+		Assert.Equal((int)before["diamond"] + 100, (int)after["diamond"]);
+		Assert.Equal((int)before["coin"] + 5000, (int)after["coin"]);
+		Assert.Equal(before["inventory"].Count() + 2, after["inventory"].Count());
+		Assert.Equal((int)after["diamond"], (int)Main.GameManager.player.playerDiamond);
+		Assert.True(GameFixture.RunUntil(() => MonoInstance<StatusBar>.Instance.diamondLabel.text == ((int)after["diamond"]).ToCurrency(), 5f));
+	}
+}

@@ -1,0 +1,155 @@
+using System;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[Collection("Game")]
+public class InventoryTests
+{
+	readonly GameFixture fixture;
+
+	public InventoryTests(GameFixture fixture)
+	{
+		this.fixture = fixture;
+	}
+
+	// The member as the server holds it.
+	JToken Member()
+	{
+		return fixture.Server.Server.Answer("/api/10000/member.data", "memberID=" + Main.GameManager.player.memberID + "&authToken=" + Main.GameManager.authToken)["result"]["member"];
+	}
+
+	// The Inventory scene opened from Home; as it loads, the parts its scene file would hold: each list's thumb, the
+	// character display (deeper than the engine stand-in fills), each tab button's kind.
+	static RevolutionInventoryController Open(string userID)
+	{
+		GameFixture.SignIn(userID);
+		Action<Scene, LoadSceneMode> loaded = null;
+		loaded = (scene, mode) =>
+		{
+			SceneManager.sceneLoaded -= loaded;
+			var c = RevolutionInventoryController.Instance;
+			var thumb = Prefab<RevolutionEquipmentThumb>(c.equipmentTabController.reuseScrollView);
+			thumb.statLabel = Enumerable.Range(0, 7).Select(i => Child<UILabel>(thumb.gameObject, "Stat" + i)).ToArray();
+			thumb.statValue = Enumerable.Range(0, 7).Select(i => Child<UILabel>(thumb.gameObject, "Value" + i)).ToArray();
+			var fusionThumb = Prefab<FusionThumb>(c.fusionTabController.reuseScrollView);
+			fusionThumb.star = Enumerable.Range(0, 5).Select(i => Child<UI2DSprite>(fusionThumb.gameObject, "Star" + i).gameObject).ToList();
+			var fusion = c.fusionTabController.fusionManage;
+			var slot = (GameObject)Resources.Load("Prefabs/FusionSlot");
+			slot.GetComponent<FusionHeaderThumb>();
+			GameObject Slot() => NGUITools.AddChild(fusion.gameObject, slot);
+			(fusion.selectedItem, fusion.requireItem, fusion.material1, fusion.material2, fusion.material3) = (Slot(), Slot(), Slot(), Slot(), Slot());
+			c.equipmentTabController.reuseScrollView.uiGrid = c.equipmentTabController.gridd;
+			c.fusionTabController.reuseScrollView.uiGrid = c.fusionTabController.gridd;
+			var display = c.equipmentTabController.informationPanel.displayContainer;
+			display.character = Child<PlayerInfomationDisplayCharacter>(display.gameObject, "Character");
+			display.miniLoad = display.gameObject.AddComponent<MiniLoading>();
+			c.fusionTab.GetComponent<RevolutioHeaderButton>().buttonType = RevolutionInventoryController.HeaderButtonType.Fusion;
+			c.sellTab.GetComponent<RevolutioHeaderButton>().buttonType = RevolutionInventoryController.HeaderButtonType.Sell;
+			c.materialButton.GetComponent<RevolutionFooterButton>().buttonType = RevolutionInventoryController.FooterButtonType.Materials;
+		};
+		SceneManager.sceneLoaded += loaded;
+		Main.GameManager.ChangeScene(GameManager.Scene.Inventory);
+		Assert.True(GameFixture.RunUntil(() => RevolutionInventoryController.Instance != null, 10f));
+		GameFixture.RunUntil(() => false, 1f);
+		return RevolutionInventoryController.Instance;
+	}
+
+	// A list's thumb prefab (a prefab asset, which the engine stand-in fills as it does a scene's parts).
+	static T Prefab<T>(ReuseScrollView list) where T : Component
+	{
+		list.itemPrefab = (GameObject)Resources.Load("Prefabs/" + typeof(T).Name);
+		return list.itemPrefab.GetComponent<T>();
+	}
+
+	static T Child<T>(GameObject parent, string name) where T : Component
+	{
+		var go = new GameObject(name);
+		go.transform.SetParent(parent.transform, false);
+		return go.AddComponent<T>();
+	}
+
+	static void Click(GameObject go)
+	{
+		UICamera.Notify(go, "OnClick", null);
+	}
+
+	// The fusion tab's thumb of an item: an equipment by its master ID and level, or a material.
+	static FusionThumb Thumb(RevolutionInventoryController c, InventoryType type, int refID, int level = 1)
+	{
+		return c.fusionTabController.gridd.GetComponentsInChildren<FusionThumb>().First(t => t.item.inventoryType == type && t.item.refId == refID
+			&& (type != InventoryType.Equipment || ((EquipmentInventory)t.item).level == level));
+	}
+
+	static void DoubleTap(FusionThumb thumb)
+	{
+		thumb.GetComponent<FusionDragDropThumb>().OnGestureDoubleTap(thumb.gameObject);
+	}
+
+	[Fact]
+	public void TheChosenWeaponIsEquippedWhenLeaving()
+	{
+		var c = Open("merchant");
+		var other = c.equipmentTabController.gridd.GetComponentsInChildren<RevolutionEquipmentThumb>().First(t => t.equipment.id != Main.GameManager.player.weapon.id);
+		other.OnClick();
+		other.OnClick();
+		GameFixture.Tap(MonoInstance<StatusBar>.Instance.backButton.gameObject);
+		Assert.True(GameFixture.RunUntil(() => Main.GameManager.onScene == GameManager.Scene.Home, 10f));
+		Assert.Equal(other.equipment.id, (int)Member()["equipped"]["weapon"]["id"]);
+		Assert.Equal(other.equipment.id, Main.GameManager.player.weapon.id);
+	}
+
+	[Fact]
+	public void FusionSpendsTheMaterialsAndRaisesTheLevel()
+	{
+		var c = Open("merchant");
+		Click(c.fusionTab);
+		GameFixture.RunUntil(() => false, 1f);
+		var sword = Thumb(c, InventoryType.Equipment, 1);
+		var materials = new[] { Thumb(c, InventoryType.Garbage, 2), Thumb(c, InventoryType.Garbage, 1) };
+		int coin = (int)Member()["coin"];
+		DoubleTap(sword);
+		foreach (var m in materials) DoubleTap(m);
+		GameFixture.Tap(c.fusionTabController.fusionManage.upgradeButton);
+		GameFixture.RunUntil(() => false, 2f);
+		var member = Member();
+		Assert.Equal(coin - 100, (int)member["coin"]);
+		Assert.Equal(2, (int)member["inventory"].First(i => (int)i["id"] == ((ItemInventory)sword.data).id)["level"]);
+		Assert.DoesNotContain(member["inventory"], i => materials.Any(m => ((ItemInventory)m.data).id == (int)i["id"]));
+		Assert.Equal(2, Main.GameManager.player.inventories.GetEquipmentByID(((ItemInventory)sword.data).id).level);
+	}
+
+	[Fact]
+	public void SellingAMaterialGivesItsSalePrice()
+	{
+		var c = Open("merchant");
+		Click(c.materialButton);
+		Click(c.sellTab);
+		GameFixture.RunUntil(() => false, 1f);
+		c.sellController.StartSell();
+		var thumb = c.sellController.grid.GetComponentsInChildren<SellThumb>().First(t => t.item.refId == 2);
+		int coin = (int)Member()["coin"];
+		Click(thumb.gameObject);
+		c.sellController.OnSellBtnClciked(c.sellController.sellButton);
+		GameFixture.RunUntil(() => false, 0.5f);
+		GameFixture.Tap(UnityEngine.Object.FindObjectOfType<SellConfirmDialog>().confirmBtn);
+		GameFixture.RunUntil(() => false, 1f);
+		Assert.Equal(coin + 60, (int)Member()["coin"]);
+		Assert.DoesNotContain(Member()["inventory"], i => (int)i["id"] == thumb.item.id);
+		Assert.DoesNotContain(c.sellController.grid.GetComponentsInChildren<SellThumb>(), t => t.item.id == thumb.item.id);
+	}
+
+	[Fact]
+	public void TappingAMaterialShowsItsPopup()
+	{
+		var c = Open("merchant");
+		Click(c.fusionTab);
+		GameFixture.RunUntil(() => false, 1f);
+		var ore = Thumb(c, InventoryType.Garbage, 1);
+		ore.GetComponent<FusionDragDropThumb>().OnGestureSingleTapUp(ore.gameObject);
+		var popup = UnityEngine.Object.FindObjectOfType<AllItemPopUpThumb>();
+		Assert.Equal(new[] { "Iron Ore", "EXP", "10", "20" }, new[] { popup.headerLabel.text, popup.specialTitle.text, popup.specialValue.text, popup.priceValue.text });
+	}
+}

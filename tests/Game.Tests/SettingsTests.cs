@@ -1,0 +1,74 @@
+using UnityEngine;
+using Xunit;
+
+[Collection("Game")]
+public class SettingsTests
+{
+	private static GameObject OpenSettings(string button)
+	{
+		GameFixture.SignIn("veteran");
+		SettingManage settings = HomeSceneController.Instance.settingManage;
+		settings.SetSettingPanel(true);
+		Assert.True(settings.settingPanel.activeSelf);
+		return settings.settingContrainer.transform.Find(button).gameObject;
+	}
+
+	private static void Tap(GameObject button)
+	{
+		UICamera.Notify(button, "OnClick", null);
+		GameFixture.RunUntil(() => false, 0.5f);
+	}
+
+	[Fact]
+	public void MusicAndSoundTurnOffAndOnAgain()
+	{
+		GameObject music = OpenSettings("BGM");
+		GameObject sound = HomeSceneController.Instance.settingManage.settingContrainer.transform.Find("SFX").gameObject;
+		Tap(music);
+		Tap(sound);
+		Assert.False(Main.SoundManager.isBgmEnabled);
+		Assert.False(Main.SoundManager.isSfxEnabled);
+		Tap(music);
+		Tap(sound);
+		Assert.True(Main.SoundManager.isBgmEnabled);
+		Assert.True(Main.SoundManager.isSfxEnabled);
+	}
+
+	[Fact]
+	public void LanguageSwitchesAfterTheQuestionAndReloads()
+	{
+		Tap(OpenSettings("Language"));
+		SettingManage settings = HomeSceneController.Instance.settingManage;
+		Assert.True(settings.languageContrainer.activeSelf);
+		GameObject thai = settings.languageContrainer.transform.Find("LanguageButton").gameObject;
+		thai.GetComponent<SettingButton>();
+		Tap(thai);
+		GameFixture.Tap(GameFixture.LastDialog().yesButton);
+		try
+		{
+			Assert.True(GameFixture.RunUntil(() => Main.GameManager.onScene == GameManager.Scene.Loading, 5f));
+			Assert.Equal("Thai", Localization.language);
+		}
+		finally
+		{
+			Localization.language = "English";
+		}
+	}
+
+	[Fact]
+	public void LogoutLeavesForLoginAndForgetsTheUser()
+	{
+		Tap(OpenSettings("Logout"));
+		Assert.True(GameFixture.RunUntil(() => Main.GameManager.onScene == GameManager.Scene.Login, 5f));
+		Assert.Null(Main.GameManager.player);
+		Assert.Equal(string.Empty, Singleton<SaveManager>.Instance.userID);
+	}
+
+	[Fact]
+	public void BindingKeepsTheBoundAccount()
+	{
+		Tap(OpenSettings("Binding"));
+		Assert.Equal("Your account is bound.", GameFixture.LastDialog().messageLabel.text);
+		Assert.Equal("veteran", Singleton<SaveManager>.Instance.userID);
+	}
+}

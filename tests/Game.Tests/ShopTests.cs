@@ -1,0 +1,129 @@
+using System;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[Collection("Game")]
+public class ShopTests
+{
+	readonly GameFixture fixture;
+
+	public ShopTests(GameFixture fixture)
+	{
+		this.fixture = fixture;
+	}
+
+	JToken Member()
+	{
+		return fixture.Server.Server.Answer("/api/10000/member.data", "memberID=" + Main.GameManager.player.memberID + "&authToken=" + Main.GameManager.authToken)["result"]["member"];
+	}
+
+	// What a purchase changes: money, items, guardians.
+	string Wealth()
+	{
+		var m = Member();
+		return string.Join("|", new[] { "coin", "diamond", "inventory", "guardians" }.Select(k => m[k].ToString()));
+	}
+
+	// The Shop scene opened on a tab; as it loads, the tab buttons get the names the scene file gives them.
+	static ShopController Open(string userID, GameManager.Shop tab)
+	{
+		GameFixture.SignIn(userID);
+		Main.GameManager.onShop = tab;
+		Action<Scene, LoadSceneMode> loaded = null;
+		loaded = (scene, mode) =>
+		{
+			SceneManager.sceneLoaded -= loaded;
+			ShopController.Instance.TravelBtn.name = "TravelButton";
+			ShopController.Instance.SecretBtn.name = "SecretButton";
+			ShopController.Instance.GachaBtn.name = "GachaButton";
+		};
+		SceneManager.sceneLoaded += loaded;
+		Main.GameManager.ChangeScene(GameManager.Scene.Shop);
+		Assert.True(GameFixture.RunUntil(() => ShopController.Instance != null, 10f));
+		GameFixture.RunUntil(() => false, 1.5f);
+		return ShopController.Instance;
+	}
+
+	static TravelSecretThumb Thumb(ShopPanel panel, string name)
+	{
+		return panel.gridd.GetComponentsInChildren<TravelSecretThumb>().First(t => t.item.item.name == name);
+	}
+
+	static void Yes()
+	{
+		GameFixture.Tap(UnityEngine.Object.FindObjectsOfType<AlertDialog>().Last().yesButton);
+		GameFixture.RunUntil(() => false, 1.5f);
+	}
+
+	[Fact]
+	public void BuyingATravelItemPaysItsCoinAndGivesIt()
+	{
+		var c = Open("merchant", GameManager.Shop.Travel);
+		var ore = Thumb(c.travelShopPanel, "Iron Ore");
+		var before = Member();
+		GameFixture.Tap(ore.buyButton);
+		Yes();
+		var after = Member();
+		Assert.Equal((int)before["coin"] - 100, (int)after["coin"]);
+		Assert.Equal(before["inventory"].Count(i => (int)i["refID"] == 1 && (int)i["type"] == 0) + 1, after["inventory"].Count(i => (int)i["refID"] == 1 && (int)i["type"] == 0));
+		Assert.Equal((int)after["coin"], (int)Main.GameManager.player.playerCoin);
+		Assert.Contains(UnityEngine.Object.FindObjectsOfType<AlertDialog>(), d => d.titleLabel.text == Localization.Get("dialog_shop_buy_success_title"));
+	}
+
+	[Fact]
+	public void TooFewDiamondsAreRefusedBeforeTheServer()
+	{
+		var c = Open("pauper", GameManager.Shop.Travel);
+		var before = Wealth();
+		GameFixture.Tap(Thumb(c.travelShopPanel, "Iron Sword").buyButton);
+		Yes();
+		Assert.Contains(UnityEngine.Object.FindObjectsOfType<AlertDialog>(), d => d.titleLabel.text == Localization.Get("dialog_no_diamond"));
+		Assert.Equal(before, Wealth());
+	}
+
+	[Fact]
+	public void UnlockingTheSecretShopCostsDiamondsAndOpensIt()
+	{
+		var c = Open("merchant", GameManager.Shop.Travel);
+		int diamond = (int)Member()["diamond"];
+		c.UnlockingSecretShop();
+		Yes();
+		Assert.Equal(diamond - PGConstants.SECRET_SHOP_UNLOCK_DIAMOND_PRICE, (int)Member()["diamond"]);
+		Assert.Equal(ShopType.Secret, c.type);
+		Assert.Equal("Rock Golem Soul Stone", c.secretShopPanel.gridd.GetComponentInChildren<TravelSecretThumb>().nameLabel.text);
+	}
+
+	[Fact]
+	public void RefreshRenewsTheShopForDiamondsAndTheTimersCount()
+	{
+		var c = Open("merchant", GameManager.Shop.Travel);
+		int diamond = (int)Member()["diamond"];
+		GameFixture.Tap(c.refeshBtnTr);
+		Yes();
+		Assert.Equal(diamond - PGConstants.SHOP_REFRESH_DIAMOND_PRICE, (int)Member()["diamond"]);
+		Assert.All(c.travelItemList, item => Assert.False(item.purchased));
+		var left = TimeSpan.Parse(UnityEngine.Object.FindObjectOfType<ShopRefreshTimer>().GetComponent<UILabel>().text);
+		Assert.InRange((TimeManager.Now.Date.AddDays(1) - TimeManager.Now - left).TotalSeconds, -2, 2);
+		DateTime second = DateTime.Now.AddSeconds(1.2);
+		GameFixture.RunUntil(() => DateTime.Now > second, 600f); // ShopTimeManager ticks on the clock's seconds
+		Assert.Equal(Localization.Get("shop_free"), c.travelShopPanel.countdownLabel.text);
+	}
+
+	[Theory]
+	[InlineData(2, 200)]
+	[InlineData(0, MaxWalletMethodPurchase.Code.INVALID_VALUE)]
+	public void MaxWalletPurchaseTakesADiamondPerStep(int steps, int expectedCode)
+	{
+		GameFixture.SignIn("merchant");
+		var before = Member();
+		int code = 0;
+		MonoSingleton<MaxWalletAPI>.Instance.MaxWalletPurchase(new MaxWalletPurchaseRequest { value = steps }, (c, message, data) => code = c);
+		Assert.True(GameFixture.RunUntil(() => code != 0, 10f));
+		Assert.Equal(expectedCode, code);
+		Assert.Equal((int)before["diamond"] - (code == 200 ? steps * PGConstants.MAX_WALLET_STEP_DIAMOND_PRICE : 0), (int)Member()["diamond"]);
+		Assert.Equal((int)before["maxWallet"] + (code == 200 ? steps * PGConstants.MAX_WALLET_INCREASE_PER_STEP : 0), (int)Member()["maxWallet"]);
+	}
+}

@@ -1,0 +1,51 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[Collection("Game")]
+public class SkillTests
+{
+	private static SkillSceneController Open(string userID)
+	{
+		GameFixture.SignIn(userID);
+		Main.GameManager.ChangeScene(GameManager.Scene.Skill);
+		Assert.True(GameFixture.RunUntil(() => Main.GameManager.onScene == GameManager.Scene.Skill && SkillSceneController.Instance != null, 30f));
+		GameFixture.RunUntil(() => false, 1f);
+		return SkillSceneController.Instance;
+	}
+
+	// A skill of the tree chosen, upgraded for its level's price (member.skill.upgrade), dragged into the slot, submitted on the way back.
+	[Fact]
+	public void SkillUpgradeIsPaidAndTheSkillsAreSubmitted()
+	{
+		SkillSceneController scene = Open("veteran");
+		SkillButton heal = scene.skillContrainer.transform.Find("Heal").GetComponent<SkillButton>();
+		Skill skill = Main.GameManager.player.playerSkillModel.GetSkillFromRefID(2);
+		int level = skill.level, coin = Main.GameManager.player.playerCoin, price = skill.GetSkillLevel().priceForLearn;
+		heal.OnClickThumb();
+		scene.buttonObj.OnClick();
+		GameFixture.Tap(Object.FindObjectsOfType<AlertDialog>().Last(d => d.gameObject.activeInHierarchy).yesButton);
+		Assert.True(GameFixture.RunUntil(() => Main.GameManager.player.playerSkillModel.GetSkillFromRefID(2).level == level + 1, 30f));
+		Assert.Equal(coin - price, (int)Main.GameManager.player.playerCoin);
+		heal.OnGestureLongPress(heal.gameObject);
+		Input.SetMouse(Camera.main.WorldToScreenPoint(scene.skillDeskObj.transform.Find("SkillContent").position), true);
+		GameFixture.RunUntil(() => false, 0.5f);
+		Input.SetMouse(Input.mousePosition, false);
+		GameFixture.RunUntil(() => false, 0.5f);
+		Assert.Equal(2, Main.GameManager.player.playerSkillModel.playerSelectedSkill.skillID);
+		GameFixture.Tap(MonoInstance<StatusBar>.Instance.backButton.gameObject);
+		Assert.True(GameFixture.RunUntil(() => Main.GameManager.onScene != GameManager.Scene.Skill, 30f));
+		GameFixture.RunUntil(() => false, 2f);
+	}
+
+	// Heal (unlock level 2, after Slash level 1) can be learnt from the member's level 2 on: the upgrade button follows.
+	[Theory]
+	[InlineData("novice", false)]
+	[InlineData("keeper", true)]
+	public void ASkillOpensAtItsUnlockLevel(string userID, bool open)
+	{
+		SkillSceneController scene = Open(userID);
+		scene.skillContrainer.transform.Find("Heal").GetComponent<SkillButton>().OnClickThumb();
+		Assert.Equal(open, scene.upgradeButton.GetComponent<BoxCollider>().enabled);
+	}
+}
