@@ -113,6 +113,7 @@ public class BattleTests
 	[InlineData(RegionName.BossNest)]
 	[InlineData(RegionName.DiamondMine)]
 	[InlineData(RegionName.DailyDungeon)]
+	[InlineData(RegionName.BarbelTower)]
 	public void AWinSubmitsTheStageAndShowsTheRewards(RegionName region)
 	{
 		GameFixture.SignIn("hero");
@@ -151,7 +152,7 @@ public class BattleTests
 	{
 		GameFixture.SignIn("hero");
 		int diamond = (int)WorldTests.Member(fixture)["diamond"];
-		Assert.True(WorldTests.StartSpecialStage(RegionName.BarbelTower));
+		Assert.True(WorldTests.StartSpecialStage(RegionName.BarbelTower, 2)); // the tower's deadly stage
 		PlayUntilResult();
 		Assert.True(Battle.manageResult.losePanel.activeSelf);
 		Battle.manageResult.OnSubmitRevive();

@@ -15,15 +15,10 @@ public class GachaTests
 		this.fixture = fixture;
 	}
 
-	JToken Member()
-	{
-		return fixture.Server.Server.Answer("/api/10000/member.data", "memberID=" + Main.GameManager.player.memberID + "&authToken=" + Main.GameManager.authToken)["result"]["member"];
-	}
-
 	// What a purchase changes: money, items, guardians.
 	string Wealth()
 	{
-		var m = Member();
+		var m = fixture.ServerMember();
 		return string.Join("|", new[] { "coin", "diamond", "inventory", "guardians" }.Select(k => m[k].ToString()));
 	}
 
@@ -72,11 +67,11 @@ public class GachaTests
 	{
 		var p = Open("merchant");
 		Assert.Equal(new[] { "50,000", "10", "100", "30,000" }, new[] { p.magicCost10.text, p.petCost1.text, p.goldCost10.text, p.mysticCost10.text });
-		var before = Member();
+		var before = fixture.ServerMember();
 		GameFixture.Tap(p.silver1Btn);
 		GameFixture.RunUntil(() => p.footerPanel.activeSelf && p.buyAgainCost.text != "", 10f);
 		WaitASecond();
-		var after = Member();
+		var after = fixture.ServerMember();
 		Assert.Equal((int)before["coin"], (int)after["coin"]);
 		Assert.Equal(before["inventory"].Count() + 1, after["inventory"].Count());
 		Assert.Contains(after["freeGacha"], f => (int)f["type"] == (int)GachaType.Magic);
@@ -89,14 +84,14 @@ public class GachaTests
 	public void TheGuardianDrawBringsSoulStonesAndTheGuardian()
 	{
 		var p = Open("merchant");
-		var before = Member();
+		var before = fixture.ServerMember();
 		GameFixture.Tap(p.pet1Btn);
 		GameFixture.Tap(UnityEngine.Object.FindObjectsOfType<AlertDialog>().Last().yesButton);
 		Assert.True(GameFixture.RunUntil(() => p.isLevelUpDialog, 10f));
 		var dialog = GameObject.Find("UI Root").transform.Cast<Transform>().First(t => t.name.StartsWith("GuardianLevelUpDialog"));
 		GameFixture.Tap(MonoSingleton<GameObjectUtil>.Instance.FindChildGameObject(dialog.gameObject, "AccepBtn"));
 		Assert.True(GameFixture.RunUntil(() => !p.isLevelUpDialog && p.footerPanel.activeSelf, 10f));
-		var after = Member();
+		var after = fixture.ServerMember();
 		Assert.Equal((int)before["diamond"] - PGConstants.SOULSTONE_GACHA_PURCHASE_PRICE, (int)after["diamond"]);
 		var drawn = after["guardians"].Single(g => !before["guardians"].Any(b => (int)b["refID"] == (int)g["refID"]));
 		Assert.InRange((int)drawn["soul"], 10, 15);

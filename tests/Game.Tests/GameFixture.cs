@@ -23,6 +23,12 @@ public sealed class GameFixture : IDisposable
 		Program.Start();
 	}
 
+	// The signed-in member as the server stand-in holds it now (member.data's "member").
+	public Newtonsoft.Json.Linq.JToken ServerMember()
+	{
+		return Server.Server.Answer("/api/10000/member.data", "memberID=" + Main.GameManager.player.memberID + "&authToken=" + Main.GameManager.authToken)["result"]["member"];
+	}
+
 	// Runs frames until the condition holds; false when it doesn't within the game-time bound.
 	public static bool RunUntil(Func<bool> done, float maxSeconds = 60f)
 	{

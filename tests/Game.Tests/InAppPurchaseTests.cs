@@ -14,15 +14,10 @@ public class InAppPurchaseTests
 		this.fixture = fixture;
 	}
 
-	JToken Member()
-	{
-		return fixture.Server.Server.Answer("/api/10000/member.data", "memberID=" + Main.GameManager.player.memberID + "&authToken=" + Main.GameManager.authToken)["result"]["member"];
-	}
-
 	// What a purchase changes: money, energy, items.
 	string Wealth()
 	{
-		var m = Member();
+		var m = fixture.ServerMember();
 		return string.Join("|", new[] { "coin", "diamond", "energy", "inventory" }.Select(k => m[k].ToString()));
 	}
 
@@ -56,7 +51,7 @@ public class InAppPurchaseTests
 	public void APaidPackageGivesItsDiamondsAndRewards()
 	{
 		GameFixture.SignIn("merchant");
-		var before = Member();
+		var before = fixture.ServerMember();
 		StoreStandIn.PayForTests = true;
 		try
 		{
@@ -66,7 +61,7 @@ public class InAppPurchaseTests
 		{
 			StoreStandIn.PayForTests = false;
 		}
-		var after = Member();
+		var after = fixture.ServerMember();
 		Assert.Equal((int)before["diamond"] + 100, (int)after["diamond"]);
 		Assert.Equal((int)before["coin"] + 5000, (int)after["coin"]);
 		Assert.Equal(before["inventory"].Count() + 2, after["inventory"].Count());

@@ -16,11 +16,6 @@ public class InventoryTests
 	}
 
 	// The member as the server holds it.
-	JToken Member()
-	{
-		return fixture.Server.Server.Answer("/api/10000/member.data", "memberID=" + Main.GameManager.player.memberID + "&authToken=" + Main.GameManager.authToken)["result"]["member"];
-	}
-
 	// The Inventory scene opened from Home; as it loads, the parts its scene file would hold: each list's thumb, the
 	// character display (deeper than the engine stand-in fills), each tab button's kind.
 	static RevolutionInventoryController Open(string userID)
@@ -97,7 +92,7 @@ public class InventoryTests
 		other.OnClick();
 		GameFixture.Tap(MonoInstance<StatusBar>.Instance.backButton.gameObject);
 		Assert.True(GameFixture.RunUntil(() => Main.GameManager.onScene == GameManager.Scene.Home, 10f));
-		Assert.Equal(other.equipment.id, (int)Member()["equipped"]["weapon"]["id"]);
+		Assert.Equal(other.equipment.id, (int)fixture.ServerMember()["equipped"]["weapon"]["id"]);
 		Assert.Equal(other.equipment.id, Main.GameManager.player.weapon.id);
 	}
 
@@ -109,12 +104,12 @@ public class InventoryTests
 		GameFixture.RunUntil(() => false, 1f);
 		var sword = Thumb(c, InventoryType.Equipment, 1);
 		var materials = new[] { Thumb(c, InventoryType.Garbage, 2), Thumb(c, InventoryType.Garbage, 1) };
-		int coin = (int)Member()["coin"];
+		int coin = (int)fixture.ServerMember()["coin"];
 		DoubleTap(sword);
 		foreach (var m in materials) DoubleTap(m);
 		GameFixture.Tap(c.fusionTabController.fusionManage.upgradeButton);
 		GameFixture.RunUntil(() => false, 2f);
-		var member = Member();
+		var member = fixture.ServerMember();
 		Assert.Equal(coin - 100, (int)member["coin"]);
 		Assert.Equal(2, (int)member["inventory"].First(i => (int)i["id"] == ((ItemInventory)sword.data).id)["level"]);
 		Assert.DoesNotContain(member["inventory"], i => materials.Any(m => ((ItemInventory)m.data).id == (int)i["id"]));
@@ -130,14 +125,14 @@ public class InventoryTests
 		GameFixture.RunUntil(() => false, 1f);
 		c.sellController.StartSell();
 		var thumb = c.sellController.grid.GetComponentsInChildren<SellThumb>().First(t => t.item.refId == 2);
-		int coin = (int)Member()["coin"];
+		int coin = (int)fixture.ServerMember()["coin"];
 		Click(thumb.gameObject);
 		c.sellController.OnSellBtnClciked(c.sellController.sellButton);
 		GameFixture.RunUntil(() => false, 0.5f);
 		GameFixture.Tap(UnityEngine.Object.FindObjectOfType<SellConfirmDialog>().confirmBtn);
 		GameFixture.RunUntil(() => false, 1f);
-		Assert.Equal(coin + 60, (int)Member()["coin"]);
-		Assert.DoesNotContain(Member()["inventory"], i => (int)i["id"] == thumb.item.id);
+		Assert.Equal(coin + 60, (int)fixture.ServerMember()["coin"]);
+		Assert.DoesNotContain(fixture.ServerMember()["inventory"], i => (int)i["id"] == thumb.item.id);
 		Assert.DoesNotContain(c.sellController.grid.GetComponentsInChildren<SellThumb>(), t => t.item.id == thumb.item.id);
 	}
 

@@ -15,15 +15,10 @@ public class ShopTests
 		this.fixture = fixture;
 	}
 
-	JToken Member()
-	{
-		return fixture.Server.Server.Answer("/api/10000/member.data", "memberID=" + Main.GameManager.player.memberID + "&authToken=" + Main.GameManager.authToken)["result"]["member"];
-	}
-
 	// What a purchase changes: money, items, guardians.
 	string Wealth()
 	{
-		var m = Member();
+		var m = fixture.ServerMember();
 		return string.Join("|", new[] { "coin", "diamond", "inventory", "guardians" }.Select(k => m[k].ToString()));
 	}
 
@@ -63,10 +58,10 @@ public class ShopTests
 	{
 		var c = Open("merchant", GameManager.Shop.Travel);
 		var ore = Thumb(c.travelShopPanel, "Iron Ore");
-		var before = Member();
+		var before = fixture.ServerMember();
 		GameFixture.Tap(ore.buyButton);
 		Yes();
-		var after = Member();
+		var after = fixture.ServerMember();
 		Assert.Equal((int)before["coin"] - 100, (int)after["coin"]);
 		Assert.Equal(before["inventory"].Count(i => (int)i["refID"] == 1 && (int)i["type"] == 0) + 1, after["inventory"].Count(i => (int)i["refID"] == 1 && (int)i["type"] == 0));
 		Assert.Equal((int)after["coin"], (int)Main.GameManager.player.playerCoin);
@@ -88,10 +83,10 @@ public class ShopTests
 	public void UnlockingTheSecretShopCostsDiamondsAndOpensIt()
 	{
 		var c = Open("merchant", GameManager.Shop.Travel);
-		int diamond = (int)Member()["diamond"];
+		int diamond = (int)fixture.ServerMember()["diamond"];
 		c.UnlockingSecretShop();
 		Yes();
-		Assert.Equal(diamond - PGConstants.SECRET_SHOP_UNLOCK_DIAMOND_PRICE, (int)Member()["diamond"]);
+		Assert.Equal(diamond - PGConstants.SECRET_SHOP_UNLOCK_DIAMOND_PRICE, (int)fixture.ServerMember()["diamond"]);
 		Assert.Equal(ShopType.Secret, c.type);
 		Assert.Equal("Rock Golem Soul Stone", c.secretShopPanel.gridd.GetComponentInChildren<TravelSecretThumb>().nameLabel.text);
 	}
@@ -100,10 +95,10 @@ public class ShopTests
 	public void RefreshRenewsTheShopForDiamondsAndTheTimersCount()
 	{
 		var c = Open("merchant", GameManager.Shop.Travel);
-		int diamond = (int)Member()["diamond"];
+		int diamond = (int)fixture.ServerMember()["diamond"];
 		GameFixture.Tap(c.refeshBtnTr);
 		Yes();
-		Assert.Equal(diamond - PGConstants.SHOP_REFRESH_DIAMOND_PRICE, (int)Member()["diamond"]);
+		Assert.Equal(diamond - PGConstants.SHOP_REFRESH_DIAMOND_PRICE, (int)fixture.ServerMember()["diamond"]);
 		Assert.All(c.travelItemList, item => Assert.False(item.purchased));
 		var left = TimeSpan.Parse(UnityEngine.Object.FindObjectOfType<ShopRefreshTimer>().GetComponent<UILabel>().text);
 		Assert.InRange((TimeManager.Now.Date.AddDays(1) - TimeManager.Now - left).TotalSeconds, -2, 2);
@@ -118,12 +113,12 @@ public class ShopTests
 	public void MaxWalletPurchaseTakesADiamondPerStep(int steps, int expectedCode)
 	{
 		GameFixture.SignIn("merchant");
-		var before = Member();
+		var before = fixture.ServerMember();
 		int code = 0;
 		MonoSingleton<MaxWalletAPI>.Instance.MaxWalletPurchase(new MaxWalletPurchaseRequest { value = steps }, (c, message, data) => code = c);
 		Assert.True(GameFixture.RunUntil(() => code != 0, 10f));
 		Assert.Equal(expectedCode, code);
-		Assert.Equal((int)before["diamond"] - (code == 200 ? steps * PGConstants.MAX_WALLET_STEP_DIAMOND_PRICE : 0), (int)Member()["diamond"]);
-		Assert.Equal((int)before["maxWallet"] + (code == 200 ? steps * PGConstants.MAX_WALLET_INCREASE_PER_STEP : 0), (int)Member()["maxWallet"]);
+		Assert.Equal((int)before["diamond"] - (code == 200 ? steps * PGConstants.MAX_WALLET_STEP_DIAMOND_PRICE : 0), (int)fixture.ServerMember()["diamond"]);
+		Assert.Equal((int)before["maxWallet"] + (code == 200 ? steps * PGConstants.MAX_WALLET_INCREASE_PER_STEP : 0), (int)fixture.ServerMember()["maxWallet"]);
 	}
 }

@@ -56,8 +56,8 @@ public class WorldTests
 		return GameFixture.RunUntil(() => GamePlayController.Instance != null && GamePlayController.Instance.manageResult != null && !GamePlayController.Instance.isGameLoading, 10f);
 	}
 
-	// A special stage from Home's boss or special panel, the first one the member can still play; true when the battle opened.
-	public static bool StartSpecialStage(RegionName region)
+	// A special stage from Home's boss or special panel, the first one the member can still play (of that stageSpecialID when given); true when the battle opened.
+	public static bool StartSpecialStage(RegionName region, int stageSpecialID = 0)
 	{
 		HotTopicManager topics = HotTopicManager.Instance;
 		topics.ChangePanel(region == RegionName.BossNest ? Topics.Boss : Topics.Special);
@@ -69,7 +69,7 @@ public class WorldTests
 		Transform grid = region == RegionName.BossNest ? topics.bossManage.bossGrid.transform : topics.specialManage.specialGrid.transform;
 		Assert.True(GameFixture.RunUntil(() => grid.childCount > 0, 10f));
 		BossAndSpecialLevelButton stage = grid.Cast<Transform>().Select(t => t.GetComponent<BossAndSpecialLevelButton>())
-			.First(b => b.isDailyStage ? !b.stageDailyHolding.isPlayed : b.stageHolding.remainRound > 0 && !b.isCleared);
+			.First(b => b.isDailyStage ? !b.stageDailyHolding.isPlayed : b.stageHolding.remainRound > 0 && !b.isCleared && (stageSpecialID == 0 || b.stageHolding.stageSpecialID == stageSpecialID));
 		stage.ChooseStageLevel();
 		return GameFixture.RunUntil(() => GamePlayController.Instance != null && GamePlayController.Instance.manageResult != null && !GamePlayController.Instance.isGameLoading, 10f);
 	}
