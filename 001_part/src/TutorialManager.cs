@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using TutorialEventLists;
 
@@ -195,8 +196,11 @@ public class TutorialManager : MonoBehaviour {
 		ClearNpcAndPointer();
 		ClearDelegate();
 		if (scene == GameManager.Scene.Game && tutorials != null && tutorials.Count > 0 && tutorials.Peek().sequenceType == TutorialSequenceType.GamePlay) {
-			// The first battle is fought on the forest's first stage.
-			Main.GameManager.gameScence.SetGameSence(Main.StageManager.modelContainer.GetRegion(RegionName.Forest).stageGeneralList[0], new List<Reward>());
+			// The first battle is fought through the forest: its first stage's monsters, then its last stage's.
+			List<StageGeneral> forest = Main.StageManager.modelContainer.GetRegion(RegionName.Forest).stageGeneralList;
+			StageGeneral stage = (StageGeneral)forest[0].Clone();
+			stage.enemyList = forest[0].enemyList.Concat(forest[forest.Count - 1].enemyList).ToList();
+			Main.GameManager.gameScence.SetGameSence(stage, new List<Reward>());
 		}
 		Main.GameManager.ChangeScene(scene);
 	}

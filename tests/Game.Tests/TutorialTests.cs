@@ -15,7 +15,7 @@ public class TutorialTests
 			ComicLWF comic = Object.FindObjectsOfType<ComicLWF>().FirstOrDefault();
 			if (npc != null && UIEventListener.Get(npc.nextBtn).onClick != null) GameFixture.Tap(npc.nextBtn);
 			else if (DragsTheTutorialGems()) { }
-			else if (pointer != null && (Main.GameManager.onScene != GameManager.Scene.Game || GamePlayController.Instance.ReadyToGuardiansSkill())) GameFixture.Tap(pointer.hand);
+			else if (pointer != null && (Main.GameManager.onScene != GameManager.Scene.Game || GamePlayController.Instance.ReadyToGuardiansSkill() || GamePlayController.Instance.onGemble)) GameFixture.Tap(pointer.hand);
 			else if (comic != null && comic.label.text != "") GameFixture.Tap(comic.label.gameObject);
 			return done();
 		}, maxSeconds);
@@ -36,14 +36,17 @@ public class TutorialTests
 	}
 
 	[Fact]
-	public void ANewMemberFightsTheFirstBattleWithTheFathersPartyUpToHisSkill()
+	public void ANewMemberFightsTheFirstBattleWithTheFathersPartyUpToTheBonusMonstersGamble()
 	{
 		GameFixture.SignOut();
 		Assert.Equal(GameManager.Scene.Game, GameFixture.LogIn("newbie-tutor"));
 		GamePlayController battle = GamePlayController.Instance;
 		Assert.True(battle.isTutorial);
 		Assert.Equal(new[] { 47, 45, 48 }, battle.playerAttribute.guardianListOnGamePlay.Select(g => (int)g.refID));
-		Assert.True(FollowTutorial(() => Main.TutorialManager.GetCurrentTutorialSequenceKey() == "GamePlay_9" && battle.enemyCharacterObj.enemyObj.GetHp() <= 0, 60f));
+		// Past his skill and the guardians' calls, the scripted move matches the bonus monster's cells: the gamble opens and spins.
+		Assert.True(FollowTutorial(() => Main.TutorialManager.GetCurrentTutorialSequenceKey() == "GamePlay_28", 60f));
+		Assert.True(battle.onGemble);
+		Assert.Equal(battle.manageEnemy.MAX_ENEMY, battle.manageEnemy.wave);
 	}
 
 	[Fact]
