@@ -117,14 +117,14 @@ public class BattleTests
 	public void AWinSubmitsTheStageAndShowsTheRewards(RegionName region)
 	{
 		GameFixture.SignIn("hero");
-		int exp = (int)WorldTests.Member(fixture)["exp"];
+		int exp = (int)fixture.ServerMember()["exp"];
 		Assert.True(region == RegionName.Forest ? WorldTests.StartForestStage(1) : WorldTests.StartSpecialStage(region));
 		PlayUntilResult();
 		Assert.True(Battle.manageResult.winPanel.activeSelf);
-		Assert.True(GameFixture.RunUntil(() => (int)WorldTests.Member(fixture)["exp"] > exp, 10f));
+		Assert.True(GameFixture.RunUntil(() => (int)fixture.ServerMember()["exp"] > exp, 10f));
 		if (region == RegionName.Forest)
 		{
-			Assert.Contains(WorldTests.Member(fixture)["stageGenerals"], s => (int)s["stageGeneralID"] == 1 && (int)s["star"] >= 1);
+			Assert.Contains(fixture.ServerMember()["stageGenerals"], s => (int)s["stageGeneralID"] == 1 && (int)s["star"] >= 1);
 		}
 	}
 
@@ -140,7 +140,7 @@ public class BattleTests
 		GameObject panel = dialog().gameObject;
 		GameObject levelBox = GameObjectUtil.Instance.FindChildGameObject(panel, "LevelLabelBg");
 		Assert.Equal("LV.2", GameObjectUtil.Instance.FindChildGameObject(levelBox, "LevelLabel").GetComponent<UILabel>().text);
-		Assert.Equal(2, (int)WorldTests.Member(fixture)["level"]);
+		Assert.Equal(2, (int)fixture.ServerMember()["level"]);
 		GameObjectUtil.Instance.FindChildGameObject(panel, "AcceptButton").SendMessage("OnClick");
 		Assert.True(GameFixture.RunUntil(() => dialog() == null, 5f));
 		Battle.manageResult.AcceptBackToWorldMap();
@@ -151,13 +151,13 @@ public class BattleTests
 	public void ALossOffersRevivesForDiamondsOrAnAdThenGivingUpLeaves()
 	{
 		GameFixture.SignIn("hero");
-		int diamond = (int)WorldTests.Member(fixture)["diamond"];
+		int diamond = (int)fixture.ServerMember()["diamond"];
 		Assert.True(WorldTests.StartSpecialStage(RegionName.BarbelTower, 2)); // the tower's deadly stage
 		PlayUntilResult();
 		Assert.True(Battle.manageResult.losePanel.activeSelf);
 		Battle.manageResult.OnSubmitRevive();
 		Assert.True(GameFixture.RunUntil(() => !Battle.manageResult.resultPanel.activeSelf, 10f));
-		Assert.Equal(diamond - 5, (int)WorldTests.Member(fixture)["diamond"]);
+		Assert.Equal(diamond - 5, (int)fixture.ServerMember()["diamond"]);
 		Assert.Equal((int)Battle.playerAttribute.maxHp, (int)Battle.playerAttribute.hp);
 		// Beaten again: an ad revives once for free.
 		PlayUntilResult();
@@ -166,7 +166,7 @@ public class BattleTests
 		ads.GetComponent<ReviveButton>();
 		ads.SendMessage("OnClick");
 		Assert.True(GameFixture.RunUntil(() => !Battle.manageResult.resultPanel.activeSelf, 10f));
-		Assert.Equal(diamond - 5, (int)WorldTests.Member(fixture)["diamond"]);
+		Assert.Equal(diamond - 5, (int)fixture.ServerMember()["diamond"]);
 		PlayUntilResult();
 		Assert.False(ads.activeSelf);
 		Battle.manageResult.AcceptLost();
@@ -259,7 +259,7 @@ public class BattleTests
 	// What a treasure can add to: items, guardians' souls, diamonds, coin and energy.
 	private string Wealth()
 	{
-		var member = WorldTests.Member(fixture);
+		var member = fixture.ServerMember();
 		return member["inventory"].Count() + "/" + member["guardians"].Sum(g => (int)g["soul"]) + "/" + member["diamond"] + "/" + member["coin"] + "/" + member["energy"];
 	}
 

@@ -16,12 +16,6 @@ public class GachaTests
 	}
 
 	// What a purchase changes: money, items, guardians.
-	string Wealth()
-	{
-		var m = fixture.ServerMember();
-		return string.Join("|", new[] { "coin", "diamond", "inventory", "guardians" }.Select(k => m[k].ToString()));
-	}
-
 	// The Shop scene on its gacha tab. As it loads, what the scene file holds: the tab buttons' names, each draw button's
 	// kind and count, and the item thumb prefab with its parts (a sprite, its borders, stars and caption; no GachaThumb).
 	static GachaPanel Open(string userID)
@@ -104,10 +98,10 @@ public class GachaTests
 	public void TooLittleMoneyIsRefusedBeforeTheServer(string button, string dialogTitle)
 	{
 		var p = Open("pauper");
-		var before = Wealth();
+		var before = fixture.ServerWealth("coin", "diamond", "inventory", "guardians");
 		GameFixture.Tap((GameObject)typeof(GachaPanel).GetField(button).GetValue(p));
 		GameFixture.RunUntil(() => false, 1f);
 		Assert.Contains(UnityEngine.Object.FindObjectsOfType<AlertDialog>(), d => d.titleLabel.text == Localization.Get(dialogTitle));
-		Assert.Equal(before, Wealth());
+		Assert.Equal(before, fixture.ServerWealth("coin", "diamond", "inventory", "guardians"));
 	}
 }

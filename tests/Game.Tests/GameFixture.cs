@@ -29,6 +29,13 @@ public sealed class GameFixture : IDisposable
 		return Server.Server.Answer("/api/10000/member.data", "memberID=" + Main.GameManager.player.memberID + "&authToken=" + Main.GameManager.authToken)["result"]["member"];
 	}
 
+	// Those fields of the server's member, to see whether something changed them.
+	public string ServerWealth(params string[] keys)
+	{
+		Newtonsoft.Json.Linq.JToken member = ServerMember();
+		return string.Join("|", Array.ConvertAll(keys, key => member[key].ToString()));
+	}
+
 	// Runs frames until the condition holds; false when it doesn't within the game-time bound.
 	public static bool RunUntil(Func<bool> done, float maxSeconds = 60f)
 	{

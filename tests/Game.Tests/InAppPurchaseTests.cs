@@ -15,12 +15,6 @@ public class InAppPurchaseTests
 	}
 
 	// What a purchase changes: money, energy, items.
-	string Wealth()
-	{
-		var m = fixture.ServerMember();
-		return string.Join("|", new[] { "coin", "diamond", "energy", "inventory" }.Select(k => m[k].ToString()));
-	}
-
 	// Home's status bar lists the diamond packages of iap.data; a tap on one's buy button, then Yes.
 	static InAppPurchaseThumb BuyDiamonds(string storeID)
 	{
@@ -38,12 +32,12 @@ public class InAppPurchaseTests
 	public void AnUnpaidStorePurchaseShowsTheFailureAndGivesNothing()
 	{
 		GameFixture.SignIn("merchant");
-		var before = Wealth();
+		var before = fixture.ServerWealth("coin", "diamond", "energy", "inventory");
 		BuyDiamonds("diamond_small");
 		var failure = Object.FindObjectsOfType<AlertDialog>().Last();
 		Assert.Equal(Localization.Get("in_app_purchase_failed_title"), failure.titleLabel.text);
 		Assert.Equal(PurchaseFailureReason.PaymentDeclined.ToString(), failure.messageLabel.text);
-		Assert.Equal(before, Wealth());
+		Assert.Equal(before, fixture.ServerWealth("coin", "diamond", "energy", "inventory"));
 		GameFixture.Tap(failure.confirmButton);
 	}
 

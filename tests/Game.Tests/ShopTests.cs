@@ -16,12 +16,6 @@ public class ShopTests
 	}
 
 	// What a purchase changes: money, items, guardians.
-	string Wealth()
-	{
-		var m = fixture.ServerMember();
-		return string.Join("|", new[] { "coin", "diamond", "inventory", "guardians" }.Select(k => m[k].ToString()));
-	}
-
 	// The Shop scene opened on a tab; as it loads, the tab buttons get the names the scene file gives them.
 	static ShopController Open(string userID, GameManager.Shop tab)
 	{
@@ -72,11 +66,11 @@ public class ShopTests
 	public void TooFewDiamondsAreRefusedBeforeTheServer()
 	{
 		var c = Open("pauper", GameManager.Shop.Travel);
-		var before = Wealth();
+		var before = fixture.ServerWealth("coin", "diamond", "inventory", "guardians");
 		GameFixture.Tap(Thumb(c.travelShopPanel, "Iron Sword").buyButton);
 		Yes();
 		Assert.Contains(UnityEngine.Object.FindObjectsOfType<AlertDialog>(), d => d.titleLabel.text == Localization.Get("dialog_no_diamond"));
-		Assert.Equal(before, Wealth());
+		Assert.Equal(before, fixture.ServerWealth("coin", "diamond", "inventory", "guardians"));
 	}
 
 	[Fact]

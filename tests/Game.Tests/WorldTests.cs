@@ -15,12 +15,6 @@ public class WorldTests
 	}
 
 	// The signed-in member as the server holds it now.
-	public static JObject Member(GameFixture fixture)
-	{
-		string form = "memberID=" + Main.GameManager.player.memberID + "&authToken=" + Main.GameManager.authToken;
-		return (JObject)fixture.Server.Server.Answer("/api/10000/member.data", form)["result"]["member"];
-	}
-
 	// The world map with a region opened as its map button does, past the region's comic.
 	public static LevelManage OpenRegion(string mapButton)
 	{
@@ -92,21 +86,21 @@ public class WorldTests
 	public void ReadyToPlayStartsTheStageWithTheChosenFriendForItsEnergy()
 	{
 		GameFixture.SignIn("hero");
-		int energy = (int)Member(fixture)["energy"];
+		int energy = (int)fixture.ServerMember()["energy"];
 		Assert.True(StartForestStage(1, true));
 		Assert.Equal(1, (int)((StageGeneral)Main.GameManager.gameScence.stageChoose).id);
 		Assert.NotNull(GamePlayController.Instance.playerAttribute.friend);
-		Assert.Equal(energy - 3, (int)Member(fixture)["energy"]);
+		Assert.Equal(energy - 3, (int)fixture.ServerMember()["energy"]);
 	}
 
 	[Fact]
 	public void TooLittleEnergyIsRefusedBeforeTheServerIsAsked()
 	{
 		GameFixture.SignIn("tired");
-		int energy = (int)Member(fixture)["energy"];
+		int energy = (int)fixture.ServerMember()["energy"];
 		Assert.False(StartForestStage(1));
 		Assert.Equal(GameManager.Scene.Friends, Main.GameManager.onScene);
-		Assert.True((int)Member(fixture)["energy"] >= energy);
+		Assert.True((int)fixture.ServerMember()["energy"] >= energy);
 		GameFixture.Tap(StatusBar.Instance.homeButton.gameObject);
 		Assert.True(GameFixture.RunUntil(() => Main.GameManager.onScene == GameManager.Scene.Home, 5f));
 	}
@@ -115,7 +109,7 @@ public class WorldTests
 	public void ABossWithNoRoundsLeftIsRefreshedForDiamonds()
 	{
 		GameFixture.SignIn("refresher");
-		int diamond = (int)Member(fixture)["diamond"];
+		int diamond = (int)fixture.ServerMember()["diamond"];
 		Assert.True(StartSpecialStage(RegionName.BossNest));
 		GameFixture.SignIn("refresher");
 		Assert.True(StartSpecialStage(RegionName.BossNest));
@@ -129,7 +123,7 @@ public class WorldTests
 		Assert.True(refresh.gameObject.activeSelf);
 		refresh.ConfirmRefresh();
 		Assert.True(GameFixture.RunUntil(() => boss.stageHolding.remainRound == 2, 10f));
-		Assert.Equal(diamond - 10, (int)Member(fixture)["diamond"]);
+		Assert.Equal(diamond - 10, (int)fixture.ServerMember()["diamond"]);
 		Assert.False(refresh.gameObject.activeSelf);
 	}
 
@@ -141,9 +135,9 @@ public class WorldTests
 	public void SpecialStagesStartFromHomeForTheirEnergy(RegionName region, int stageEnergy)
 	{
 		GameFixture.SignIn("challenger");
-		int energy = (int)Member(fixture)["energy"];
+		int energy = (int)fixture.ServerMember()["energy"];
 		Assert.True(StartSpecialStage(region));
 		Assert.Equal(region, Main.GameManager.gameScence.stageChoose.regionName);
-		Assert.Equal(energy - stageEnergy, (int)Member(fixture)["energy"]);
+		Assert.Equal(energy - stageEnergy, (int)fixture.ServerMember()["energy"]);
 	}
 }
