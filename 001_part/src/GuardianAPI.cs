@@ -38,7 +38,7 @@ public class GuardianAPI : MonoSingleton<GuardianAPI>, IAPI_DataCallback
 	}
 	public void Submit(GuardianSubmitRequest request, GuardianMethodSubmit.SubmitCallback callback = null)
 	{
-		var method = new GuardianMethodSubmit();
+		var method = Main.GameManager.player.isTutorialComplete ? new GuardianMethodSubmit() : new GuardianMethodSubmitTutorial();
 		method.monoBehaviour = this;
 		if (callback.IsNull())
 			callback = delegate(int code, string message)
@@ -49,7 +49,7 @@ public class GuardianAPI : MonoSingleton<GuardianAPI>, IAPI_DataCallback
 	}
 	public void SlotUnlock(GuardianSlotUnlockRequest request, GuardianMethodSlotUnlock.SlotUnlockCallback callback)
 	{
-		var method = new GuardianMethodSlotUnlock();
+		var method = Main.GameManager.player.isTutorialComplete ? new GuardianMethodSlotUnlock() : new GuardianMethodSlotUnlockTutorial();
 		method.monoBehaviour = this;
 		method.SlotUnlock(request, callback);
 	}

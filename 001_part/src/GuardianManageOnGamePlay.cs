@@ -461,6 +461,10 @@ public class GuardianManageOnGamePlay
 	public void AttackEnd()
 	{
 		_isAttacking = false;
+		if (MonoInstance<GamePlayController>.Instance.isTutorial && Main.TutorialManager.GetCurrentTutorialSequenceKey() == "GamePlay_33")
+		{
+			Main.TutorialManager.NextSequence();
+		}
 	}
 
 	public void GuardianRun()

@@ -38,12 +38,12 @@ public class InventoryAPI : MonoSingleton<InventoryAPI>, IAPI_DataCallback
 
     public void Equip(InventoryEquipRequest request, InventoryMethodEquip.EquipCallback callback)
     {
-        new InventoryMethodEquip { monoBehaviour = this }.Equip(request, callback);
+        (Main.GameManager.player.isTutorialComplete ? new InventoryMethodEquip { monoBehaviour = this } : new InventoryMethodEquipTutorial { monoBehaviour = this }).Equip(request, callback);
     }
 
     public void Fusion(InventoryFusionRequest request, InventoryMethodFusion.FusionCallback callback)
     {
-        new InventoryMethodFusion { monoBehaviour = this }.Fusion(request, callback);
+        (Main.GameManager.player.isTutorialComplete ? new InventoryMethodFusion { monoBehaviour = this } : new InventoryMethodFusionTutorial { monoBehaviour = this }).Fusion(request, callback);
     }
 
     public void Sell(InventorySellRequest request, InventoryMethodSell.SellCallback callback)

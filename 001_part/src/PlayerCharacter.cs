@@ -197,14 +197,15 @@ public class PlayerCharacter : Character {
 	private void EndSkillCallBack(Movie movie, LWF.Button button) {
 		GamePlayController.Instance.manageUI.SetSkillPanel(false);
 		sortingOrder = IDLE_SORT_LAYER;
+		onSKill = false;
+		onGuardiansBuff = false;
 		if (onGenerateGuardiansBuff) {
+			// The buff won at the gamble is the hero's; the next one (if any) plays its own animation.
 			onGenerateGuardiansBuff = false;
 			attribute.AddBuffList(buffGuardians);
 			playerSkill.BuffFromGuardians();
 			return;
 		}
-		onSKill = false;
-		onGuardiansBuff = false;
 		SetIdle();
 		GamePlayController.Instance.enemyCharacterObj.CheckDeathWithOutFlow();
 	}

@@ -13,7 +13,7 @@ namespace TutorialEventLists
 			{ TutorialSequenceType.OpenGacha, "Shop|Shop_0:N Shop_1 Shop_2 Shop_2.5 Shop_3 Shop_3.5 Shop_4:N Shop_5 Shop_6 Shop_6.5 Shop_7 Shop_8 Shop_8.5 OpenGacha_Save:S Shop_9:N Shop_10" },
 			{ TutorialSequenceType.GuardianSubmit, "Guardians|Guardian_0:N Guardian_1 Guardian_2:N Guardian_3:N Guardian_4 Guardian_5:N Guardian_6 Guardian_7 GuardianSubmit_Save:S@Home" },
 			{ TutorialSequenceType.EquipNewbieSword, "Inventory|Inventory_0:N Inventory_1 Inventory_2 Inventory_3 EquipNewbieSword_Save:S" },
-			{ TutorialSequenceType.Fusion, "Inventory|Inventory_4:N Inventory_5:N Inventory_6 Inventory_7 Inventory_8:N Inventory_9 Inventory_10 Inventory_11:N Inventory_12 Inventory_13 Inventory_14:N Inventory_15 Inventory_16 Inventory_17 Fusion_Save:S" },
+			{ TutorialSequenceType.Fusion, "Inventory|Inventory_4:N Inventory_5:N Inventory_6 Inventory_7:N Inventory_8:N Inventory_9 Inventory_10 Inventory_11:N Inventory_12 Inventory_13 Inventory_14:N Inventory_15 Inventory_16 Inventory_17 Fusion_Save:S" },
 			{ TutorialSequenceType.Sell, "Inventory|Inventory_18:N Inventory_18.1 Inventory_19 Inventory_20 Inventory_20.1 Inventory_21 Inventory_22 Inventory_23 Inventory_24 Inventory_25 Inventory_26 Sell_Save:S Inventory_27:N Inventory_28 Inventory_29" },
 			{ TutorialSequenceType.SkillUpgrade, "Skill|Skill_0:N Skill_1 Skill_2 Skill_3 SkillUpgrade_Save:S" },
 			{ TutorialSequenceType.SkillSubmit, "Skill|Skill_4:N Skill_5 SkillSubmit_Save:S Skill_6 Skill_7:N Skill_8" },

@@ -20,6 +20,6 @@ public class ShopAPI : MonoSingleton<ShopAPI>
 
     public void GachaPurchase (GachaPurchaseRequire purchaseRequire, GachaMethodPurchase.DataCallback callback)
     {
-        new GachaMethodPurchase { monoBehaviour = this }.GetPurchaseData (purchaseRequire, callback);
+        (Main.GameManager.player.isTutorialComplete ? new GachaMethodPurchase { monoBehaviour = this } : new GachaMethodPurchaseTutorial { monoBehaviour = this }).GetPurchaseData (purchaseRequire, callback);
     }
 }

@@ -48,14 +48,14 @@ public class SkillAPI : MonoSingleton<SkillAPI>,
     public void Upgrade(SkillUpgradeRequest request, 
         SkillMethodUpgrade.UpgradeCallback callback)
     {
-        new SkillMethodUpgrade{monoBehaviour = this}.Upgrade(
+        (Main.GameManager.player.isTutorialComplete ? new SkillMethodUpgrade{monoBehaviour = this} : new SkillMethodUpgradeTutorial{monoBehaviour = this}).Upgrade(
             request, callback);
     }
 
     public void Submit(SkillSubmitRequest request, 
         SkillMethodSubmit.SubmitCallback callback)
     {
-        new SkillMethodSubmit{monoBehaviour = this}.Submit(
+        (Main.GameManager.player.isTutorialComplete ? new SkillMethodSubmit{monoBehaviour = this} : new SkillMethodSubmitTutorial{monoBehaviour = this}).Submit(
             request, callback);
     }
 }

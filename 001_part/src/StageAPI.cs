@@ -33,7 +33,7 @@ public class StageAPI : MonoSingleton<StageAPI>,
     public void StageStart(StageStartRequest requestData,
         StageMethodStart.DataCallback callback)
     {
-        new StageMethodStart{monoBehaviour = this}.Start(requestData, callback);
+        (Main.GameManager.player.isTutorialComplete ? new StageMethodStart{monoBehaviour = this} : new StageMethodStartTutorial{monoBehaviour = this}).Start(requestData, callback);
     }
 
     public void StageRevive(StageReviveRequest requestData,
@@ -46,7 +46,7 @@ public class StageAPI : MonoSingleton<StageAPI>,
     public void StageGeneralSubmit(StageGeneralSubmitRequest requestData,
         StageGeneralMethodSubmit.DataCallback callback)
     {
-        new StageGeneralMethodSubmit{monoBehaviour = this}.Submit(requestData,
+        (Main.GameManager.player.isTutorialComplete ? new StageGeneralMethodSubmit{monoBehaviour = this} : new StageGeneralMethodSubmitTutorial{monoBehaviour = this}).Submit(requestData,
             callback);
     }
 

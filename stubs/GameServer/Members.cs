@@ -76,6 +76,7 @@ public partial class GameServer
 			var item = AddEquipment(m, refID, 1);
 			m.Equipped[SlotOf(Equipment(refID))] = item.Id;
 		}
+		foreach (int refID in start["bag"]) AddEquipment(m, refID, 1);
 		foreach (int refID in start["items"]) AddGarbage(m, refID);
 		foreach (JObject mail in start["mails"]) AddInbox(m, mail, null);
 		foreach (JObject gift in start["gifts"]) AddInbox(m, gift, (JObject)gift["reward"]);

@@ -169,8 +169,10 @@ namespace UnityEngine
 		// What the unwritten scenes lay out where the code depends on it (Resources/StandIn/SceneLayout.json):
 		// "OwnerType.field": "Path/Under/Owner" or {"path", "name" (of the object), "set": {"field": value} (of the component made),
 		// "children": [{"name", "add": component type, "set"}], "count": objects of an array or list ("fill": true: made at the owner's depth, fields filled), "parts": {"PathPart": [component types]},
-		// "add": [component types on the object made]}; "." puts the component on the owner's own object; "^" takes the one above it; null leaves the field unset.
-		// "Prefabs/Path": {"children": [...]} lays out an unwritten prefab that Resources.Load gives.
+		// "add": [component types, or {"add", "set"}, on the object made], "whole": true (no other component), "fill": true (made at the
+		// owner's depth, its fields filled), "on": "field" (the component goes on the object of the owner's field declared before)};
+		// a "set" string for a GameObject field is a prefab's Resources path, "." the component's own object's; "." puts the component on the owner's own object; "^" takes the one above it; null leaves the field unset.
+		// "Prefabs/Path": {"add": [...], "children": [...]} lays out an unwritten prefab that Resources.Load gives.
 		static Newtonsoft.Json.Linq.JObject layout;
 		static Newtonsoft.Json.Linq.JToken Layout(Component owner, FieldInfo f)
 		{
@@ -190,15 +192,29 @@ namespace UnityEngine
 			if ((string)(entry as Newtonsoft.Json.Linq.JValue) == "^") return owner.transform.parent?.gameObject.GetComponentInParent(f.FieldType);
 			if ((string)(entry as Newtonsoft.Json.Linq.JValue) == ".") return f.FieldType == typeof(GameObject) ? owner.transform : owner.gameObject.GetComponent(f.FieldType) ?? owner.gameObject.AddComponent(f.FieldType);
 			var obj = entry as Newtonsoft.Json.Linq.JObject;
+			if (obj?["on"] != null)
+			{
+				var other = owner.GetType().GetField((string)obj["on"], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(owner);
+				var on = (other as Component)?.gameObject ?? (GameObject)other;
+				if (f.FieldType == typeof(GameObject)) return on.transform;
+				// Added there with only the fields its "set" gives (no blank parts of its own among the object's children).
+				int depthWas = on.blankDepth;
+				on.blankDepth = -1;
+				var added = on.GetComponent(f.FieldType) ?? on.AddComponent(f.FieldType);
+				on.blankDepth = depthWas;
+				return Set(added, obj);
+			}
 			var path = obj == null ? (string)entry : (string)obj["path"];
 			var at = owner.transform;
 			if (!string.IsNullOrEmpty(path)) foreach (var part in path.Split('/')) { var g = GameObject.Blank(part, depth + 1, owner.gameObject.isPrefab); g.transform.SetParent(at, false); at = g.transform; Add(g, obj?["parts"]?[part]); }
-			var made = GameObject.Blank((string)obj?["name"] ?? f.Name, depth + 1, owner.gameObject.isPrefab);
+			var made = GameObject.Blank((string)obj?["name"] ?? f.Name, (bool?)obj?["fill"] == true ? depth : depth + 1, owner.gameObject.isPrefab);
 			made.transform.SetParent(at, false);
 			Add(made, obj?["add"]);
 			Children(made, obj);
+			// "whole": true: the object and its children hold just what the layout gives them, no other asked-for component.
+			if ((bool?)obj?["whole"] == true) foreach (var g in made.Tree()) g.blankDepth = -1;
 			if (f.FieldType == typeof(GameObject)) return made.transform;
-			return Set(f.FieldType == typeof(Transform) ? made.transform : made.AddComponent(f.FieldType), obj);
+			return Set(f.FieldType == typeof(Transform) ? made.transform : made.GetComponent(f.FieldType) ?? made.AddComponent(f.FieldType), obj);
 		}
 		// The layout's "children": [{"name", "add": component type, "set"}] under a blank object.
 		internal static void Children(GameObject made, Newtonsoft.Json.Linq.JToken entry)
@@ -211,7 +227,12 @@ namespace UnityEngine
 			}
 		}
 		static Type TypeNamed(string name) => AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name)).First(t => t != null);
-		static void Add(GameObject g, Newtonsoft.Json.Linq.JToken types) { foreach (var t in types ?? new Newtonsoft.Json.Linq.JArray()) g.AddComponent(TypeNamed((string)t)); }
+		// A component type, or {"add": type, "set"} for one with its fields set.
+		internal static void Add(GameObject g, Newtonsoft.Json.Linq.JToken types)
+		{
+			foreach (var t in types ?? new Newtonsoft.Json.Linq.JArray())
+				if (t is Newtonsoft.Json.Linq.JObject o) Set(g.AddComponent(TypeNamed((string)o["add"])), o); else g.AddComponent(TypeNamed((string)t));
+		}
 		// The layout's "set": {"field": value} on a component.
 		static Component Set(Component c, Newtonsoft.Json.Linq.JObject entry)
 		{
@@ -220,6 +241,8 @@ namespace UnityEngine
 				{
 					var field = c.GetType().GetField(p.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 					if (p.Value is Newtonsoft.Json.Linq.JObject part) { field.SetValue(c, Part(c, p.Name, field.FieldType, part)); continue; }
+					if ((string)p.Value == ".") { field.SetValue(c, c.GetComponent(field.FieldType)); continue; }
+					if (field.FieldType == typeof(GameObject)) { field.SetValue(c, Resources.Load((string)p.Value)); continue; }
 					field.SetValue(c, field.FieldType.IsEnum ? Enum.Parse(field.FieldType, (string)p.Value) : p.Value.ToObject(field.FieldType));
 				}
 			return c;

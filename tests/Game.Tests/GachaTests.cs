@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 [Collection("Game")]
@@ -16,33 +15,11 @@ public class GachaTests
 	}
 
 	// What a purchase changes: money, items, guardians.
-	// The Shop scene on its gacha tab. As it loads, what the scene file holds: the tab buttons' names, each draw button's
-	// kind and count, and the item thumb prefab with its parts (a sprite, its borders, stars and caption; no GachaThumb).
+	// The Shop scene on its gacha tab.
 	static GachaPanel Open(string userID)
 	{
 		GameFixture.SignIn(userID);
 		Main.GameManager.onShop = GameManager.Shop.Gacha;
-		Action<Scene, LoadSceneMode> loaded = null;
-		loaded = (scene, mode) =>
-		{
-			SceneManager.sceneLoaded -= loaded;
-			var c = ShopController.Instance;
-			c.TravelBtn.name = "TravelButton";
-			c.SecretBtn.name = "SecretButton";
-			c.GachaBtn.name = "GachaButton";
-			var p = c.gachaShopPanel;
-			foreach (var (button, type, count) in new[] { (p.silver1Btn, GachaType.Magic, 1), (p.silver10Btn, GachaType.Magic, 10), (p.gold1Btn, GachaType.Gold, 1),
-				(p.gold10Btn, GachaType.Gold, 10), (p.pet1Btn, GachaType.Guardian, 1), (p.pet10Btn, GachaType.Guardian, 10), (p.mystic1Btn, GachaType.Mystic, 1), (p.mystic10Btn, GachaType.Mystic, 10) })
-			{
-				button.GetComponent<GachaButton>().gachaType = type;
-				button.GetComponent<GachaButton>().value = count;
-			}
-			p.gachaItem = new GameObject("GachaItem", typeof(UI2DSprite), typeof(ShopItemCaption), typeof(TweenPosition));
-			p.gachaItem.SetActive(false);
-			foreach (var (name, part) in new[] { ("Boarder", typeof(UI2DSprite)), ("Boarder 1", typeof(TweenAlpha)), ("StarGrid", typeof(UIGrid)), ("Star1", typeof(UI2DSprite)) })
-				new GameObject(name, part).transform.SetParent(p.gachaItem.transform, false);
-		};
-		SceneManager.sceneLoaded += loaded;
 		Main.GameManager.ChangeScene(GameManager.Scene.Shop);
 		Assert.True(GameFixture.RunUntil(() => ShopController.Instance != null, 10f));
 		GameFixture.RunUntil(() => false, 1.5f);

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 [Collection("Game")]
@@ -15,55 +14,14 @@ public class InventoryTests
 		this.fixture = fixture;
 	}
 
-	// The member as the server holds it.
-	// The Inventory scene opened from Home; as it loads, the parts its scene file would hold: each list's thumb, the
-	// character display (deeper than the engine stand-in fills), each tab button's kind.
+	// The Inventory scene opened from Home.
 	static RevolutionInventoryController Open(string userID)
 	{
 		GameFixture.SignIn(userID);
-		Action<Scene, LoadSceneMode> loaded = null;
-		loaded = (scene, mode) =>
-		{
-			SceneManager.sceneLoaded -= loaded;
-			var c = RevolutionInventoryController.Instance;
-			var thumb = Prefab<RevolutionEquipmentThumb>(c.equipmentTabController.reuseScrollView);
-			thumb.statLabel = Enumerable.Range(0, 7).Select(i => Child<UILabel>(thumb.gameObject, "Stat" + i)).ToArray();
-			thumb.statValue = Enumerable.Range(0, 7).Select(i => Child<UILabel>(thumb.gameObject, "Value" + i)).ToArray();
-			var fusionThumb = Prefab<FusionThumb>(c.fusionTabController.reuseScrollView);
-			fusionThumb.star = Enumerable.Range(0, 5).Select(i => Child<UI2DSprite>(fusionThumb.gameObject, "Star" + i).gameObject).ToList();
-			var fusion = c.fusionTabController.fusionManage;
-			var slot = (GameObject)Resources.Load("Prefabs/FusionSlot");
-			slot.GetComponent<FusionHeaderThumb>();
-			GameObject Slot() => NGUITools.AddChild(fusion.gameObject, slot);
-			(fusion.selectedItem, fusion.requireItem, fusion.material1, fusion.material2, fusion.material3) = (Slot(), Slot(), Slot(), Slot(), Slot());
-			c.equipmentTabController.reuseScrollView.uiGrid = c.equipmentTabController.gridd;
-			c.fusionTabController.reuseScrollView.uiGrid = c.fusionTabController.gridd;
-			var display = c.equipmentTabController.informationPanel.displayContainer;
-			display.character = Child<PlayerInfomationDisplayCharacter>(display.gameObject, "Character");
-			display.miniLoad = display.gameObject.AddComponent<MiniLoading>();
-			c.fusionTab.GetComponent<RevolutioHeaderButton>().buttonType = RevolutionInventoryController.HeaderButtonType.Fusion;
-			c.sellTab.GetComponent<RevolutioHeaderButton>().buttonType = RevolutionInventoryController.HeaderButtonType.Sell;
-			c.materialButton.GetComponent<RevolutionFooterButton>().buttonType = RevolutionInventoryController.FooterButtonType.Materials;
-		};
-		SceneManager.sceneLoaded += loaded;
 		Main.GameManager.ChangeScene(GameManager.Scene.Inventory);
 		Assert.True(GameFixture.RunUntil(() => RevolutionInventoryController.Instance != null, 10f));
 		GameFixture.RunUntil(() => false, 1f);
 		return RevolutionInventoryController.Instance;
-	}
-
-	// A list's thumb prefab (a prefab asset, which the engine stand-in fills as it does a scene's parts).
-	static T Prefab<T>(ReuseScrollView list) where T : Component
-	{
-		list.itemPrefab = (GameObject)Resources.Load("Prefabs/" + typeof(T).Name);
-		return list.itemPrefab.GetComponent<T>();
-	}
-
-	static T Child<T>(GameObject parent, string name) where T : Component
-	{
-		var go = new GameObject(name);
-		go.transform.SetParent(parent.transform, false);
-		return go.AddComponent<T>();
 	}
 
 	static void Click(GameObject go)

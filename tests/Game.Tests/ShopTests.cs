@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 [Collection("Game")]
@@ -16,20 +15,11 @@ public class ShopTests
 	}
 
 	// What a purchase changes: money, items, guardians.
-	// The Shop scene opened on a tab; as it loads, the tab buttons get the names the scene file gives them.
+	// The Shop scene opened on a tab.
 	static ShopController Open(string userID, GameManager.Shop tab)
 	{
 		GameFixture.SignIn(userID);
 		Main.GameManager.onShop = tab;
-		Action<Scene, LoadSceneMode> loaded = null;
-		loaded = (scene, mode) =>
-		{
-			SceneManager.sceneLoaded -= loaded;
-			ShopController.Instance.TravelBtn.name = "TravelButton";
-			ShopController.Instance.SecretBtn.name = "SecretButton";
-			ShopController.Instance.GachaBtn.name = "GachaButton";
-		};
-		SceneManager.sceneLoaded += loaded;
 		Main.GameManager.ChangeScene(GameManager.Scene.Shop);
 		Assert.True(GameFixture.RunUntil(() => ShopController.Instance != null, 10f));
 		GameFixture.RunUntil(() => false, 1.5f);

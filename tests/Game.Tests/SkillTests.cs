@@ -38,7 +38,7 @@ public class SkillTests
 		GameFixture.RunUntil(() => false, 2f);
 	}
 
-	// Heal (unlock level 2, after Slash level 1) can be learnt from the member's level 2 on: the upgrade button follows.
+	// Heal (unlock level 2, after Blazing Slash level 1) can be learnt from the member's level 2 on: the upgrade button follows.
 	[Theory]
 	[InlineData("novice", false)]
 	[InlineData("keeper", true)]
