@@ -184,6 +184,8 @@ namespace UnityEngine
 			return owner == null ? null : layout[owner.GetType().Name + "." + f.Name];
 		}
 		internal static Newtonsoft.Json.Linq.JToken Layout(string key) { Layout(null, null); return layout[key]; }
+		// The project's script execution order (its "ScriptExecutionOrder": {"Type": n}; 0 for the rest): who starts first.
+		static int ExecutionOrder(MonoBehaviour mb) => (int?)Layout("ScriptExecutionOrder")?[mb.GetType().Name] ?? 0;
 		// A new blank object for a field, under the owner or where the layout puts it (a prefab's blanks are prefab parts too).
 		static Component Placed(Component owner, FieldInfo f, int depth)
 		{
@@ -522,7 +524,7 @@ namespace UnityEngine
 		{
 			Time.Advance(dt);
 			ProcessScene();
-			foreach (var mb in Behaviours())
+			foreach (var mb in Behaviours().OrderBy(ExecutionOrder))
 				if (!mb.started && !mb.destroyed && mb.isActiveAndEnabled)
 				{
 					mb.started = true;

@@ -93,6 +93,23 @@ public class WorldTests
 		Assert.Equal(energy - 3, (int)fixture.ServerMember()["energy"]);
 	}
 
+	// Its inventory button leads to the Inventory scene; back from there, the world opens on the same stage's panel.
+	[Fact]
+	public void ReadyToPlayOpensAgainAfterTheEquipmentIsEdited()
+	{
+		GameFixture.SignIn("veteran");
+		OpenRegion("ForestStage").levelGrid.transform.Find("2").GetComponent<LevelButton>().ChooseStage();
+		GameFixture.RunUntil(() => false, 0.5f);
+		GameFixture.Tap(WorldManage.Instance.readyToPlayManage.inventoryButton);
+		Assert.True(GameFixture.RunUntil(() => Main.GameManager.onScene == GameManager.Scene.Inventory, 10f));
+		GameFixture.RunUntil(() => false, 1f);
+		GameFixture.Tap(MonoInstance<StatusBar>.Instance.backButton.gameObject);
+		Assert.True(GameFixture.RunUntil(() => Main.GameManager.onScene == GameManager.Scene.World, 10f));
+		GameFixture.RunUntil(() => false, 1f);
+		Assert.True(WorldManage.Instance.readyToPlayManage.gameObject.activeInHierarchy);
+		Assert.Equal(2, (int)Main.GameManager.stageForReady.id);
+	}
+
 	[Fact]
 	public void TooLittleEnergyIsRefusedBeforeTheServerIsAsked()
 	{
