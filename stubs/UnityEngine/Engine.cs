@@ -254,7 +254,7 @@ namespace UnityEngine
 		{
 			var g = GameObject.Blank(name, 1, c.gameObject.isPrefab);
 			g.transform.SetParent(c.transform, false);
-			if (part["add"] != null) Set(g.AddComponent(AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType((string)part["add"])).First(t => t != null)), part);
+			if (part["add"] != null) Set(g.AddComponent(TypeNamed((string)part["add"])), part);
 			return type == typeof(GameObject) ? g : type == typeof(Transform) ? g.transform : (object)g.GetComponent(type);
 		}
 		// A serialized array or list: the layout's {"count": n} blank objects (of the element's component), else empty.
@@ -524,7 +524,7 @@ namespace UnityEngine
 		{
 			Time.Advance(dt);
 			ProcessScene();
-			foreach (var mb in Behaviours().OrderBy(ExecutionOrder))
+			foreach (var mb in Behaviours().Where(b => !b.started).OrderBy(ExecutionOrder))
 				if (!mb.started && !mb.destroyed && mb.isActiveAndEnabled)
 				{
 					mb.started = true;

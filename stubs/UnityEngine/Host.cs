@@ -118,7 +118,7 @@ namespace UnityEngine
 		// A prefab that is not written: a blank GameObject that grows the components asked of it.
 		static GameObject Prefab(string path)
 		{
-			if (!prefabs.TryGetValue(path, out var g) || g == null) { prefabs[path] = g = GameObject.Blank(Path.GetFileName(path), 1, true); Engine.Add(g, Engine.Layout(path)?["add"]); Engine.Children(g, Engine.Layout(path)); }
+			if (!prefabs.TryGetValue(path, out var g) || g == null) { prefabs[path] = g = GameObject.Blank(Path.GetFileName(path), 1, true); var layout = Engine.Layout(path); Engine.Add(g, layout?["add"]); Engine.Children(g, layout); }
 			return g;
 		}
 		public static Object Load(string path) => (Object)Text(path) ?? Prefab(path);

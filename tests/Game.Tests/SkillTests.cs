@@ -14,6 +14,16 @@ public class SkillTests
 		return SkillSceneController.Instance;
 	}
 
+	// A skill of the tree held (long press), dragged onto the skill slot and let go.
+	public static void DragIntoTheSlot(SkillSceneController scene, SkillButton skill)
+	{
+		skill.OnGestureLongPress(skill.gameObject);
+		Input.SetMouse(Camera.main.WorldToScreenPoint(scene.skillDeskObj.transform.Find("SkillContent").position), true);
+		GameFixture.RunUntil(() => false, 0.5f);
+		Input.SetMouse(Input.mousePosition, false);
+		GameFixture.RunUntil(() => false, 0.5f);
+	}
+
 	// A skill of the tree chosen, upgraded for its level's price (member.skill.upgrade), dragged into the slot, submitted on the way back.
 	[Fact]
 	public void SkillUpgradeIsPaidAndTheSkillsAreSubmitted()
@@ -27,11 +37,7 @@ public class SkillTests
 		GameFixture.Tap(Object.FindObjectsOfType<AlertDialog>().Last(d => d.gameObject.activeInHierarchy).yesButton);
 		Assert.True(GameFixture.RunUntil(() => Main.GameManager.player.playerSkillModel.GetSkillFromRefID(2).level == level + 1, 30f));
 		Assert.Equal(coin - price, (int)Main.GameManager.player.playerCoin);
-		heal.OnGestureLongPress(heal.gameObject);
-		Input.SetMouse(Camera.main.WorldToScreenPoint(scene.skillDeskObj.transform.Find("SkillContent").position), true);
-		GameFixture.RunUntil(() => false, 0.5f);
-		Input.SetMouse(Input.mousePosition, false);
-		GameFixture.RunUntil(() => false, 0.5f);
+		DragIntoTheSlot(scene, heal);
 		Assert.Equal(2, Main.GameManager.player.playerSkillModel.playerSelectedSkill.skillID);
 		GameFixture.Tap(MonoInstance<StatusBar>.Instance.backButton.gameObject);
 		Assert.True(GameFixture.RunUntil(() => Main.GameManager.onScene != GameManager.Scene.Skill, 30f));

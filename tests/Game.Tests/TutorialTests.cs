@@ -12,7 +12,8 @@ public class TutorialTests
 		this.fixture = fixture;
 	}
 
-	// Plays the tutorial as a player: taps the NPC's talk on, the pointer's hand where it points and the comic once it says to go on, until done.
+	// Plays the tutorial as a player, a move at a time: taps the NPC's talk on, closes the news, accepts dialogs, makes the moves the
+	// steps ask for (below), taps the pointer's hand where it points and the comic once it says to go on, until done.
 	private static bool FollowTutorial(System.Func<bool> done, float maxSeconds)
 	{
 		float nextTap = 0f;
@@ -59,8 +60,8 @@ public class TutorialTests
 	private static bool FillsTheFusionSlot()
 	{
 		string key = Main.TutorialManager.GetCurrentTutorialSequenceKey();
-		(InventoryType type, int refID) item = key == "Inventory_9" ? (InventoryType.Equipment, 3) : key == "Inventory_12" ? (InventoryType.Equipment, 999) : (InventoryType.Garbage, 1);
 		if (key != "Inventory_9" && key != "Inventory_12" && key != "Inventory_15" || RevolutionInventoryController.Instance == null) return false;
+		(InventoryType type, int refID) item = key == "Inventory_9" ? (InventoryType.Equipment, 3) : key == "Inventory_12" ? (InventoryType.Equipment, 999) : (InventoryType.Garbage, 1);
 		GameObject thumb = RevolutionInventoryController.Instance.fusionTabController.GetGameObjectFromGridByItemRefID(item.type, item.refID);
 		thumb.GetComponent<FusionDragDropThumb>().OnGestureDoubleTap(thumb);
 		return true;
@@ -71,11 +72,7 @@ public class TutorialTests
 	{
 		if (Main.TutorialManager.GetCurrentTutorialSequenceKey() != "Skill_5" || SkillSceneController.Instance == null || Input.GetMouseButton(0)) return false;
 		SkillSceneController scene = SkillSceneController.Instance;
-		SkillButton skill = scene.skillContrainer.transform.Find("BlazingSlash").GetComponent<SkillButton>();
-		skill.OnGestureLongPress(skill.gameObject);
-		Input.SetMouse(Camera.main.WorldToScreenPoint(scene.skillDeskObj.transform.Find("SkillContent").position), true);
-		GameFixture.RunUntil(() => false, 0.5f);
-		Input.SetMouse(Input.mousePosition, false);
+		SkillTests.DragIntoTheSlot(scene, scene.skillContrainer.transform.Find("BlazingSlash").GetComponent<SkillButton>());
 		return true;
 	}
 
