@@ -61,11 +61,12 @@ public class FriendTests
 		GameFixture.Tap(InboxTests.Thumbs<SocialFriendAvatar>(social.requestFriendsPopup.scroll.uiGrid).Single(a => a.nameLabel.text == "Vera").requestButton);
 		Assert.True(GameFixture.RunUntil(() => Call("member.friends.data")["result"]["member"]["request"].Any(f => (string)f["name"] == "Vera"), 10f));
 
-		SocialFriendAvatar alice = InboxTests.Thumbs<SocialFriendAvatar>(list.grid).Single(a => a.nameLabel.text == "Alice");
-		GameFixture.Tap(alice.giftButton);
+		Func<SocialFriendAvatar> alice = () => InboxTests.Thumbs<SocialFriendAvatar>(list.grid).Single(a => a.nameLabel.text == "Alice");
+		GameFixture.Tap(alice().giftButton);
 		Assert.True(GameFixture.RunUntil(() => Call("member.friends.data")["result"]["member"]["friends"]
 			.Any(f => (string)f["name"] == "Alice" && ((DateTime)f["energyGiftTimeStamp"]).Year > 2000), 10f));
-		GameFixture.Tap(alice.deleteButton);
+		GameFixture.RunUntil(() => false, 1f);
+		GameFixture.Tap(alice().deleteButton);
 		GameFixture.RunUntil(() => false, 1f);
 		AnswerDialog(d => d.yesButton);
 		Assert.True(GameFixture.RunUntil(() => Names(list.grid).SequenceEqual(new[] { "Bob" }), 10f));
@@ -99,10 +100,10 @@ public class FriendTests
 		GameFixture.RunUntil(() => false, 2f);
 		Assert.Contains("No member found.", AnswerDialog(d => d.confirmButton));
 
-		SocialFriendAvatar alice = InboxTests.Thumbs<SocialFriendAvatar>(UnityEngine.Object.FindObjectOfType<FriendListManager>().grid).Single(a => a.nameLabel.text == "Alice");
-		GameFixture.Tap(alice.giftButton);
+		Func<SocialFriendAvatar> alice = () => InboxTests.Thumbs<SocialFriendAvatar>(UnityEngine.Object.FindObjectOfType<FriendListManager>().grid).Single(a => a.nameLabel.text == "Alice");
+		GameFixture.Tap(alice().giftButton);
 		GameFixture.RunUntil(() => false, 2f);
-		GameFixture.Tap(alice.giftButton);
+		GameFixture.Tap(alice().giftButton);
 		GameFixture.RunUntil(() => false, 2f);
 		Assert.Contains("Gift already sent today.", AnswerDialog(d => d.confirmButton));
 	}

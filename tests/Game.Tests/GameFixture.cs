@@ -114,10 +114,10 @@ public sealed class GameFixture : IDisposable
 		return dialogs.Length > 0 ? dialogs[dialogs.Length - 1] : null;
 	}
 
-	// A tap on the button, as NGUI sends it.
+	// A tap on the button, as NGUI sends it: OnClick to each of its scripts.
 	public static void Tap(GameObject button)
 	{
-		UIEventListener.Get(button).onClick(button);
+		UICamera.Notify(button, "OnClick", null);
 	}
 
 	public void Dispose()
