@@ -169,7 +169,7 @@ namespace UnityEngine
 		// What the unwritten scenes lay out where the code depends on it (Resources/StandIn/SceneLayout.json):
 		// "OwnerType.field": "Path/Under/Owner" or {"path", "name" (of the object), "set": {"field": value} (of the component made),
 		// "children": [{"name", "add": component type, "set"}], "count": objects of an array or list ("fill": true: made at the owner's depth, fields filled), "parts": {"PathPart": [component types]},
-		// "add": [component types, or {"add", "set"}, on the object made], "whole": true (no other component), "fill": true (made at the
+		// "add": [component types, or {"add", "set"}, on the object made], "click": "Type.Method" (its button's onClick), "whole": true (no other component), "fill": true (made at the
 		// owner's depth, its fields filled), "on": "field" (the component goes on the object of the owner's field declared before)};
 		// a "set" string for a GameObject field is a prefab's Resources path, "." the component's own object's; "." puts the component on the owner's own object; "^" takes the one above it; null leaves the field unset.
 		// "Prefabs/Path": {"add": [...], "children": [...]} lays out an unwritten prefab that Resources.Load gives.
@@ -218,15 +218,28 @@ namespace UnityEngine
 			if (f.FieldType == typeof(GameObject)) return made.transform;
 			return Set(f.FieldType == typeof(Transform) ? made.transform : made.GetComponent(f.FieldType) ?? made.AddComponent(f.FieldType), obj);
 		}
-		// The layout's "children": [{"name", "add": component type, "set"}] under a blank object.
+		// The layout's "children": [{"name", "add": component type, "set", "click"}] under a blank object, and its own "click".
 		internal static void Children(GameObject made, Newtonsoft.Json.Linq.JToken entry)
 		{
+			Click(made, entry);
 			foreach (Newtonsoft.Json.Linq.JObject child in (entry as Newtonsoft.Json.Linq.JObject)?["children"] ?? new Newtonsoft.Json.Linq.JArray())
 			{
 				var g = GameObject.Blank((string)child["name"], made.blankDepth, made.isPrefab);
 				g.transform.SetParent(made.transform, false);
 				if (child["add"] != null) Set(g.AddComponent(TypeNamed((string)child["add"])), child);
+				Click(g, child);
 			}
+		}
+		// The layout's "click": "Type.Method", what the scene's UIButton.onClick names: a tap on the object calls that method of
+		// the nearest such script at or above the tapped button (a prefab's copies each call their own).
+		static void Click(GameObject g, Newtonsoft.Json.Linq.JToken entry)
+		{
+			var target = (string)(entry as Newtonsoft.Json.Linq.JObject)?["click"];
+			if (target == null) return;
+			var type = TypeNamed(target.Substring(0, target.LastIndexOf('.')));
+			var method = target.Substring(target.LastIndexOf('.') + 1);
+			var button = g.GetComponent<UIButton>() ?? g.AddComponent<UIButton>();
+			EventDelegate.Add(button.onClick, () => Call(UIButton.current.gameObject.GetComponentInParent(type), method));
 		}
 		static Type TypeNamed(string name) => AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name)).First(t => t != null);
 		// A component type, or {"add": type, "set"} for one with its fields set.

@@ -93,7 +93,7 @@ public class HomeTests
 		Assert.True(Badge(home.shopBtn));
 		Assert.True(Badge(home.socialBtn));
 
-		home.CallDailyLogIn();
+		GameFixture.Tap(home.buttonContrainer.transform.Find("DailyLoginButton").gameObject);
 		GameFixture.RunUntil(() => false, 3f);
 		DailyLoginThumb today = home.dailyLogInController.objList[0];
 		Assert.True(today.stamp.activeSelf);
