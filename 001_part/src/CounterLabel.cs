@@ -25,7 +25,7 @@ public class CounterLabel : MonoBehaviour
         var displayNumber = Mathf.Min(count, 99);
         var displayOverNum = count >= 100 ? 1 : 0;
 
-        countLabel.text = $"{displayNumber}{displayOverNum:+;;}";
+        countLabel.text = $"{displayNumber}{(displayOverNum > 0 ? "+" : "")}";
     }
 
     private void HideCount()

@@ -47,6 +47,7 @@ public class InboxTests
 		InboxManager inbox = MonoInstance<InboxManager>.Instance;
 		OpenInbox(inbox.newsManager);
 		Assert.Equal(new[] { "Welcome", "Gacha week" }, Thumbs<InboxNewsThumb>(inbox.grid).Select(n => n.title.text));
+		Assert.Equal("1", inbox.mailManager.mailCounter.countLabel.text);
 
 		OpenInbox(inbox.mailManager);
 		GameFixture.Tap(Thumbs<InboxMailThumb>(inbox.grid).Single().readButton);

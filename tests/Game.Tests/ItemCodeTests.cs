@@ -8,8 +8,14 @@ public class ItemCodeTests
 	private static string Redeem(string itemCode)
 	{
 		GameFixture.SignIn("coder");
+		MonoInstance<ItemCodeController>.Instance.SetItemCodePanel(true);
+		return Submit(itemCode);
+	}
+
+	// Types the code into the open panel and taps Redeem; the popup's message, closed.
+	private static string Submit(string itemCode)
+	{
 		ItemCodeController panel = MonoInstance<ItemCodeController>.Instance;
-		panel.SetItemCodePanel(true);
 		panel.itemCodeObj.input.value = itemCode;
 		panel.SubmitItemCode();
 		GameFixture.RunUntil(() => false, 2f);
@@ -34,8 +40,36 @@ public class ItemCodeTests
 	}
 
 	[Fact]
-	public void AnEmptyCodeIsRefusedBeforeItIsSent()
+	public void AnEmptyCodeIsRefusedBeforeItIsSentAndThePopupCloses()
 	{
 		Assert.Contains("Form field \"itemCode\" is missing.", Redeem(""));
+		Assert.Null(GameFixture.LastDialog());
+		Assert.True(MonoInstance<ItemCodeController>.Instance.itemCodePanel.activeSelf);
+		Assert.Equal("item_code_fail_wrong_code", Submit("NOPE"));
+	}
+
+	[Fact]
+	public void AServerThatCannotBeReachedIsRetried()
+	{
+		string port = System.Environment.GetEnvironmentVariable("GAME_SERVER_PORT");
+		GameFixture.SignIn("coder");
+		ItemCodeController panel = MonoInstance<ItemCodeController>.Instance;
+		panel.SetItemCodePanel(true);
+		panel.itemCodeObj.input.value = "NOPE";
+		try
+		{
+			System.Environment.SetEnvironmentVariable("GAME_SERVER_PORT", "1");
+			API_Config.LoadDefaultValue();
+			panel.SubmitItemCode();
+			GameFixture.RunUntil(() => false, 2f);
+		}
+		finally
+		{
+			System.Environment.SetEnvironmentVariable("GAME_SERVER_PORT", port);
+			API_Config.LoadDefaultValue();
+		}
+		FriendTests.AnswerDialog(d => d.confirmButton);
+		GameFixture.RunUntil(() => false, 2f);
+		Assert.Equal("item_code_fail_wrong_code", FriendTests.AnswerDialog(d => d.confirmButton));
 	}
 }
