@@ -168,11 +168,11 @@ namespace UnityEngine
 
 		// What the unwritten scenes lay out where the code depends on it (Resources/StandIn/SceneLayout.json):
 		// "OwnerType.field": "Path/Under/Owner" or {"path", "name" (of the object), "set": {"field": value} (of the component made),
-		// "children": [{"name", "add": component type, "set"}], "count": objects of an array or list ("fill": true: made at the owner's depth, fields filled), "parts": {"PathPart": [component types]},
-		// "add": [component types, or {"add", "set"}, on the object made], "click": "Type.Method" (its button's onClick), "whole": true (no other component), "fill": true (made at the
+		// "children": [{"name", "add": component type (or a list, as "add"), "set"}], "count": objects of an array or list ("fill": true: made at the owner's depth, fields filled), "parts": {"PathPart": [component types]},
+		// "add": [component types, or {"add", "set"}, on the object made], "click": "Type.Method" (its button's onClick), "whole": true (no other component), "active": false (starts hidden), "fill": true (made at the
 		// owner's depth, its fields filled), "on": "field" (the component goes on the object of the owner's field declared before)};
 		// a "set" string for a GameObject field is a prefab's Resources path, "." the component's own object's; "." puts the component on the owner's own object; "^" takes the one above it; null leaves the field unset.
-		// "Prefabs/Path": {"add": [...], "children": [...]} lays out an unwritten prefab that Resources.Load gives.
+		// "Prefabs/Path": {"add": [...], "children": [...]} lays out an unwritten prefab that Resources.Load gives; "Type": {"name"} names the scene's object of that controller.
 		static Newtonsoft.Json.Linq.JObject layout;
 		static Newtonsoft.Json.Linq.JToken Layout(Component owner, FieldInfo f)
 		{
@@ -211,6 +211,7 @@ namespace UnityEngine
 			if (!string.IsNullOrEmpty(path)) foreach (var part in path.Split('/')) { var g = GameObject.Blank(part, depth + 1, owner.gameObject.isPrefab); g.transform.SetParent(at, false); at = g.transform; Add(g, obj?["parts"]?[part]); }
 			var made = GameObject.Blank((string)obj?["name"] ?? f.Name, (bool?)obj?["fill"] == true ? depth : depth + 1, owner.gameObject.isPrefab);
 			made.transform.SetParent(at, false);
+			made.activeSelfFlag = (bool?)obj?["active"] ?? true;
 			Add(made, obj?["add"]);
 			Children(made, obj);
 			// "whole": true: the object and its children hold just what the layout gives them, no other asked-for component.
@@ -218,7 +219,7 @@ namespace UnityEngine
 			if (f.FieldType == typeof(GameObject)) return made.transform;
 			return Set(f.FieldType == typeof(Transform) ? made.transform : made.GetComponent(f.FieldType) ?? made.AddComponent(f.FieldType), obj);
 		}
-		// The layout's "children": [{"name", "add": component type, "set", "click"}] under a blank object, and its own "click".
+		// The layout's "children": [{"name", "add": component type or a list, "set", "click"}] under a blank object, and its own "click".
 		internal static void Children(GameObject made, Newtonsoft.Json.Linq.JToken entry)
 		{
 			Click(made, entry);
@@ -226,7 +227,7 @@ namespace UnityEngine
 			{
 				var g = GameObject.Blank((string)child["name"], made.blankDepth, made.isPrefab);
 				g.transform.SetParent(made.transform, false);
-				if (child["add"] != null) Set(g.AddComponent(TypeNamed((string)child["add"])), child);
+				if (child["add"] is Newtonsoft.Json.Linq.JArray several) Add(g, several); else if (child["add"] != null) Set(g.AddComponent(TypeNamed((string)child["add"])), child);
 				Click(g, child);
 			}
 		}
@@ -603,7 +604,7 @@ namespace UnityEngine
 			Time.levelLoadTime = Time.time;
 			if (!scenes.TryGetValue(name, out var types)) { Debug.LogWarning($"Scene '{name}' is not registered"); types = new Type[0]; }
 			// All scene objects exist, with their fields filled, before any Awake, as in a loaded scene.
-			var built = types.Select(t => { var g = GameObject.Blank(t == typeof(UIRoot) ? "UI Root" : t.Name, 0, false); // NGUI names its root "UI Root"
+			var built = types.Select(t => { var g = GameObject.Blank(t == typeof(UIRoot) ? "UI Root" : (string)Layout(t.Name)?["name"] ?? t.Name, 0, false); // NGUI names its root "UI Root"
 				 g.activeSelfFlag = false; g.AddComponent(t); return g; }).ToArray();
 			foreach (var g in built) g.activeSelfFlag = true;
 			foreach (var g in built) ActiveChanged(g, false);

@@ -11,7 +11,7 @@ namespace UnityEngine
 {
 	public static class EngineHost
 	{
-		// A scene = one GameObject per component type, named after it.
+		// A scene = one GameObject per component type, named after it (or as the scene layout names it).
 		public static void RegisterScene(string name, params Type[] components) => Engine.RegisterScene(name, components);
 		// One frame.
 		public static void Step(float deltaTime) => Engine.Step(deltaTime);

@@ -24,19 +24,24 @@ public class FirstRunTests
 		Assert.Equal(new[] { "Spiky", "Princess", "Ponytail" }, hairs.Select(h => h.name));
 		Tap(hairs[2]);
 		Assert.Equal("Ponytail", creater.createFemale.hair);
+		Tap(creater.eyeButton);
+		Tap(creater.eyeScrollView.uiGrid.GetComponentsInChildren<StyleObject>().First(eye => eye.name == "Sharp"));
+		Tap(creater.mouthButton);
+		Tap(creater.mouthScrollView.uiGrid.GetComponentsInChildren<StyleObject>().First(mouth => mouth.name == "Pout"));
 		UIInput name = Object.FindObjectOfType<NameInput>().input;
+		AcceptCreateButton accept = Object.FindObjectOfType<AcceptCreateButton>();
 		foreach (string refused in new[] { "", "theadmin" })
 		{
 			name.value = refused;
-			creater.AcceptCustomize();
+			Tap(accept);
 			Assert.Equal("This name cannot be used.", GameFixture.LastDialog().messageLabel.text);
 			Assert.False(Main.GameManager.player.isCreatedCharacter);
 		}
 		name.value = "Neo";
-		creater.AcceptCustomize();
+		Tap(accept);
 		Assert.True(GameFixture.RunUntil(() => Main.GameManager.onScene == GameManager.Scene.Home, 10f));
 		Player player = Main.GameManager.player;
 		Assert.True(player.isCreatedCharacter);
-		Assert.Equal("Neo Ponytail Chibigal Female", $"{player.name} {player.hair} {player.eye} {player.gender}");
+		Assert.Equal("Neo Ponytail Sharp Pout Female", $"{player.name} {player.hair} {player.eye} {player.mouth} {player.gender}");
 	}
 }

@@ -17,7 +17,7 @@ public class GuardianTests
 
 	private static Desk Slot(GuardianSceneController scene, int deck, int slot)
 	{
-		return scene.guardianDeskController.deskGrid.GetChild(deck).GetComponent<UIGrid>().GetChild(slot).GetComponent<Desk>();
+		return scene.guardianDeskController.deskGrid.GetChild(deck).GetComponent<UIGrid>().GetChild(slot).GetComponents<Desk>().Single();
 	}
 
 	private static string Names(System.Collections.Generic.IEnumerable<Guardians> guardians)
@@ -25,7 +25,7 @@ public class GuardianTests
 		return string.Join(",", guardians.Select(g => g == null ? "-" : g.name));
 	}
 
-	// The list drawn, a guardian taken out of the deck (double tap) and dragged back in, the deck submitted on the way back.
+	// The list drawn, a guardian taken out of the deck (double tap) and dragged back in, the HP it brings shown on the way, the deck submitted on the way back.
 	[Fact]
 	public void DeckChangesAreSubmittedOnTheWayBack()
 	{
@@ -34,13 +34,15 @@ public class GuardianTests
 		UILabel counter = util.FindChildGameObject(util.FindChildGameObject(scene.guardiansInformation.gameObject, "CounterThumb"), "CounterLabel").GetComponent<UILabel>();
 		Assert.Equal("3/" + Main.GuardianManager.modelContainer.guardiansList.Count, counter.text);
 		Guardians tide = Slot(scene, 0, 1).GetguardianBean;
-		Slot(scene, 0, 1).OnGestureDoubleTap(Slot(scene, 0, 1).gameObject);
+		UICamera.Notify(Slot(scene, 0, 1).gameObject, "OnDoubleClick", null);
 		Assert.Equal("Flame Cub,Rock Golem,-", Names(Main.GameManager.player.guardians.guardiansDeckList[0].guardiansList));
 		GameFixture.RunUntil(() => false, 0.2f);
 		GameObject thumb = scene.guardianThumbGridPanel.GetComponentsInChildren<PetThumbnailProproties>(true).First(t => t.petProperties.refID == tide.refID).gameObject;
 		Input.SetMouse(Camera.main.WorldToScreenPoint(Slot(scene, 0, 2).transform.position), true);
 		UIEventListener.Get(thumb).onPress(thumb, true);
 		GameFixture.RunUntil(() => false, 0.5f);
+		Assert.Equal("+55", scene.guardianHold.hpDifferentLabel.text); // over the empty slot: all of Tide Pup's HP is gained
+		Assert.Single(Object.FindObjectsOfType<GuardianSceneController>());
 		Input.SetMouse(Input.mousePosition, false);
 		EngineHost.Step(1f / 30f);
 		UIEventListener.Get(thumb).onPress(thumb, false);

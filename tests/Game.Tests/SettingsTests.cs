@@ -40,9 +40,10 @@ public class SettingsTests
 		Tap(OpenSettings("Language"));
 		SettingManage settings = HomeSceneController.Instance.settingManage;
 		Assert.True(settings.languageContrainer.activeSelf);
-		GameObject thai = settings.languageContrainer.transform.Find("LanguageButton").gameObject;
-		thai.GetComponent<SettingButton>();
-		Tap(thai);
+		Tap(settings.languageContrainer.transform.Find("Back").gameObject);
+		Assert.True(settings.settingContrainer.activeSelf);
+		Tap(settings.settingContrainer.transform.Find("Language").gameObject);
+		Tap(settings.languageContrainer.transform.Find("LanguageButton").gameObject);
 		GameFixture.Tap(GameFixture.LastDialog().yesButton);
 		try
 		{
