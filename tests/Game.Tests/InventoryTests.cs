@@ -24,11 +24,6 @@ public class InventoryTests
 		return RevolutionInventoryController.Instance;
 	}
 
-	static void Click(GameObject go)
-	{
-		UICamera.Notify(go, "OnClick", null);
-	}
-
 	// The fusion tab's thumb of an item: an equipment by its master ID and level, or a material.
 	static FusionThumb Thumb(RevolutionInventoryController c, InventoryType type, int refID, int level = 1)
 	{
@@ -38,16 +33,19 @@ public class InventoryTests
 
 	static void DoubleTap(FusionThumb thumb)
 	{
-		thumb.GetComponent<FusionDragDropThumb>().OnGestureDoubleTap(thumb.gameObject);
+		UICamera.Notify(thumb.gameObject, "OnDoubleClick", null);
 	}
 
 	[Fact]
 	public void TheChosenWeaponIsEquippedWhenLeaving()
 	{
 		var c = Open("merchant");
-		var other = c.equipmentTabController.gridd.GetComponentsInChildren<RevolutionEquipmentThumb>().First(t => t.equipment.id != Main.GameManager.player.weapon.id);
-		other.OnClick();
-		other.OnClick();
+		var thumbs = c.equipmentTabController.gridd.GetComponentsInChildren<RevolutionEquipmentThumb>();
+		Assert.Equal(Main.GameManager.player.weapon.id, thumbs.Single(t => t.equipedSprite.gameObject.activeSelf).equipment.id);
+		var other = thumbs.First(t => t.equipment.id != Main.GameManager.player.weapon.id);
+		GameFixture.Tap(other.gameObject);
+		GameFixture.Tap(other.gameObject);
+		Assert.Same(other, thumbs.Single(t => t.equipedSprite.gameObject.activeSelf));
 		GameFixture.Tap(MonoInstance<StatusBar>.Instance.backButton.gameObject);
 		Assert.True(GameFixture.RunUntil(() => Main.GameManager.onScene == GameManager.Scene.Home, 10f));
 		Assert.Equal(other.equipment.id, (int)fixture.ServerMember()["equipped"]["weapon"]["id"]);
@@ -58,7 +56,7 @@ public class InventoryTests
 	public void FusionSpendsTheMaterialsAndRaisesTheLevel()
 	{
 		var c = Open("merchant");
-		Click(c.fusionTab);
+		GameFixture.Tap(c.fusionTab);
 		GameFixture.RunUntil(() => false, 1f);
 		var sword = Thumb(c, InventoryType.Equipment, 1);
 		var materials = new[] { Thumb(c, InventoryType.Garbage, 2), Thumb(c, InventoryType.Garbage, 1) };
@@ -74,18 +72,19 @@ public class InventoryTests
 		Assert.Equal(2, Main.GameManager.player.inventories.GetEquipmentByID(((ItemInventory)sword.data).id).level);
 	}
 
+	// The sell started on the weapons and kept on the materials' footer button (RevolutionFooterButton), a material picked and sold.
 	[Fact]
 	public void SellingAMaterialGivesItsSalePrice()
 	{
 		var c = Open("merchant");
-		Click(c.materialButton);
-		Click(c.sellTab);
+		GameFixture.Tap(c.sellTab);
 		GameFixture.RunUntil(() => false, 1f);
-		c.sellController.StartSell();
+		GameFixture.Tap(c.sellController.startButton);
+		GameFixture.Tap(c.materialButton);
 		var thumb = c.sellController.grid.GetComponentsInChildren<SellThumb>().First(t => t.item.refId == 2);
 		int coin = (int)fixture.ServerMember()["coin"];
-		Click(thumb.gameObject);
-		c.sellController.OnSellBtnClciked(c.sellController.sellButton);
+		GameFixture.Tap(thumb.gameObject);
+		GameFixture.Tap(c.sellController.sellButton);
 		GameFixture.RunUntil(() => false, 0.5f);
 		GameFixture.Tap(UnityEngine.Object.FindObjectOfType<SellConfirmDialog>().confirmBtn);
 		GameFixture.RunUntil(() => false, 1f);
@@ -95,14 +94,18 @@ public class InventoryTests
 	}
 
 	[Fact]
-	public void TappingAMaterialShowsItsPopup()
+	public void TappingAMaterialOrTheChosenEquipmentShowsItsPopup()
 	{
 		var c = Open("merchant");
-		Click(c.fusionTab);
+		GameFixture.Tap(c.fusionTab);
 		GameFixture.RunUntil(() => false, 1f);
 		var ore = Thumb(c, InventoryType.Garbage, 1);
-		ore.GetComponent<FusionDragDropThumb>().OnGestureSingleTapUp(ore.gameObject);
+		GameFixture.Tap(ore.gameObject);
 		var popup = UnityEngine.Object.FindObjectOfType<AllItemPopUpThumb>();
 		Assert.Equal(new[] { "Iron Ore", "EXP", "10", "20" }, new[] { popup.headerLabel.text, popup.specialTitle.text, popup.specialValue.text, popup.priceValue.text });
+		var sword = c.fusionTabController.gridd.GetComponentsInChildren<FusionThumb>().First(t => t.item.inventoryType == InventoryType.Equipment);
+		DoubleTap(sword);
+		GameFixture.Tap(c.fusionTabController.fusionManage.selectedItem);
+		Assert.Equal(sword.item.name, popup.headerLabel.text);
 	}
 }

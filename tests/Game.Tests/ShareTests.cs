@@ -28,10 +28,10 @@ public class ShareTests
 			string message = ShareUtil.GetShareUnlockGuardianMessage(Main.GuardianManager.modelContainer.GetGuardianByRefID(1).name);
 			ShareFacebookController facebook = UnityEngine.Object.FindObjectsOfType<ShareFacebookController>().Last();
 			Assert.Equal(message, facebook.shareMessage);
-			facebook.GetComponent<ShareFacebookView>().OnClick();
+			GameFixture.Tap(facebook.gameObject);
 			Assert.Contains(logs, l => l.StartsWith("Facebook share: {\"postId\""));
 			ShareLineController line = UnityEngine.Object.FindObjectsOfType<ShareLineController>().Last();
-			line.GetComponent<ShareLineView>().OnClick();
+			GameFixture.Tap(line.gameObject);
 			Assert.Equal("line://msg/text/" + message, line.shareUrl);
 			Assert.Contains("OpenURL: " + line.storeURl, logs);
 		}

@@ -68,11 +68,13 @@ public class ShopTests
 	{
 		var c = Open("merchant", GameManager.Shop.Travel);
 		int diamond = (int)fixture.ServerMember()["diamond"];
-		c.UnlockingSecretShop();
+		GameFixture.Tap(c.SecretBtn);
+		GameFixture.RunUntil(() => false, 1f);
+		GameFixture.Tap(c.secretShopPanel.transform.Find("UnlockButton").gameObject);
 		Yes();
 		Assert.Equal(diamond - PGConstants.SECRET_SHOP_UNLOCK_DIAMOND_PRICE, (int)fixture.ServerMember()["diamond"]);
 		Assert.Equal(ShopType.Secret, c.type);
-		Assert.Equal("Rock Golem Soul Stone", c.secretShopPanel.gridd.GetComponentInChildren<TravelSecretThumb>().nameLabel.text);
+		Assert.Equal("Rock Golem Soul Stone", c.secretShopPanel.gridd.GetComponentsInChildren<TravelSecretThumb>().First().nameLabel.text);
 	}
 
 	[Fact]

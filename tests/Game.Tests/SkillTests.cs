@@ -29,11 +29,12 @@ public class SkillTests
 	public void SkillUpgradeIsPaidAndTheSkillsAreSubmitted()
 	{
 		SkillSceneController scene = Open("veteran");
-		SkillButton heal = scene.skillContrainer.transform.Find("Heal").GetComponent<SkillButton>();
+		SkillButton heal = scene.skillContrainer.transform.Find("Heal").GetComponents<SkillButton>().Single();
 		Skill skill = Main.GameManager.player.playerSkillModel.GetSkillFromRefID(2);
 		int level = skill.level, coin = Main.GameManager.player.playerCoin, price = skill.GetSkillLevel().priceForLearn;
-		heal.OnClickThumb();
-		scene.buttonObj.OnClick();
+		UICamera.Notify(heal.gameObject, "OnPress", true);
+		UICamera.Notify(heal.gameObject, "OnPress", false);
+		GameFixture.Tap(scene.upgradeButton.gameObject);
 		GameFixture.Tap(Object.FindObjectsOfType<AlertDialog>().Last(d => d.gameObject.activeInHierarchy).yesButton);
 		Assert.True(GameFixture.RunUntil(() => Main.GameManager.player.playerSkillModel.GetSkillFromRefID(2).level == level + 1, 30f));
 		Assert.Equal(coin - price, (int)Main.GameManager.player.playerCoin);
@@ -51,7 +52,7 @@ public class SkillTests
 	public void ASkillOpensAtItsUnlockLevel(string userID, bool open)
 	{
 		SkillSceneController scene = Open(userID);
-		scene.skillContrainer.transform.Find("Heal").GetComponent<SkillButton>().OnClickThumb();
+		UICamera.Notify(scene.skillContrainer.transform.Find("Heal").gameObject, "OnPress", true);
 		Assert.Equal(open, scene.upgradeButton.GetComponent<BoxCollider>().enabled);
 	}
 }
