@@ -25,7 +25,9 @@ public class ShareTests
 		try
 		{
 			new GuardianLevelUpDialog(1, 1, Main.GuardianManager.modelContainer.GetGuardianLevelByID(1, 2), () => { }).Show(true);
-			string message = ShareUtil.GetShareUnlockGuardianMessage(Main.GuardianManager.modelContainer.GetGuardianByRefID(1).name);
+			string name = Main.GuardianManager.modelContainer.GetGuardianByRefID(1).name;
+			string message = ShareUtil.GetShareUnlockGuardianMessage(name);
+			Assert.Equal("I got the guardian " + name + "!", message);
 			ShareFacebookController facebook = UnityEngine.Object.FindObjectsOfType<ShareFacebookController>().Last();
 			Assert.Equal(message, facebook.shareMessage);
 			GameFixture.Tap(facebook.gameObject);
