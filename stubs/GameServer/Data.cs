@@ -63,6 +63,13 @@ public partial class GameServer
 	}));
 
 	JObject StageDaily(int id) => StageDailys().FirstOrDefault(s => (int)s["stageDailyID"] == id);
+	// A daily stage is today's by its dayOfWeek on the server's clock, and open from its startTime to its endTime (to the second).
+	bool IsToday(JObject daily) => (int)daily["dayOfWeek"] == ((int)Now.DayOfWeek + 6) % 7 + 1;
+	bool IsOpen(JObject daily)
+	{
+		var time = new TimeSpan(Now.Hour, Now.Minute, Now.Second);
+		return TimeSpan.Parse((string)daily["startTime"]) <= time && time <= TimeSpan.Parse((string)daily["endTime"]);
+	}
 
 	// Every special stage (diamond mine, barbel tower, boss) by its own key.
 	JObject Special(string list, string idKey, int id) => (JObject)data[list].FirstOrDefault(s => (int)s[idKey] == id);

@@ -12,7 +12,7 @@ internal class Member
 	public bool CreatedCharacter, TutorialComplete, FriendCodeRedeemed, SecretShopUnlocked;
 	public DateTime EnergyTime, DailyLoginTime, ShopTravelFree, ShopSecretFree, DailyDay;
 	public readonly List<Owned> Guardians = new List<Owned>(), Skills = new List<Owned>(), Inventory = new List<Owned>();
-	public List<int[]> Decks = new List<int[]> { new int[3], new int[3], new int[3] };
+	public List<int[]> Decks = new List<int[]> { new int[3], new int[3], new int[3], new int[3], new int[3] }; // as many as the client builds
 	public readonly Dictionary<string, int> Equipped = new Dictionary<string, int> { ["weapon"] = 0, ["shield"] = 0, ["helm"] = 0, ["suite"] = 0 };
 	public readonly List<InboxEntry> Inbox = new List<InboxEntry>();
 	public readonly Dictionary<int, int> Stars = new Dictionary<int, int>(), SpecialRounds = new Dictionary<int, int>(), BossHp = new Dictionary<int, int>();
@@ -68,7 +68,6 @@ public partial class GameServer
 				{ ["id"] = nextID++, ["achievementID"] = a["id"], ["value"] = 0, ["currentLevel"] = AchievementLevelJson(a["levels"][0], 0) }))
 		};
 		foreach (int refID in start["guardians"]) m.Guardians.Add(new Owned { Id = nextID++, RefID = refID });
-		m.Decks[0][0] = m.Guardians.Select(g => g.Id).FirstOrDefault();
 		foreach (int refID in start["skills"]) m.Skills.Add(new Owned { Id = nextID++, RefID = refID });
 		m.SelectedSkillRefID = m.Skills.Select(s => s.RefID).FirstOrDefault();
 		foreach (int refID in start["equipment"])
@@ -129,7 +128,7 @@ public partial class GameServer
 		m.Level = (int?)o["level"] ?? m.Level;
 		m.Exp = (int?)o["exp"] ?? m.Exp;
 		m.GuardianSlotUnlock = (int?)o["guardianSlotUnlock"] ?? m.GuardianSlotUnlock;
-		foreach (int refID in o["guardians"] ?? new JArray()) AddSoul(m, refID, 0);
+		foreach (int refID in o["guardians"] ?? new JArray()) m.Guardians.Add(new Owned { Id = nextID++, RefID = refID });
 		foreach (int refID in o["skills"] ?? new JArray()) m.Skills.Add(new Owned { Id = nextID++, RefID = refID });
 		foreach (int refID in o["equipment"] ?? new JArray()) AddEquipment(m, refID, 1);
 		foreach (int refID in o["items"] ?? new JArray()) AddGarbage(m, refID);
@@ -158,13 +157,19 @@ public partial class GameServer
 		m.Inventory.Add(new Owned { Id = nextID++, RefID = refID, Type = E("InventoryType", "Garbage") });
 	}
 
-	// Soul stones for a guardian the member lacks bring the guardian.
+	// Soul stones raise their guardian (one the member lacks stands at level 0, not summoned): a level's maxSoul, as the soul box
+	// shows it, takes the guardian to the next level while the master data has one; the souls over are kept.
 	void AddSoul(Member m, int refID, int soul)
 	{
-		if (Guardian(refID) == null) throw new ApiError(500, "No guardian " + refID + " in data.json.");
+		var master = Guardian(refID) ?? throw new ApiError(500, "No guardian " + refID + " in data.json.");
 		var g = m.Guardians.FirstOrDefault(x => x.RefID == refID);
-		if (g == null) m.Guardians.Add(new Owned { Id = nextID++, RefID = refID, Soul = soul });
-		else g.Soul += soul;
+		if (g == null) m.Guardians.Add(g = new Owned { Id = nextID++, RefID = refID, Level = 0 });
+		g.Soul += soul;
+		for (var level = LevelOf(master, g.Level); level != null && LevelOf(master, g.Level + 1) != null && g.Soul >= (int)level["maxSoul"]; level = LevelOf(master, g.Level))
+		{
+			g.Soul -= (int)level["maxSoul"];
+			g.Level++;
+		}
 	}
 
 	void AddInbox(Member m, JObject text, JObject reward) =>

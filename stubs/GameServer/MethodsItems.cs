@@ -208,7 +208,7 @@ public partial class GameServer
 		return Result(m);
 	}
 
-	// selectedGuardianDeckIndex, guardiansIDs "[[id, id, 0], [..], [..]]" (0: empty place).
+	// selectedGuardianDeckIndex, guardiansIDs "[[id, id, 0], [..], [..], [..], [..]]" (0: empty place).
 	JToken GuardiansSubmit(Req r)
 	{
 		var m = r.M;

@@ -20,8 +20,9 @@ public partial class GameServer
 		{
 			int id = r.Int("stageGeneralID"), star = r.Int("star"), coin = r.Int("coin");
 			var stage = StageGeneral(id) ?? throw new ApiError(300, "Invalid stage general ID.");
+			var expPercent = data["stageExpStarPercent"][star.ToString()] ?? throw new ApiError(400, "Form field \"star\" is not a star count.");
 			r.M.Stars[id] = System.Math.Max(star, r.M.Stars.TryGetValue(id, out var had) ? had : 0);
-			return SubmitStage(r, "general:" + id, stage, coin, 0);
+			return SubmitStage(r, "general:" + id, stage, coin, 0, (int)expPercent);
 		}, true);
 		AddM("member.stage.revive", r =>
 		{
@@ -36,13 +37,14 @@ public partial class GameServer
 			return new JObject
 			{
 				["timeStamp"] = Fmt(Now),
-				["memberStageDailys"] = new JArray(StageDailys().Select(s => new JObject { ["stageDailyID"] = s["stageDailyID"], ["isPlayed"] = r.M.DailyPlayed.Contains((int)s["stageDailyID"]) }))
+				["memberStageDailys"] = new JArray(StageDailys().Where(IsToday).Select(s => new JObject { ["stageDailyID"] = s["stageDailyID"], ["isPlayed"] = r.M.DailyPlayed.Contains((int)s["stageDailyID"]) }))
 			};
 		});
 		AddM("member.stage.daily.start", r =>
 		{
 			int id = r.Int("stageDailyID");
 			var stage = StageDaily(id) ?? throw new ApiError(300, "Invalid stage daily ID.");
+			if (!IsToday(stage) || !IsOpen(stage)) throw new ApiError(301, "The stage's day or hours have passed.");
 			if (r.M.DailyPlayed.Contains(id)) throw new ApiError(302, "Already played this round.");
 			var result = StartStage(r, "daily:" + id, stage, 301);
 			r.M.DailyPlayed.Add(id);
@@ -120,14 +122,14 @@ public partial class GameServer
 		};
 	}
 
-	// Coin sent by the client, the stage's exp and the drops rolled at its start.
-	JObject SubmitStage(Req r, string key, JObject stage, int coin, int diamond)
+	// Coin sent by the client, the stage's exp (a general stage's by its stars, in percent) and the drops rolled at its start.
+	JObject SubmitStage(Req r, string key, JObject stage, int coin, int diamond, int expPercent = 100)
 	{
 		if (coin < 0) throw new ApiError(301, "Invalid coin.");
 		var m = r.M;
 		m.Coin += coin;
 		m.Diamond += diamond;
-		AddExp(m, (int)((int)stage["exp"] * System.Math.Max(EventValue("exp"), 1f)));
+		AddExp(m, (int)((int)((int)stage["exp"] * System.Math.Max(EventValue("exp"), 1f)) * (expPercent / 100f)));
 		if (m.PendingStage == key)
 			foreach (var d in m.PendingDrops)
 			{

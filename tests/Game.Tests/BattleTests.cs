@@ -124,7 +124,10 @@ public class BattleTests
 		Assert.True(GameFixture.RunUntil(() => (int)fixture.ServerMember()["exp"] > exp, 10f));
 		if (region == RegionName.Forest)
 		{
-			Assert.Contains(fixture.ServerMember()["stageGenerals"], s => (int)s["stageGeneralID"] == 1 && (int)s["star"] >= 1);
+			// A two-star win (the win, and the hero's hp above 30 %): Forest 1's 20 exp by GetExpMultipleFromStar's 75 %.
+			Assert.Equal(2, (int)Battle.starCount);
+			Assert.Equal(exp + 15, (int)fixture.ServerMember()["exp"]);
+			Assert.Contains(fixture.ServerMember()["stageGenerals"], s => (int)s["stageGeneralID"] == 1 && (int)s["star"] >= 2);
 		}
 	}
 

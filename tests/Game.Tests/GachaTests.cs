@@ -64,9 +64,41 @@ public class GachaTests
 		Assert.True(GameFixture.RunUntil(() => !p.isLevelUpDialog && p.footerPanel.activeSelf, 10f));
 		var after = fixture.ServerMember();
 		Assert.Equal((int)before["diamond"] - PGConstants.SOULSTONE_GACHA_PURCHASE_PRICE, (int)after["diamond"]);
+		// The draw's 10 or 15 soul stones summon the guardian (level 0's maxSoul is 10); the souls over are kept.
 		var drawn = after["guardians"].Single(g => !before["guardians"].Any(b => (int)b["refID"] == (int)g["refID"]));
-		Assert.InRange((int)drawn["soul"], 10, 15);
+		Assert.Equal(1, (int)drawn["level"]);
+		Assert.InRange((int)drawn["soul"], 0, 5);
 		Assert.Equal((int)drawn["soul"], (int)Main.GameManager.player.guardians.guardiansList.First(g => g.refID == (int)drawn["refID"]).soul);
+	}
+
+	// Guardian draws until one levels up (Rock Golem, at its last level, only gathers souls): Tide Pup's 10 soul stones fill its
+	// level's maxSoul; the level-up dialog, then the Guardians scene shows the new level and the souls over.
+	[Fact]
+	public void GuardianDrawsLevelUpAGuardianWhoseSoulsFillItsLevel()
+	{
+		var p = Open("summoner");
+		GameObject button = p.pet1Btn;
+		for (int draw = 0; !p.isLevelUpDialog; draw++)
+		{
+			Assert.True(draw < 15, "No guardian levelled up.");
+			GameFixture.Tap(button);
+			GameFixture.Tap(UnityEngine.Object.FindObjectsOfType<AlertDialog>().Last().yesButton);
+			Assert.True(GameFixture.RunUntil(() => !p.footerPanel.activeSelf, 10f));
+			Assert.True(GameFixture.RunUntil(() => p.isLevelUpDialog || p.footerPanel.activeSelf, 10f));
+			button = p.buyAgainButton;
+		}
+		var dialog = GameObject.Find("UI Root").transform.Cast<Transform>().First(t => t.name.StartsWith("GuardianLevelUpDialog")).gameObject;
+		GameObjectUtil util = MonoSingleton<GameObjectUtil>.Instance;
+		Assert.Equal("GUARDIAN LEVEL UP!", util.FindChildGameObject(util.FindChildGameObject(dialog, "HeadBg"), "Title").GetComponents<UILabel>().Single().text);
+		Assert.Equal("LEVEL 2!", util.FindChildGameObject(dialog, "LevelLabel").GetComponents<UILabel>().Single().text);
+		GameFixture.Tap(util.FindChildGameObject(dialog, "AccepBtn"));
+		Assert.True(GameFixture.RunUntil(() => !p.isLevelUpDialog && p.footerPanel.activeSelf, 10f));
+
+		GuardianSceneController scene = GuardianTests.Open("summoner");
+		GameFixture.Tap(scene.guardianThumbGridPanel.GetComponentsInChildren<PetThumbnailProproties>(true).First(t => t.petProperties.name == "Tide Pup").gameObject);
+		GameObject info = scene.guardiansInformation.gameObject;
+		Assert.Equal("LV.2", util.FindChildGameObject(util.FindChildGameObject(util.FindChildGameObject(info, "GuardianInformation"), "NameBar"), "Level").GetComponents<UILabel>().Single().text);
+		Assert.Equal("0/20", util.FindChildGameObject(util.FindChildGameObject(info, "SoulBox"), "SoulProgressValue").GetComponents<UILabel>().Single().text);
 	}
 
 	[Theory]

@@ -5,7 +5,7 @@ using Xunit;
 [Collection("Game")]
 public class GuardianTests
 {
-	private static GuardianSceneController Open(string userID = "veteran")
+	public static GuardianSceneController Open(string userID = "veteran")
 	{
 		GameFixture.SignIn(userID);
 		Main.GameManager.player.guardians.SetPlayerSelectedGuardianDeckByIndex(0);
@@ -51,20 +51,27 @@ public class GuardianTests
 		Assert.Equal("Flame Cub,Rock Golem,Tide Pup", Names(Main.GameManager.player.guardians.guardiansDeckList[0].guardiansList));
 	}
 
-	// The arrow switches to the next deck; a guardian dropped there; that deck is the selected one after the submit.
+	// The arrows go round the five decks both ways; a thumb double-tapped puts its guardian into the fifth deck, which is the
+	// selected one after the submit.
 	[Fact]
-	public void ArrowSwitchesTheDeckThatIsSubmitted()
+	public void ArrowsGoRoundTheFiveDecksAndTheShownOneIsSubmitted()
 	{
 		GuardianSceneController scene = Open();
-		GameFixture.Tap(scene.guardianDeskController.rightArrow);
-		GameFixture.RunUntil(() => false, 2f);
-		Assert.Equal(1, scene.guardianDeskController.GetCurrentDeskIndex());
-		scene.HandleOnDropPetToDesk(Main.GameManager.player.guardians.guardiansList.First(g => g.name == "Tide Pup"), 0);
+		GuardianDeskController desks = scene.guardianDeskController;
+		foreach (var (arrow, deck) in new[] { (desks.rightArrow, 1), (desks.rightArrow, 2), (desks.rightArrow, 3), (desks.rightArrow, 4), (desks.rightArrow, 0), (desks.leftArrow, 4) })
+		{
+			GameFixture.Tap(arrow);
+			GameFixture.RunUntil(() => false, 1f);
+			Assert.Equal(deck, desks.GetCurrentDeskIndex());
+			Assert.Equal(Localization.Get("guardian_party") + (deck + 1) + "/5", desks.deskState.text);
+		}
+		GameObject thumb = scene.guardianThumbGridPanel.GetComponentsInChildren<PetThumbnailProproties>(true).First(t => t.petProperties.name == "Tide Pup").gameObject;
+		UICamera.Notify(thumb, "OnDoubleClick", null);
 		GameFixture.Tap(MonoInstance<StatusBar>.Instance.backButton.gameObject);
 		Assert.True(GameFixture.RunUntil(() => Main.GameManager.onScene != GameManager.Scene.Guardians, 30f));
 		GameFixture.RunUntil(() => false, 2f);
-		Assert.Equal(1, Main.GameManager.player.guardians.selectedGuardianDeck.deckIndex);
-		Assert.Equal("Tide Pup,-,-", Names(Main.GameManager.player.guardians.guardiansDeckList[1].guardiansList));
+		Assert.Equal(4, Main.GameManager.player.guardians.selectedGuardianDeck.deckIndex);
+		Assert.Equal("Tide Pup,-,-", Names(Main.GameManager.player.guardians.guardiansDeckList[4].guardiansList));
 	}
 
 	// A locked slot tapped: the unlock panel with the second slot's prices; paid in coin (member.guardians.slot.unlock); the third needs level 20.

@@ -47,12 +47,11 @@ public class TutorialTests
 		return true;
 	}
 
-	// In the guardians' scene: the pointed thumb dragged onto the deck's first slot, where the pointer leads.
+	// In the guardians' scene: the pointed thumb double-tapped, as the pointer shows, which puts its guardian into the empty deck.
 	private static bool DropsTheGuardian()
 	{
 		if (Main.TutorialManager.GetCurrentTutorialSequenceKey() != "Guardian_4" || GuardianSceneController.Instance == null) return false;
-		GuardianSceneController scene = GuardianSceneController.Instance;
-		scene.HandleOnDropPetToDesk(scene.guardianThumbGridPanel.GetGuardianAnyThumb(0).GetComponent<PetThumbnailProproties>().petProperties, 0);
+		UICamera.Notify(GuardianSceneController.Instance.guardianThumbGridPanel.GetGuardianAnyThumb(0), "OnDoubleClick", null);
 		return true;
 	}
 
@@ -107,6 +106,7 @@ public class TutorialTests
 		var member = fixture.ServerMember();
 		Assert.True((bool)member["isTutorialComplete"]);
 		Assert.Contains(member["guardians"], g => (int)g["refID"] == 2 && (int)g["level"] > 0);
+		Assert.NotEqual(0, (int)member["guardianDecks"][0][0]);
 		Assert.Equal("3/2", member["equipped"]["weapon"]["refID"] + "/" + member["equipped"]["weapon"]["level"]);
 		Assert.DoesNotContain(member["inventory"], i => (int)i["refID"] == 999);
 		Assert.Equal(2, (int)member["skills"].First(k => (int)k["refID"] == 1)["level"]);

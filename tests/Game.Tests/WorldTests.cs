@@ -144,6 +144,35 @@ public class WorldTests
 		Assert.False(refresh.gameObject.activeSelf);
 	}
 
+	// Only the day's dungeon is listed; past midnight, yesterday's (still on the list) is refused with 301 EXPIRED_STAGE: no battle, no energy taken.
+	[Fact]
+	public void APastDaysDailyDungeonIsRefused()
+	{
+		GameFixture.SignIn("novice");
+		HotTopicManager.Instance.ChangePanel(Topics.Special);
+		GameFixture.RunUntil(() => false, 1f);
+		HotTopicManager.Instance.specialManage.SetSpecialStage(RegionName.DailyDungeon);
+		Transform grid = HotTopicManager.Instance.specialManage.specialGrid.transform;
+		Assert.True(GameFixture.RunUntil(() => grid.childCount > 0, 10f));
+		GameFixture.RunUntil(() => false, 0.5f);
+		BossAndSpecialLevelButton dungeon = grid.Cast<Transform>().Single().GetComponents<BossAndSpecialLevelButton>().Single();
+		Assert.Equal(TimeManager.Now.DayOfWeek, dungeon.stageDailyHolding.stageDaily.dayOfWeek);
+		int energy = (int)fixture.ServerMember()["energy"];
+		fixture.Server.Server.AdvanceClock(System.TimeSpan.FromDays(1));
+		try
+		{
+			dungeon.ChooseStageLevel();
+			string expired = DialogMessageUtil.GetCodeErrorMessage(StageDailyMethodStart.Code.EXPIRED_STAGE);
+			Assert.True(GameFixture.RunUntil(() => GameFixture.LastDialog() != null && GameFixture.LastDialog().messageLabel.text.StartsWith(expired), 10f));
+			Assert.Equal(energy, (int)fixture.ServerMember()["energy"]);
+		}
+		finally
+		{
+			fixture.Server.Server.AdvanceClock(-System.TimeSpan.FromDays(1));
+		}
+		Assert.Equal(GameManager.Scene.Home, Main.GameManager.onScene);
+	}
+
 	[Theory]
 	[InlineData(RegionName.BossNest, 8)]
 	[InlineData(RegionName.DiamondMine, 5)]
