@@ -168,11 +168,11 @@ namespace UnityEngine
 
 		// What the unwritten scenes lay out where the code depends on it (Resources/StandIn/SceneLayout.json):
 		// "OwnerType.field": "Path/Under/Owner" or {"path", "name" (of the object), "set": {"field": value} (of the component made),
-		// "children": [{"name", "add": component type, "set"}], "count": objects of an array or list ("fill": true: made at the owner's depth, fields filled), "parts": {"PathPart": [component types]},
+		// "children": [{"name", "add": component type, "set"}], "count": objects of an array or list, or "names": [theirs] ("fill": true: made at the owner's depth, fields filled), "parts": {"PathPart": [component types]},
 		// "add": [component types, or {"add", "set"}, on the object made], "click": "Type.Method" (its button's onClick), "whole": true (no other component), "fill": true (made at the
 		// owner's depth, its fields filled), "on": "field" (the component goes on the object of the owner's field declared before)};
 		// a "set" string for a GameObject field is a prefab's Resources path, "." the component's own object's; "." puts the component on the owner's own object; "^" takes the one above it; null leaves the field unset.
-		// "Prefabs/Path": {"add": [...], "children": [...]} lays out an unwritten prefab that Resources.Load gives.
+		// "Prefabs/Path": {"add": [...], "children": [...]} lays out an unwritten prefab that Resources.Load gives; "Type": {"children": [...]} the scene object that holds that registered controller.
 		static Newtonsoft.Json.Linq.JObject layout;
 		static Newtonsoft.Json.Linq.JToken Layout(Component owner, FieldInfo f)
 		{
@@ -208,7 +208,13 @@ namespace UnityEngine
 			}
 			var path = obj == null ? (string)entry : (string)obj["path"];
 			var at = owner.transform;
-			if (!string.IsNullOrEmpty(path)) foreach (var part in path.Split('/')) { var g = GameObject.Blank(part, depth + 1, owner.gameObject.isPrefab); g.transform.SetParent(at, false); at = g.transform; Add(g, obj?["parts"]?[part]); }
+			// A path part the owner already holds (another field's object of that name) is that object, as in the scene's one hierarchy.
+			if (!string.IsNullOrEmpty(path)) foreach (var part in path.Split('/'))
+			{
+				var g = at.children.FirstOrDefault(c => c.gameObject.name == part)?.gameObject;
+				if (g == null) { g = GameObject.Blank(part, depth + 1, owner.gameObject.isPrefab); g.transform.SetParent(at, false); }
+				at = g.transform; Add(g, obj?["parts"]?[part]);
+			}
 			var made = GameObject.Blank((string)obj?["name"] ?? f.Name, (bool?)obj?["fill"] == true ? depth : depth + 1, owner.gameObject.isPrefab);
 			made.transform.SetParent(at, false);
 			Add(made, obj?["add"]);
@@ -270,15 +276,16 @@ namespace UnityEngine
 			if (part["add"] != null) Set(g.AddComponent(TypeNamed((string)part["add"])), part);
 			return type == typeof(GameObject) ? g : type == typeof(Transform) ? g.transform : (object)g.GetComponent(type);
 		}
-		// A serialized array or list: the layout's {"count": n} blank objects (of the element's component), else empty.
+		// A serialized array or list: the layout's {"count": n} blank objects (of the element's component), or one for each of its "names", else empty.
 		static Array Row(Component owner, FieldInfo f, Type element, int depth)
 		{
 			var entry = Layout(owner, f) as Newtonsoft.Json.Linq.JObject;
-			var row = Array.CreateInstance(element, (int?)entry?["count"] ?? 0);
+			var names = entry?["names"];
+			var row = Array.CreateInstance(element, (int?)entry?["count"] ?? names?.Count() ?? 0);
 			for (int i = 0; i < row.Length; i++)
 			{
 				// "fill": true gives the row's objects their own fields even at the owner's depth limit.
-				var g = GameObject.Blank(f.Name + i, (bool?)entry?["fill"] == true ? depth : depth + 1, owner.gameObject.isPrefab);
+				var g = GameObject.Blank((string)names?[i] ?? f.Name + i, (bool?)entry?["fill"] == true ? depth : depth + 1, owner.gameObject.isPrefab);
 				g.transform.SetParent(owner.transform, false);
 				row.SetValue(element == typeof(GameObject) ? g : element == typeof(Transform) ? g.transform : (object)g.AddComponent(element), i);
 			}
@@ -604,7 +611,7 @@ namespace UnityEngine
 			if (!scenes.TryGetValue(name, out var types)) { Debug.LogWarning($"Scene '{name}' is not registered"); types = new Type[0]; }
 			// All scene objects exist, with their fields filled, before any Awake, as in a loaded scene.
 			var built = types.Select(t => { var g = GameObject.Blank(t == typeof(UIRoot) ? "UI Root" : t.Name, 0, false); // NGUI names its root "UI Root"
-				 g.activeSelfFlag = false; g.AddComponent(t); return g; }).ToArray();
+				 g.activeSelfFlag = false; g.AddComponent(t); Children(g, Layout(t.Name)); return g; }).ToArray();
 			foreach (var g in built) g.activeSelfFlag = true;
 			foreach (var g in built) ActiveChanged(g, false);
 			SceneManagement.SceneManager.RaiseLoaded(name);

@@ -38,7 +38,6 @@ public class FriendTests
 	{
 		GameFixture.SignIn(userID);
 		SocialSceneController social = MonoInstance<SocialSceneController>.Instance;
-		social.requestFriendsPopup.scroll.itemPrefab.GetComponent<SocialFriendAvatar>();
 		social.Init();
 		GameFixture.RunUntil(() => false, 2f);
 		return social;
@@ -78,11 +77,11 @@ public class FriendTests
 		GameFixture.SignIn("friendly");
 		FriendCodeController friendCode = MonoInstance<FriendCodeController>.Instance;
 		string aliceCode = (string)Call("member.friends.search", "&keyword=Alice")["result"]["searchFriends"][0]["id"];
+		GameFixture.Tap(friendCode.friendCodeButton);
 		foreach (string code in new[] { "nobody", aliceCode })
 		{
-			friendCode.SetFriendCodePanel(true);
 			friendCode.friendCodeObj.input.value = code;
-			friendCode.SubmitFriendCode();
+			GameFixture.Tap(friendCode.friendCodePanel.transform.Find("Redeem").gameObject);
 			GameFixture.RunUntil(() => false, 2f);
 			Assert.Equal(code == aliceCode ? "friend_code_success_message" : "friend_code_fail_wrong_code", AnswerDialog(d => d.confirmButton));
 		}
@@ -121,10 +120,10 @@ public class FriendTests
 			Assert.True(GameFixture.RunUntil(() => bound, 10f));
 			Assert.Equal("fb-finn", (string)InboxTests.Member(fixture)["FBID"]);
 			AddFriendManager addFriend = UnityEngine.Object.FindObjectOfType<AddFriendManager>();
-			addFriend.FacebookFriends(addFriend.fbFriendButton);
+			GameFixture.Tap(addFriend.fbFriendButton);
 			Assert.True(GameFixture.RunUntil(() => Singleton<FriendsModelContainer>.Instance.fbFriendsList != null, 10f));
 			Assert.Equal(new[] { "Alice", "Bob" }, Singleton<FriendsModelContainer>.Instance.fbFriendsList.Select(f => (string)f.name).OrderBy(n => n));
-			addFriend.FacebookInvite(addFriend.fbInviteButton);
+			GameFixture.Tap(addFriend.fbInviteButton);
 			Assert.True(GameFixture.RunUntil(() => addFriend.loginPanel.activeSelf && !addFriend.nonLoginpanel.activeSelf, 10f));
 		}
 		finally

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -28,35 +29,72 @@ public class HomeTests
 		Assert.Equal(player.playerDiamond.ToString("#,0"), bar.diamondLabel.text);
 	}
 
+	// Home's hot-topic buttons open their panels; the special panel's chapter tabs open their stages.
 	[Theory]
-	[InlineData(Topics.Quest, "questPanel", "world_quest")]
-	[InlineData(Topics.News, "newsPanel", "world_inbox")]
-	[InlineData(Topics.Boss, "bossPanel", "wolrd_boss")]
-	[InlineData(Topics.Special, "specialPanel", "wolrd_special")]
-	public void AHotTopicOpensItsPanel(Topics topic, string panel, string title)
+	[InlineData("QuestToppic", "questPanel", "world_quest", null)]
+	[InlineData("NewsToppic", "newsPanel", "world_inbox", null)]
+	[InlineData("BossToppic", "bossPanel", "wolrd_boss", null)]
+	[InlineData("SpecialToppic", "specialPanel", "wolrd_special", null)]
+	[InlineData("SpecialToppic", "specialPanel", "special_stage_diamond_mine_tab_title", "DiamondMine")]
+	public void AHotTopicOpensItsPanel(string button, string panel, string title, string chapter)
 	{
 		GameFixture.SignIn("veteran");
 		HotTopicManager topics = MonoInstance<HotTopicManager>.Instance;
-		topics.ChangePanel(topic);
+		GameFixture.Tap(HomeSceneController.Instance.buttonContrainer.transform.Find(button).gameObject);
 		GameFixture.RunUntil(() => false, 2f);
+		if (chapter != null)
+		{
+			GameFixture.Tap(topics.specialTabCtrl.tabPanel.transform.Find(chapter).gameObject);
+			Assert.True(GameFixture.RunUntil(() => topics.specialManage.specialGrid.transform.childCount > 0, 10f));
+		}
 		Assert.True(topics.hottopicPanel.activeSelf);
 		Assert.True(((GameObject)typeof(HotTopicManager).GetField(panel).GetValue(topics)).activeSelf);
 		Assert.Equal(Localization.Get(title), MonoInstance<StatusBar>.Instance.titleLabel.text);
 	}
 
+	// The footer's buttons, and Home's status and training buttons, lead to their scenes.
 	[Theory]
-	[InlineData("WorldButton", GameManager.Scene.World)]
-	[InlineData("GuardiansButton", GameManager.Scene.Guardians)]
-	[InlineData("InventoryButton", GameManager.Scene.Inventory)]
-	[InlineData("SkillButton", GameManager.Scene.Skill)]
-	[InlineData("TrainingButton", GameManager.Scene.Training)]
-	[InlineData("ShopButton", GameManager.Scene.Shop)]
-	[InlineData("FriendsButton", GameManager.Scene.Friends)]
-	public void TheFooterButtonsLeadToTheirScenes(string button, GameManager.Scene scene)
+	[InlineData("navigationFooterObj/WorldButton", GameManager.Scene.World)]
+	[InlineData("navigationFooterObj/GuardiansButton", GameManager.Scene.Guardians)]
+	[InlineData("navigationFooterObj/InventoryButton", GameManager.Scene.Inventory)]
+	[InlineData("navigationFooterObj/SkillButton", GameManager.Scene.Skill)]
+	[InlineData("navigationFooterObj/TrainingButton", GameManager.Scene.Training)]
+	[InlineData("navigationFooterObj/ShopButton", GameManager.Scene.Shop)]
+	[InlineData("navigationFooterObj/FriendsButton", GameManager.Scene.Friends)]
+	[InlineData("buttonContrainer/StatusButton", GameManager.Scene.Status)]
+	[InlineData("buttonContrainer/TrainingButton", GameManager.Scene.Training)]
+	public void TheFooterAndHomeButtonsLeadToTheirScenes(string button, GameManager.Scene scene)
 	{
 		GameFixture.SignIn("veteran");
-		HomeSceneController.Instance.ChangeScene(new GameObject(button));
+		GameFixture.Tap(HomeSceneController.Instance.transform.Find(button).gameObject);
 		Assert.True(GameFixture.RunUntil(() => Main.GameManager.onScene == scene, 5f));
+	}
+
+	[Fact]
+	public void TheSettingButtonOpensTheSettings()
+	{
+		GameFixture.SignIn("veteran");
+		HomeSceneController home = HomeSceneController.Instance;
+		GameFixture.Tap(home.buttonContrainer.transform.Find("SettingButton").gameObject);
+		Assert.True(home.settingManage.settingPanel.activeSelf);
+		Assert.False(home.buttonContrainer.activeSelf);
+	}
+
+	// Home's event corner shows the gacha discount once Home has loaded the running event.
+	[Fact]
+	public void TheEventCornerShowsTheRunningGachaDiscount()
+	{
+		game.Server.Server.RunEvent("gachaDiscount", 0.25f, System.TimeSpan.FromHours(1));
+		try
+		{
+			GameFixture.SignIn("veteran");
+			EventButton discount = MonoInstance<EventController>.Instance.GetComponentsInChildren<EventButton>(true).Single();
+			Assert.True(GameFixture.RunUntil(() => discount.gameObject.activeSelf && discount.discountLabel.text == "25%", 10f));
+		}
+		finally
+		{
+			game.Server.Server.RunEvent("gachaDiscount", 0.25f, System.TimeSpan.Zero);
+		}
 	}
 
 	[Fact]

@@ -15,10 +15,11 @@ public class InAppPurchaseTests
 	}
 
 	// What a purchase changes: money, energy, items.
-	// Home's status bar lists the diamond packages of iap.data; a tap on one's buy button, then Yes.
+	// Home's status bar lists the diamond packages of iap.data under its "+"; a tap on one's buy button, then Yes.
 	static InAppPurchaseThumb BuyDiamonds(string storeID)
 	{
 		GameFixture.SignIn("merchant");
+		GameFixture.Tap(MonoInstance<StatusBar>.Instance.addDiamondButton.gameObject);
 		var thumbs = MonoInstance<StatusBar>.Instance.diamondGrid.GetComponentsInChildren<InAppPurchaseThumb>(true);
 		Assert.Equal(new[] { "diamond_small", "starter_pack" }, thumbs.Select(t => t.iapObject.storeId));
 		var thumb = thumbs.First(t => t.iapObject.storeId == storeID);

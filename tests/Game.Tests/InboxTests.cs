@@ -31,11 +31,13 @@ public class InboxTests
 		return list.GetComponentsInChildren<T>().Where(t => t.gameObject.activeInHierarchy).ToArray();
 	}
 
-	// Opens the inbox (the News topic of Home) on one of its tabs.
+	// Opens the inbox (the News topic of Home, or of the open topic's top buttons) on one of its tabs.
 	public static InboxManager OpenInbox(MonoBehaviour tab)
 	{
-		MonoInstance<HotTopicManager>.Instance.ChangePanel(Topics.News);
-		tab.SendMessage("OnClick");
+		HotTopicManager topics = MonoInstance<HotTopicManager>.Instance;
+		GameObject buttons = topics.hottopicPanel.activeSelf ? topics.topButtonContrainer : HomeSceneController.Instance.buttonContrainer;
+		GameFixture.Tap(buttons.transform.Find("NewsToppic").gameObject);
+		GameFixture.Tap(tab.gameObject);
 		GameFixture.RunUntil(() => false, 1f);
 		return MonoInstance<InboxManager>.Instance;
 	}

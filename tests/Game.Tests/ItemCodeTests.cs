@@ -11,7 +11,7 @@ public class ItemCodeTests
 		ItemCodeController panel = MonoInstance<ItemCodeController>.Instance;
 		panel.SetItemCodePanel(true);
 		panel.itemCodeObj.input.value = itemCode;
-		panel.SubmitItemCode();
+		GameFixture.Tap(panel.itemCodePanel.transform.Find("Redeem").gameObject);
 		GameFixture.RunUntil(() => false, 2f);
 		return FriendTests.AnswerDialog(d => d.confirmButton);
 	}

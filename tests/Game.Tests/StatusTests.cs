@@ -26,6 +26,25 @@ public class StatusTests
 		Assert.True(GameFixture.RunUntil(() => Main.GameManager.onScene == GameManager.Scene.Training && TrainingSceneController.Instance != null, 30f));
 	}
 
+	// The status bar's "+" opens its purchase panel, the only place its grid shows, and back closes it; a no-diamond dialog's Yes opens the diamond panel.
+	[Fact]
+	public void ThePlusButtonsOpenTheirPurchasePanels()
+	{
+		GameFixture.SignIn("veteran");
+		StatusBar bar = MonoInstance<StatusBar>.Instance;
+		foreach ((UIButton plus, GameObject grid) in new[] { (bar.addCoinButton, bar.coinGrid), (bar.addDiamondButton, bar.diamondGrid), (bar.addEnergyButton, bar.energyGrid) })
+		{
+			Assert.False(grid.activeInHierarchy);
+			GameFixture.Tap(plus.gameObject);
+			Assert.True(grid.activeInHierarchy);
+			GameFixture.Tap(bar.purchaseBackButton.gameObject);
+			Assert.False(grid.activeInHierarchy);
+		}
+		PurchaseAlertDialog.Show(AlertDialog.DialogType.NoDiamond, new System.Collections.Generic.List<object> { 10, 0 });
+		GameFixture.Tap(GameFixture.LastDialog().yesButton);
+		Assert.True(GameFixture.RunUntil(() => bar.diamondGrid.activeInHierarchy, 2f));
+	}
+
 	// The selected deck's guardians add their level's stats: the veteran's three (hp 50 + 55 + 80, atk 10 + 9 + 12) against an empty deck.
 	[Fact]
 	public void SelectedDeckGuardiansAddTheirStats()
