@@ -4,7 +4,7 @@ using Xunit;
 [Collection("Game")]
 public class ItemCodeTests
 {
-	// Types the code in the item code panel and taps Redeem; the popup's message, closed.
+	// Opens the item code panel and submits the code there.
 	private static string Redeem(string itemCode)
 	{
 		GameFixture.SignIn("coder");
@@ -17,7 +17,7 @@ public class ItemCodeTests
 	{
 		ItemCodeController panel = MonoInstance<ItemCodeController>.Instance;
 		panel.itemCodeObj.input.value = itemCode;
-		panel.SubmitItemCode();
+		GameFixture.Tap(panel.itemCodePanel.transform.Find("Redeem").gameObject);
 		GameFixture.RunUntil(() => false, 2f);
 		return FriendTests.AnswerDialog(d => d.confirmButton);
 	}
@@ -60,7 +60,7 @@ public class ItemCodeTests
 		{
 			System.Environment.SetEnvironmentVariable("GAME_SERVER_PORT", "1");
 			API_Config.LoadDefaultValue();
-			panel.SubmitItemCode();
+			GameFixture.Tap(panel.itemCodePanel.transform.Find("Redeem").gameObject);
 			GameFixture.RunUntil(() => false, 2f);
 		}
 		finally
