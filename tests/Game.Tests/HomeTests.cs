@@ -70,19 +70,9 @@ public class HomeTests
 		Assert.True(GameFixture.RunUntil(() => Main.GameManager.onScene == scene, 5f));
 	}
 
+	// Home's event corner shows the gacha discount once Home has loaded the running event, and not after it has ended.
 	[Fact]
-	public void TheSettingButtonOpensTheSettings()
-	{
-		GameFixture.SignIn("veteran");
-		HomeSceneController home = HomeSceneController.Instance;
-		GameFixture.Tap(home.buttonContrainer.transform.Find("SettingButton").gameObject);
-		Assert.True(home.settingManage.settingPanel.activeSelf);
-		Assert.False(home.buttonContrainer.activeSelf);
-	}
-
-	// Home's event corner shows the gacha discount once Home has loaded the running event.
-	[Fact]
-	public void TheEventCornerShowsTheRunningGachaDiscount()
+	public void TheEventCornerShowsTheGachaDiscountWhileItRuns()
 	{
 		game.Server.Server.RunEvent("gachaDiscount", 0.25f, System.TimeSpan.FromHours(1));
 		try
@@ -95,6 +85,9 @@ public class HomeTests
 		{
 			game.Server.Server.RunEvent("gachaDiscount", 0.25f, System.TimeSpan.Zero);
 		}
+		GameFixture.SignIn("veteran");
+		EventButton ended = MonoInstance<EventController>.Instance.GetComponentsInChildren<EventButton>(true).Single();
+		Assert.False(GameFixture.RunUntil(() => ended.gameObject.activeSelf, 3f));
 	}
 
 	[Fact]

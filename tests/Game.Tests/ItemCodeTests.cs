@@ -4,11 +4,10 @@ using Xunit;
 [Collection("Game")]
 public class ItemCodeTests
 {
-	// Opens the item code panel and submits the code there.
+	// Opens the item code panel from the settings and submits the code there.
 	private static string Redeem(string itemCode)
 	{
-		GameFixture.SignIn("coder");
-		MonoInstance<ItemCodeController>.Instance.SetItemCodePanel(true);
+		GameFixture.Tap(SettingsTests.OpenSettings("ItemCode", "coder"));
 		return Submit(itemCode);
 	}
 
@@ -52,9 +51,8 @@ public class ItemCodeTests
 	public void AServerThatCannotBeReachedIsRetried()
 	{
 		string port = System.Environment.GetEnvironmentVariable("GAME_SERVER_PORT");
-		GameFixture.SignIn("coder");
+		GameFixture.Tap(SettingsTests.OpenSettings("ItemCode", "coder"));
 		ItemCodeController panel = MonoInstance<ItemCodeController>.Instance;
-		panel.SetItemCodePanel(true);
 		panel.itemCodeObj.input.value = "NOPE";
 		try
 		{

@@ -4,13 +4,14 @@ using Xunit;
 [Collection("Game")]
 public class SettingsTests
 {
-	private static GameObject OpenSettings(string button)
+	// Home's setting button tapped as the member; the settings' button of that name.
+	public static GameObject OpenSettings(string button, string userID = "veteran")
 	{
-		GameFixture.SignIn("veteran");
-		SettingManage settings = HomeSceneController.Instance.settingManage;
-		settings.SetSettingPanel(true);
-		Assert.True(settings.settingPanel.activeSelf);
-		return settings.settingContrainer.transform.Find(button).gameObject;
+		GameFixture.SignIn(userID);
+		HomeSceneController home = HomeSceneController.Instance;
+		Tap(home.buttonContrainer.transform.Find("SettingButton").gameObject);
+		Assert.True(home.settingManage.settingPanel.activeSelf);
+		return home.settingManage.settingContrainer.transform.Find(button).gameObject;
 	}
 
 	private static void Tap(GameObject button)

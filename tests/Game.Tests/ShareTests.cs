@@ -7,13 +7,6 @@ using Xunit;
 [Collection("Game")]
 public class ShareTests
 {
-	private readonly GameFixture fixture;
-
-	public ShareTests(GameFixture fixture)
-	{
-		this.fixture = fixture;
-	}
-
 	[Fact]
 	public void AGuardianLevelUpIsSharedOnFacebookAndOnLine()
 	{
@@ -43,27 +36,5 @@ public class ShareTests
 			Environment.SetEnvironmentVariable("FACEBOOK_USER_ID", null);
 			Main.FacebookManager.Logout();
 		}
-	}
-
-	// Home's event corner after Home is opened with the gacha discount event running for the given time from now.
-	private EventButton GachaDiscountButton(TimeSpan length)
-	{
-		fixture.Server.Server.RunEvent("gachaDiscount", 0.25f, length);
-		Main.GameManager.ChangeScene(GameManager.Scene.Home);
-		Assert.True(GameFixture.RunUntil(() => Singleton<EventContainer>.Instance.gachaDiscount == (length > TimeSpan.Zero ? 0.25f : 0f), 10f));
-		GameFixture.RunUntil(() => false, 1f);
-		EventButton button = MonoInstance<EventController>.Instance.GetComponentInChildren<EventButton>(true);
-		MonoInstance<EventController>.Instance.Setup();
-		return button;
-	}
-
-	[Fact]
-	public void TheGachaDiscountButtonShowsOnlyWhileItsEventRuns()
-	{
-		GameFixture.SignIn("veteran");
-		EventButton running = GachaDiscountButton(TimeSpan.FromHours(1));
-		Assert.True(running.gameObject.activeSelf);
-		Assert.Equal("25%", running.discountLabel.text);
-		Assert.False(GachaDiscountButton(TimeSpan.Zero).gameObject.activeSelf);
 	}
 }
