@@ -31,12 +31,18 @@ public class InboxTests
 		return list.GetComponentsInChildren<T>().Where(t => t.gameObject.activeInHierarchy).ToArray();
 	}
 
-	// Opens the inbox (the News topic of Home, or of the open topic's top buttons) on one of its tabs.
-	public static InboxManager OpenInbox(MonoBehaviour tab)
+	// Taps Home's hot-topic button of that name: on Home, or on the open topic panel's top.
+	public static void TapTopic(string button)
 	{
 		HotTopicManager topics = MonoInstance<HotTopicManager>.Instance;
 		GameObject buttons = topics.hottopicPanel.activeSelf ? topics.topButtonContrainer : HomeSceneController.Instance.buttonContrainer;
-		GameFixture.Tap(buttons.transform.Find("NewsToppic").gameObject);
+		GameFixture.Tap(buttons.transform.Find(button).gameObject);
+	}
+
+	// Opens the inbox (the News topic) on one of its tabs.
+	public static InboxManager OpenInbox(MonoBehaviour tab)
+	{
+		TapTopic("NewsToppic");
 		GameFixture.Tap(tab.gameObject);
 		GameFixture.RunUntil(() => false, 1f);
 		return MonoInstance<InboxManager>.Instance;

@@ -8,10 +8,9 @@ public class QuestTests
 	// Opens the quest panel (the Quest topic of Home) on the given tab; its thumbs by quest name.
 	private static QuestThumb Quest(string name, bool achievements)
 	{
-		HotTopicManager topics = MonoInstance<HotTopicManager>.Instance;
-		topics.ChangePanel(Topics.Quest);
-		QuestTabController tabs = topics.questPanel.GetComponent<QuestTabController>();
+		InboxTests.TapTopic("QuestToppic");
 		GameFixture.RunUntil(() => false, 1f);
+		QuestTabController tabs = MonoInstance<HotTopicManager>.Instance.questPanel.GetComponents<QuestTabController>().Single();
 		GameFixture.Tap(achievements ? tabs.achievementButton : tabs.dailyQuestButton);
 		return InboxTests.Thumbs<QuestThumb>(tabs.questDisplay.grid).Single(q => q.nameLabel.text == name);
 	}
@@ -25,7 +24,7 @@ public class QuestTests
 		QuestThumb visit = Quest("Daily Visit", false);
 		Assert.True(visit.claimButton.activeSelf);
 		int coin = Main.GameManager.player.playerCoin;
-		visit.claimButton.GetComponent<ClaimDailyQuestButton>().OnClick();
+		GameFixture.Tap(visit.claimButton);
 		Assert.True(GameFixture.RunUntil(() => Main.GameManager.player.playerCoin == coin + 100, 10f));
 		Assert.False(Quest("Daily Visit", false).claimButton.activeSelf);
 
@@ -37,7 +36,7 @@ public class QuestTests
 		QuestThumb collector = Quest("Gift Collector", true);
 		Assert.Equal("1", collector.valueLabel.text);
 		int diamond = Main.GameManager.player.playerDiamond;
-		collector.claimButton.GetComponent<ClaimAchievementButton>().OnClick();
+		GameFixture.Tap(collector.claimButton);
 		Assert.True(GameFixture.RunUntil(() => Main.GameManager.player.playerDiamond == diamond + 5, 10f));
 		Assert.False(Quest("Gift Collector", true).claimButton.activeSelf);
 	}
