@@ -42,7 +42,10 @@ namespace UnityEngine
 				if (cam != null) return cam;
 				var g = new GameObject("Main Camera") { tag = "MainCamera" };
 				g.transform.position = new Vector3(0, 0, -10);
-				return g.AddComponent<Camera>();
+				// It draws the world: NGUI leaves its UI layer to the UI's own camera.
+				var made = g.AddComponent<Camera>();
+				made.cullingMask = ~LayerMask.GetMask("UI");
+				return made;
 			}
 		}
 		public static Camera current => main;
@@ -78,7 +81,7 @@ namespace UnityEngine
 		public Vector3 ViewportToScreenPoint(Vector3 p) => new Vector3(p.x * Screen.width, p.y * Screen.height, p.z);
 		public Vector3 WorldToViewportPoint(Vector3 w) => ScreenToViewportPoint(WorldToScreenPoint(w));
 		public Vector3 ViewportToWorldPoint(Vector3 p) => ScreenToWorldPoint(ViewportToScreenPoint(p));
-		public Ray ScreenPointToRay(Vector3 p) { var o = ScreenToWorldPoint(p); o.z = transform.position.z; return new Ray(o, transform.forward); }
+		public Ray ScreenPointToRay(Vector3 p) { var o = ScreenToWorldPoint(p); o.z = transform.position.z; return new Ray(o, transform.forward) { unseen = ~cullingMask }; }
 		public Ray ViewportPointToRay(Vector3 p) => ScreenPointToRay(ViewportToScreenPoint(p));
 		public void Render() { }
 	}
@@ -119,6 +122,8 @@ namespace UnityEngine
 	public struct Ray
 	{
 		public Vector3 origin, direction;
+		// The layers the camera that made the ray doesn't draw: here, where every camera shares one space, its rays miss them.
+		internal int unseen;
 		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
 		public Vector3 GetPoint(float distance) => origin + direction * distance;
 	}
@@ -140,7 +145,7 @@ namespace UnityEngine
 		public static string LayerToName(int layer) => layer == 0 ? "Default" : layer == 5 ? "UI" : "";
 		public static int GetMask(params string[] names) => names.Select(NameToLayer).Where(l => l >= 0).Aggregate(0, (m, l) => m | (1 << l));
 	}
-	// No physics world: rays hit the enabled box colliders whose box (position and scale) the ray passes through.
+	// No physics world: rays hit the enabled box colliders whose box (position and scale) the ray passes through, on the layers its camera draws.
 	public static class Physics
 	{
 		public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
@@ -155,7 +160,7 @@ namespace UnityEngine
 		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = -1)
 			=> Raycast(new Ray(origin, direction), out _, maxDistance, layerMask);
 		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = -1)
-			=> Object.FindObjectsOfType<BoxCollider>().Where(c => c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0)
+			=> Object.FindObjectsOfType<BoxCollider>().Where(c => c.enabled && (layerMask & ~ray.unseen & (1 << c.gameObject.layer)) != 0)
 				.Select(c => new { c, d = Hit(ray, c) }).Where(h => h.d >= 0 && h.d <= maxDistance).OrderBy(h => h.d)
 				.Select(h => new RaycastHit { collider = h.c, distance = h.d, point = ray.GetPoint(h.d), normal = -ray.direction }).ToArray();
 		static float Hit(Ray ray, BoxCollider box)

@@ -169,7 +169,7 @@ namespace UnityEngine
 		// What the unwritten scenes lay out where the code depends on it (Resources/StandIn/SceneLayout.json):
 		// "OwnerType.field": "Path/Under/Owner" or {"path", "name" (of the object), "set": {"field": value} (of the component made),
 		// "children": [{"name", "add": component type, "set"}], "count": objects of an array or list ("fill": true: made at the owner's depth, fields filled), "parts": {"PathPart": [component types]},
-		// "add": [component types, or {"add", "set"}, on the object made], "click": "Type.Method" (its button's onClick), "whole": true (no other component), "fill": true (made at the
+		// "add": [component types, or {"add", "set"}, on the object made], "click": "Type.Method" (its button's onClick), "layer": "UI" (its layer), "whole": true (no other component), "fill": true (made at the
 		// owner's depth, its fields filled), "on": "field" (the component goes on the object of the owner's field declared before)};
 		// a "set" string for a GameObject field is a prefab's Resources path, "." the component's own object's; "." puts the component on the owner's own object; "^" takes the one above it; null leaves the field unset.
 		// "Prefabs/Path": {"add": [...], "children": [...]} lays out an unwritten prefab that Resources.Load gives.
@@ -218,17 +218,25 @@ namespace UnityEngine
 			if (f.FieldType == typeof(GameObject)) return made.transform;
 			return Set(f.FieldType == typeof(Transform) ? made.transform : made.GetComponent(f.FieldType) ?? made.AddComponent(f.FieldType), obj);
 		}
-		// The layout's "children": [{"name", "add": component type, "set", "click"}] under a blank object, and its own "click".
+		// The layout's "children": [{"name", "add": component type, "set", "click", "layer"}] under a blank object, and its own "click" and "layer".
 		internal static void Children(GameObject made, Newtonsoft.Json.Linq.JToken entry)
 		{
+			Layer(made, entry);
 			Click(made, entry);
 			foreach (Newtonsoft.Json.Linq.JObject child in (entry as Newtonsoft.Json.Linq.JObject)?["children"] ?? new Newtonsoft.Json.Linq.JArray())
 			{
 				var g = GameObject.Blank((string)child["name"], made.blankDepth, made.isPrefab);
 				g.transform.SetParent(made.transform, false);
 				if (child["add"] != null) Set(g.AddComponent(TypeNamed((string)child["add"])), child);
+				Layer(g, child);
 				Click(g, child);
 			}
+		}
+		// The layout's "layer": "UI", the object's layer by name, as the scene sets it (what NGUITools.AddChild puts under it takes it too).
+		static void Layer(GameObject g, Newtonsoft.Json.Linq.JToken entry)
+		{
+			var layer = (string)(entry as Newtonsoft.Json.Linq.JObject)?["layer"];
+			if (layer != null) g.layer = LayerMask.NameToLayer(layer);
 		}
 		// The layout's "click": "Type.Method", what the scene's UIButton.onClick names: a tap on the object calls that method of
 		// the nearest such script at or above the tapped button (a prefab's copies each call their own).
@@ -255,6 +263,8 @@ namespace UnityEngine
 				foreach (var p in set.Properties())
 				{
 					var field = c.GetType().GetField(p.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+					// A stand-in component's property (a collider's size: {"x", "y", "z"}) takes the value as it is.
+					if (field == null) { var property = c.GetType().GetProperty(p.Name); property.SetValue(c, p.Value.ToObject(property.PropertyType)); continue; }
 					if (p.Value is Newtonsoft.Json.Linq.JObject part) { field.SetValue(c, Part(c, p.Name, field.FieldType, part)); continue; }
 					if ((string)p.Value == ".") { field.SetValue(c, c.GetComponent(field.FieldType)); continue; }
 					if (field.FieldType == typeof(GameObject)) { field.SetValue(c, Resources.Load((string)p.Value)); continue; }
@@ -556,21 +566,23 @@ namespace UnityEngine
 		}
 
 		// Physics, as far as the game drags things onto others: an object whose scripts take OnTriggerEnter/OnCollisionEnter
-		// meets each enabled box collider whose box (x, y) holds its position; Enter and Exit go to that object's scripts.
+		// meets each enabled box collider of its own layer whose box (x, y) holds its position; Enter and Exit go to that object's
+		// scripts. Layers meet only themselves: the UI's layer (NGUI's, under its own camera) doesn't touch the world's colliders.
 		static readonly HashSet<(GameObject, Collider)> touching = new HashSet<(GameObject, Collider)>();
 		static void Contacts()
 		{
 			var live = Live().Where(g => g.activeInHierarchy).ToArray();
-			var boxes = live.SelectMany(g => g.components.OfType<BoxCollider>()).Where(c => c.enabled).ToArray();
+			var boxes = live.SelectMany(g => g.components.OfType<BoxCollider>()).Where(c => c.enabled)
+				.Select(c => (box: c, centre: c.transform.position + c.center, half: Vector3.Scale(c.transform.lossyScale, c.size) * 0.5f)).ToArray();
 			foreach (var g in live)
 			{
 				var scripts = g.components.OfType<MonoBehaviour>().Where(mb => Methods(mb.GetType(), "OnTriggerEnter").Length > 0 || Methods(mb.GetType(), "OnCollisionEnter").Length > 0).ToArray();
 				if (scripts.Length == 0) continue;
-				foreach (var box in boxes)
+				var at = g.transform.position;
+				foreach (var (box, centre, half) in boxes)
 				{
-					if (box.gameObject == g) continue;
-					var d = g.transform.position - (box.transform.position + box.center);
-					var half = Vector3.Scale(box.transform.lossyScale, box.size) * 0.5f;
+					if (box.gameObject == g || box.gameObject.layer != g.layer) continue;
+					var d = at - centre;
 					bool inside = Mathf.Abs(d.x) <= Mathf.Abs(half.x) && Mathf.Abs(d.y) <= Mathf.Abs(half.y);
 					if (inside == touching.Contains((g, box))) continue;
 					if (inside) touching.Add((g, box)); else touching.Remove((g, box));

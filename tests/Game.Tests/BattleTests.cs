@@ -59,24 +59,40 @@ public class BattleTests
 		Battle.ChangeAllGemToArray(board);
 	}
 
-	// Drags a gem along the path finder's hint, as a player following it does; the board before the gem is let go.
-	private static GemType[,] MoveAlongHint()
+	// A finger on the board through the engine's input: a press on the first cell, a move onto each next one (the gem held
+	// swaps with the gem it meets there) and a release; the board before the gem is let go.
+	private static GemType[,] Drag(params Vector3[] cells)
 	{
-		GamePlayController g = Battle;
-		g.pathFindingObj.SetMap(g.arrayGem);
-		List<Vector2> path = g.pathFindingObj.GetPath();
-		GemObject gem = g.arrayGem[(int)path[0].x, (int)path[0].y];
-		g.OnTouchGem(gem);
-		foreach (Vector2 step in path.Skip(1))
+		foreach (Vector3 cell in cells)
 		{
-			gem.OnTriggerEnter(g.arrayGem[(int)step.x, (int)step.y].GetComponent<BoxCollider>());
+			Input.SetMouse(Camera.main.WorldToScreenPoint(cell), true);
+			GameFixture.RunUntil(() => false, 0.2f);
 		}
 		GemType[,] types = new GemType[GamePlayController.GEM_NUM_ROW_VISIBLE, GamePlayController.GEM_NUM_COLUMN];
 		for (int row = 0; row < GamePlayController.GEM_NUM_ROW_VISIBLE; row++)
 			for (int column = 0; column < GamePlayController.GEM_NUM_COLUMN; column++)
-				types[row, column] = g.arrayGem[row, column].gemType;
-		g.OnMouseUp();
+				types[row, column] = Battle.arrayGem[row, column].gemType;
+		Input.SetMouse(Input.mousePosition, false);
+		GameFixture.RunUntil(() => false, 0.1f);
 		return types;
+	}
+
+	// Where the gems of those cells (row, column) rest now.
+	private static Vector3[] Cells(params (int row, int column)[] cells)
+	{
+		return cells.Select(c => Battle.arrayGem[c.row, c.column].transform.position).ToArray();
+	}
+
+	// The hint the game draws once the board has rested a while (a line from each gem of the path to the next; the newest
+	// drawing last), followed with a finger; the board before the gem is let go.
+	private static GemType[,] MoveAlongHint()
+	{
+		GamePlayController g = Battle;
+		Assert.True(GameFixture.RunUntil(() => g.gemGameplayVectorList.Count > 0, 10f));
+		Transform lines = g.lineContrainer.transform;
+		List<Vector3> path = new List<Vector3> { lines.GetChild(lines.childCount - g.gemGameplayVectorList.Count).position };
+		path.AddRange(Cells(g.gemGameplayVectorList.Select(v => (v.row, v.column)).ToArray()));
+		return Drag(path.ToArray());
 	}
 
 	// Moves along the hint until the result shows.
@@ -84,7 +100,7 @@ public class BattleTests
 	{
 		for (int move = 0; move < 40; move++)
 		{
-			Assert.True(GameFixture.RunUntil(() => Battle.manageResult.resultPanel.activeSelf || Battle.ReadyToTouch(Battle.arrayGem[0, 0]), 30f));
+			Assert.True(GameFixture.RunUntil(() => Battle.manageResult.resultPanel.activeSelf || Battle.gemGameplayVectorList.Count > 0, 30f));
 			if (Battle.manageResult.resultPanel.activeSelf)
 			{
 				return;
@@ -94,14 +110,15 @@ public class BattleTests
 		Assert.Fail("The battle did not end.");
 	}
 
+	// A drag from row 3 into row 2, under the guardians' buttons and the skill icon (whose colliders are the UI's, not the board's).
 	[Fact]
-	public void AMoveAlongTheHintHurtsTheMonsterAndItsTurnComes()
+	public void ADragThatLinesUpThreeHurtsTheMonsterAndItsTurnComes()
 	{
 		EnsureBattle();
 		MonsterCharacter monster = Battle.enemyCharacterObj;
 		int hp = monster.enemyObj.GetHp(), turn = monster.enemyObj.GetTurn();
-		SetBoard("0,0;0,1;3,4");
-		MoveAlongHint();
+		SetBoard("2,0;2,1;3,2");
+		Drag(Cells((3, 2), (2, 2)));
 		Assert.True(GameFixture.RunUntil(() => monster.enemyObj.GetHp() < hp || Battle.enemyCharacterObj != monster, 10f));
 		Settle();
 		// A monster still standing has come a turn nearer to its strike.
@@ -129,7 +146,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void AWinThatFillsTheExpBarShowsTheLevelUpBeforeTheWayOut()
+	public void AWinThatFillsTheExpBarShowsTheLevelUpThenTheWayBackOpensTheNextStage()
 	{
 		GameFixture.SignIn("climber");
 		Assert.True(WorldTests.StartForestStage(1));
@@ -141,10 +158,17 @@ public class BattleTests
 		GameObject levelBox = GameObjectUtil.Instance.FindChildGameObject(panel, "LevelLabelBg");
 		Assert.Equal("LV.2", GameObjectUtil.Instance.FindChildGameObject(levelBox, "LevelLabel").GetComponent<UILabel>().text);
 		Assert.Equal(2, (int)fixture.ServerMember()["level"]);
-		GameObjectUtil.Instance.FindChildGameObject(panel, "AcceptButton").SendMessage("OnClick");
+		GameFixture.Tap(GameObjectUtil.Instance.FindChildGameObject(panel, "AcceptButton"));
 		Assert.True(GameFixture.RunUntil(() => dialog() == null, 5f));
-		Battle.manageResult.AcceptBackToWorldMap();
+		// The way back: the region's stages, the next one open.
+		GameFixture.Tap(Battle.manageResult.winPanel.transform.Find("AcceptBTN").gameObject);
 		Assert.True(GameFixture.RunUntil(() => Main.GameManager.onScene == GameManager.Scene.World, 10f));
+		LevelManage levels = WorldTests.Comic();
+		Assert.True(WorldTests.Open(levels, 2));
+		WorldTests.TapStage(levels, 2);
+		ReadyToPlayManage ready = WorldManage.Instance.readyToPlayManage;
+		Assert.True(ready.gameObject.activeInHierarchy);
+		Assert.Equal("Forest 2", ready.transform.Find("LevelName").GetComponents<UILabel>().Single().text);
 	}
 
 	[Fact]
@@ -154,22 +178,38 @@ public class BattleTests
 		int diamond = (int)fixture.ServerMember()["diamond"];
 		Assert.True(WorldTests.StartSpecialStage(RegionName.BarbelTower, 2)); // the tower's deadly stage
 		PlayUntilResult();
-		Assert.True(Battle.manageResult.losePanel.activeSelf);
-		Battle.manageResult.OnSubmitRevive();
+		GameObject lost = Battle.manageResult.losePanel;
+		Assert.True(lost.activeSelf);
+		GameFixture.Tap(lost.transform.Find("ReviveBTN").gameObject);
+		GameFixture.Tap(GameFixture.LastDialog().yesButton);
 		Assert.True(GameFixture.RunUntil(() => !Battle.manageResult.resultPanel.activeSelf, 10f));
 		Assert.Equal(diamond - 5, (int)fixture.ServerMember()["diamond"]);
 		Assert.Equal((int)Battle.playerAttribute.maxHp, (int)Battle.playerAttribute.hp);
 		// Beaten again: an ad revives once for free.
 		PlayUntilResult();
-		GameObject ads = GameObjectUtil.Instance.FindChildGameObject(Battle.manageResult.losePanel, "ADSButton");
+		GameObject ads = lost.transform.Find("ADSButton").gameObject;
 		Assert.True(ads.activeSelf);
-		ads.GetComponent<ReviveButton>();
-		ads.SendMessage("OnClick");
+		GameFixture.Tap(ads);
 		Assert.True(GameFixture.RunUntil(() => !Battle.manageResult.resultPanel.activeSelf, 10f));
 		Assert.Equal(diamond - 5, (int)fixture.ServerMember()["diamond"]);
 		PlayUntilResult();
 		Assert.False(ads.activeSelf);
-		Battle.manageResult.AcceptLost();
+		GameFixture.Tap(lost.transform.Find("QuitBTN").gameObject);
+		Assert.True(GameFixture.RunUntil(() => Main.GameManager.onScene == GameManager.Scene.Home, 10f));
+	}
+
+	// The back key pauses the battle; the pause panel's home button, once confirmed, leaves it.
+	[Fact]
+	public void TheBackKeyPausesTheBattleWhoseHomeButtonLeavesIt()
+	{
+		EnsureBattle();
+		Input.SetKey(KeyCode.Escape, true);
+		GameFixture.RunUntil(() => false, 0.1f);
+		Input.SetKey(KeyCode.Escape, false);
+		GameObject pause = Battle.manageUI.pausePanel;
+		Assert.True(pause.activeSelf && Battle.isPauseGame);
+		GameFixture.Tap(pause.transform.Find("BackHomeBTN").gameObject);
+		GameFixture.Tap(GameFixture.LastDialog().yesButton);
 		Assert.True(GameFixture.RunUntil(() => Main.GameManager.onScene == GameManager.Scene.Home, 10f));
 	}
 
@@ -179,14 +219,8 @@ public class BattleTests
 		EnsureBattle();
 		PlayerAttribute hero = Battle.playerAttribute;
 		hero.mg = 0; // an empty mana bar to start from
-		SetBoard("", (0, 0, 2), (0, 1, 2), (0, 2, 2));
-		Battle.Check3MatchGem();
-		Settle();
-		if (Battle.manageResult.resultPanel.activeSelf)
-		{
-			EnsureBattle();
-		}
-		MoveAlongHint();
+		SetBoard("", (2, 0, 2), (2, 1, 2), (3, 2, 2));
+		Drag(Cells((3, 2), (2, 2)));
 		Assert.True(GameFixture.RunUntil(() => Battle.manageResult.resultPanel.activeSelf || Battle.ReadyToSkill() && hero.mg >= hero.player.playerSkillModel.playerSelectedSkill.sl.mpUse, 30f));
 		if (Battle.manageResult.resultPanel.activeSelf)
 		{
@@ -194,8 +228,7 @@ public class BattleTests
 		}
 		MonsterCharacter monster = Battle.enemyCharacterObj;
 		int hp = monster.enemyObj.GetHp();
-		Battle.manageUI.playerIconSkill.GetComponent<PlaySkillButton>();
-		Battle.manageUI.playerIconSkill.gameObject.SendMessage("OnClick");
+		GameFixture.Tap(Battle.manageUI.playerIconSkill.gameObject);
 		Assert.Equal(0, (int)hero.mg);
 		Assert.True(GameFixture.RunUntil(() => monster.enemyObj.GetHp() < hp, 5f));
 		Settle();
@@ -206,14 +239,8 @@ public class BattleTests
 	{
 		EnsureBattle();
 		Guardians guardian = Battle.manageGuardian.currentGuardianData;
-		SetBoard("", (0, 0, 4), (0, 1, 4), (0, 2, 4), (1, 0, 4), (2, 0, 4));
-		Battle.Check3MatchGem();
-		Settle();
-		if (Battle.manageResult.resultPanel.activeSelf)
-		{
-			EnsureBattle();
-		}
-		MoveAlongHint();
+		SetBoard("", (2, 0, 4), (2, 1, 4), (3, 2, 4), (1, 2, 4), (0, 2, 4));
+		Drag(Cells((3, 2), (2, 2)));
 		Assert.True(GameFixture.RunUntil(() => Battle.manageResult.resultPanel.activeSelf || guardian.gateComplete && Battle.ReadyToGuardiansSkill(), 30f));
 		if (Battle.manageResult.resultPanel.activeSelf)
 		{

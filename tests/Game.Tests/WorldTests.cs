@@ -14,43 +14,64 @@ public class WorldTests
 		this.fixture = fixture;
 	}
 
-	// The signed-in member as the server holds it now.
-	// The world map with a region opened as its map button does, past the region's comic.
+	// The world map (from Home) with a region opened by a tap on its map button, past the region's comic.
 	public static LevelManage OpenRegion(string mapButton)
 	{
 		Main.GameManager.ChangeScene(GameManager.Scene.World);
 		GameFixture.RunUntil(() => false, 1f);
-		GameObject button = GameObject.Find(mapButton);
-		button.GetComponent<WorldMapButton>().ChooseMap();
+		GameFixture.Tap(GameObject.Find(mapButton));
+		return Comic();
+	}
+
+	// The region's stage list, once its comic (when it plays) is tapped away.
+	public static LevelManage Comic()
+	{
 		LevelManage levels = WorldManage.Instance.levelManage;
-		ComicLWF comic = levels.comicContainer.GetComponentInChildren<ComicLWF>(true);
-		if (levels.comicContainer.activeSelf && comic != null)
+		ComicLWF comic = levels.comicContainer.GetComponentsInChildren<ComicLWF>(true).FirstOrDefault();
+		if (levels.comicContainer.activeInHierarchy && comic != null)
 		{
 			GameFixture.RunUntil(() => false, 2f);
 			GameFixture.Tap(comic.label.gameObject);
 		}
-		Assert.True(GameFixture.RunUntil(() => levels.levelGrid.transform.childCount > 0, 5f));
+		Assert.True(GameFixture.RunUntil(() => levels.gameObject.activeInHierarchy && levels.levelGrid.transform.childCount > 0, 5f));
 		return levels;
 	}
 
-	// Forest's stage of that id through Ready-to-play and the friend panel (a friend helps once a day: only when asked); true when the battle opened.
+	// A stage's button in the region's list (named after the stage) takes taps (its collider is on) once the stage before it is cleared.
+	public static bool Open(LevelManage levels, int stageID)
+	{
+		return levels.levelGrid.transform.Find(stageID.ToString()).GetComponents<BoxCollider>().All(box => box.enabled);
+	}
+
+	// A tap on a stage's button and what it opens: Ready-to-play.
+	public static void TapStage(LevelManage levels, int stageID)
+	{
+		GameFixture.Tap(levels.levelGrid.transform.Find(stageID.ToString()).gameObject);
+		GameFixture.RunUntil(() => false, 0.5f);
+	}
+
+	// Forest's stage of that id through Ready-to-play and the friend panel (a friend helps once a day: only when asked), all by taps; true when the battle opened.
 	public static bool StartForestStage(int stageID, bool withFriend = false)
 	{
-		OpenRegion("ForestStage").levelGrid.transform.Find(stageID.ToString()).GetComponent<LevelButton>().ChooseStage();
-		GameFixture.RunUntil(() => false, 0.5f);
-		GameObject start = WorldManage.Instance.readyToPlayManage.startButton;
-		start.GetComponent<ReadyToPlayButton>();
-		start.SendMessage("OnClick");
+		TapStage(OpenRegion("ForestStage"), stageID);
+		GameFixture.Tap(WorldManage.Instance.readyToPlayManage.startButton);
 		Assert.True(GameFixture.RunUntil(() => FriendController.Instance != null && FriendController.Instance.grid.transform.childCount > 0, 10f));
 		if (withFriend)
 		{
-			FriendController.Instance.grid.transform.GetChild(0).GetComponent<FriendChooseButton>().ChooseFriend();
+			GameFixture.Tap(FriendController.Instance.grid.transform.GetChild(0).gameObject);
 		}
-		FriendController.Instance.playButton.GetComponent<StartButton>().OnClick();
+		GameFixture.Tap(FriendController.Instance.playButton.gameObject);
+		return Opened();
+	}
+
+	// The battle scene, loaded.
+	private static bool Opened()
+	{
 		return GameFixture.RunUntil(() => GamePlayController.Instance != null && GamePlayController.Instance.manageResult != null && !GamePlayController.Instance.isGameLoading, 10f);
 	}
 
-	// A special stage from Home's boss or special panel, the first one the member can still play (of that stageSpecialID when given); true when the battle opened.
+	// A special stage from Home's boss or special panel (the special ones under their tab), the first one the member can still play
+	// (of that stageSpecialID when given), tapped; true when the battle opened.
 	public static bool StartSpecialStage(RegionName region, int stageSpecialID = 0)
 	{
 		HotTopicManager topics = HotTopicManager.Instance;
@@ -58,14 +79,15 @@ public class WorldTests
 		GameFixture.RunUntil(() => false, 1f);
 		if (region != RegionName.BossNest)
 		{
-			topics.specialManage.SetSpecialStage(region);
+			string tab = region == RegionName.BarbelTower ? "BabelTower" : region.ToString();
+			GameFixture.Tap(topics.specialTabCtrl.tabPanel.transform.Find(tab).gameObject);
 		}
 		Transform grid = region == RegionName.BossNest ? topics.bossManage.bossGrid.transform : topics.specialManage.specialGrid.transform;
 		Assert.True(GameFixture.RunUntil(() => grid.childCount > 0, 10f));
-		BossAndSpecialLevelButton stage = grid.Cast<Transform>().Select(t => t.GetComponent<BossAndSpecialLevelButton>())
+		BossAndSpecialLevelButton stage = grid.Cast<Transform>().Select(t => t.GetComponents<BossAndSpecialLevelButton>().Single())
 			.First(b => b.isDailyStage ? !b.stageDailyHolding.isPlayed : b.stageHolding.remainRound > 0 && !b.isCleared && (stageSpecialID == 0 || b.stageHolding.stageSpecialID == stageSpecialID));
-		stage.ChooseStageLevel();
-		return GameFixture.RunUntil(() => GamePlayController.Instance != null && GamePlayController.Instance.manageResult != null && !GamePlayController.Instance.isGameLoading, 10f);
+		GameFixture.Tap(stage.gameObject);
+		return Opened();
 	}
 
 	[Fact]
@@ -73,12 +95,12 @@ public class WorldTests
 	{
 		GameFixture.SignIn("veteran");
 		LevelManage levels = OpenRegion("ForestStage");
-		Assert.False(GameObject.Find("SandStage").GetComponent<BoxCollider>().enabled);
-		Assert.True(GameObject.Find("ForestStage").GetComponent<BoxCollider>().enabled);
+		Assert.False(GameObject.Find("SandStage").GetComponents<BoxCollider>().Single().enabled);
+		Assert.True(GameObject.Find("ForestStage").GetComponents<BoxCollider>().Single().enabled);
 		Assert.Equal("FOREST", levels.stageName.text);
 		// Buttons are named after their stage: Forest 1 is open to all, Forest 3 waits for Forest 2.
-		Assert.True(levels.levelGrid.transform.Find("1").GetComponent<BoxCollider>().enabled);
-		Assert.False(levels.levelGrid.transform.Find("3").GetComponent<BoxCollider>().enabled);
+		Assert.True(Open(levels, 1));
+		Assert.False(Open(levels, 3));
 		Assert.Equal("3", GameObjectUtil.Instance.FindChildGameObject(levels.levelGrid.transform.Find("1").gameObject, "EnergyNumber").GetComponent<UILabel>().text);
 	}
 
@@ -98,8 +120,7 @@ public class WorldTests
 	public void ReadyToPlayOpensAgainAfterTheEquipmentIsEdited()
 	{
 		GameFixture.SignIn("veteran");
-		OpenRegion("ForestStage").levelGrid.transform.Find("2").GetComponent<LevelButton>().ChooseStage();
-		GameFixture.RunUntil(() => false, 0.5f);
+		TapStage(OpenRegion("ForestStage"), 2);
 		GameFixture.Tap(WorldManage.Instance.readyToPlayManage.inventoryButton);
 		Assert.True(GameFixture.RunUntil(() => Main.GameManager.onScene == GameManager.Scene.Inventory, 10f));
 		GameFixture.RunUntil(() => false, 1f);
@@ -134,14 +155,15 @@ public class WorldTests
 		HotTopicManager.Instance.ChangePanel(Topics.Boss);
 		Transform grid = HotTopicManager.Instance.bossManage.bossGrid.transform;
 		Assert.True(GameFixture.RunUntil(() => grid.childCount > 0, 10f));
-		BossAndSpecialLevelButton boss = grid.GetChild(0).GetComponent<BossAndSpecialLevelButton>();
+		BossAndSpecialLevelButton boss = grid.GetChild(0).GetComponents<BossAndSpecialLevelButton>().Single();
 		Assert.Equal(0, boss.stageHolding.remainRound);
-		BossAndSpecialRefeshButton refresh = GameObjectUtil.Instance.FindChildGameObject(boss.gameObject, "RefeshButton").GetComponent<BossAndSpecialRefeshButton>();
-		Assert.True(refresh.gameObject.activeSelf);
-		refresh.ConfirmRefresh();
+		GameObject refresh = boss.transform.Find("RefeshButton").gameObject;
+		Assert.True(refresh.activeSelf);
+		GameFixture.Tap(refresh);
+		GameFixture.Tap(GameFixture.LastDialog().yesButton);
 		Assert.True(GameFixture.RunUntil(() => boss.stageHolding.remainRound == 2, 10f));
 		Assert.Equal(diamond - 10, (int)fixture.ServerMember()["diamond"]);
-		Assert.False(refresh.gameObject.activeSelf);
+		Assert.False(refresh.activeSelf);
 	}
 
 	[Theory]
