@@ -132,6 +132,7 @@ public partial class GameServer
 		foreach (int refID in o["skills"] ?? new JArray()) m.Skills.Add(new Owned { Id = nextID++, RefID = refID });
 		foreach (int refID in o["equipment"] ?? new JArray()) AddEquipment(m, refID, 1);
 		foreach (int refID in o["items"] ?? new JArray()) AddGarbage(m, refID);
+		foreach (var cleared in (JObject)o["stars"] ?? new JObject()) m.Stars[int.Parse(cleared.Key)] = (int)cleared.Value;
 		if (o["deck"] != null) m.Decks[0] = o["deck"].Select(refID => m.Guardians.First(g => g.RefID == (int)refID).Id).ToArray();
 		foreach (string userID in o["friends"] ?? new JArray()) friendships.Add(new Friendship { Id = nextID++, From = m.Id, To = ByUserID(userID).Id, Accepted = true });
 		foreach (string userID in o["requestsFrom"] ?? new JArray()) friendships.Add(new Friendship { Id = nextID++, From = ByUserID(userID).Id, To = m.Id });

@@ -35,7 +35,7 @@ public class BattleTests
 		if (Main.GameManager.onScene != GameManager.Scene.Game || Battle == null || Battle.manageResult.resultPanel.activeSelf || Singleton<SaveManager>.Instance.userID != "hero")
 		{
 			GameFixture.SignIn("hero");
-			Assert.True(WorldTests.StartForestStage(1));
+			Assert.True(WorldTests.StartMapStage(1));
 		}
 		Assert.True(Ready());
 	}
@@ -135,7 +135,7 @@ public class BattleTests
 	{
 		GameFixture.SignIn("hero");
 		int exp = (int)fixture.ServerMember()["exp"];
-		Assert.True(region == RegionName.Forest ? WorldTests.StartForestStage(1) : WorldTests.StartSpecialStage(region));
+		Assert.True(region == RegionName.Forest ? WorldTests.StartMapStage(1) : WorldTests.StartSpecialStage(region));
 		PlayUntilResult();
 		Assert.True(Battle.manageResult.winPanel.activeSelf);
 		Assert.True(GameFixture.RunUntil(() => (int)fixture.ServerMember()["exp"] > exp, 10f));
@@ -152,7 +152,7 @@ public class BattleTests
 	public void AWinThatFillsTheExpBarShowsTheLevelUpThenTheWayBackOpensTheNextStage()
 	{
 		GameFixture.SignIn("climber");
-		Assert.True(WorldTests.StartForestStage(1));
+		Assert.True(WorldTests.StartMapStage(1));
 		PlayUntilResult();
 		Transform root = GameObject.Find("UI Root").transform;
 		System.Func<Transform> dialog = () => root.Cast<Transform>().FirstOrDefault(t => t.name == "LevelUpPanel(Clone)");
@@ -179,7 +179,7 @@ public class BattleTests
 	{
 		GameFixture.SignIn("hero");
 		int diamond = (int)fixture.ServerMember()["diamond"];
-		Assert.True(WorldTests.StartSpecialStage(RegionName.BarbelTower, 2)); // the tower's deadly stage
+		Assert.True(WorldTests.StartMapStage(4, false, "SandStage")); // Beach 1, a deadly stage
 		PlayUntilResult();
 		GameObject lost = Battle.manageResult.losePanel;
 		Assert.True(lost.activeSelf);
@@ -198,7 +198,7 @@ public class BattleTests
 		PlayUntilResult();
 		Assert.False(ads.activeSelf);
 		GameFixture.Tap(lost.transform.Find("QuitBTN").gameObject);
-		Assert.True(GameFixture.RunUntil(() => Main.GameManager.onScene == GameManager.Scene.Home, 10f));
+		Assert.True(GameFixture.RunUntil(() => Main.GameManager.onScene == GameManager.Scene.World, 10f));
 	}
 
 	// The back key pauses the battle; the pause panel's home button, once confirmed, leaves it.

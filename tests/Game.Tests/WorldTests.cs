@@ -14,10 +14,11 @@ public class WorldTests
 		this.fixture = fixture;
 	}
 
-	// The world map (from Home) with a region opened by a tap on its map button, past the region's comic.
+	// The world map (by Home's footer button) with a region opened by a tap on its map button, past the region's comic.
 	public static LevelManage OpenRegion(string mapButton)
 	{
-		Main.GameManager.ChangeScene(GameManager.Scene.World);
+		GameFixture.Tap(HomeSceneController.Instance.worldBtn);
+		Assert.True(GameFixture.RunUntil(() => WorldManage.Instance != null && Main.GameManager.onScene == GameManager.Scene.World, 10f));
 		GameFixture.RunUntil(() => false, 1f);
 		GameFixture.Tap(GameObject.Find(mapButton));
 		return Comic();
@@ -50,10 +51,11 @@ public class WorldTests
 		GameFixture.RunUntil(() => false, 0.5f);
 	}
 
-	// Forest's stage of that id through Ready-to-play and the friend panel (a friend helps once a day: only when asked), all by taps; true when the battle opened.
-	public static bool StartForestStage(int stageID, bool withFriend = false)
+	// The region's (Forest's unless named) stage of that id through Ready-to-play and the friend panel (a friend helps once a day:
+	// only when asked), all by taps; true when the battle opened.
+	public static bool StartMapStage(int stageID, bool withFriend = false, string mapButton = "ForestStage")
 	{
-		TapStage(OpenRegion("ForestStage"), stageID);
+		TapStage(OpenRegion(mapButton), stageID);
 		GameFixture.Tap(WorldManage.Instance.readyToPlayManage.startButton);
 		Assert.True(GameFixture.RunUntil(() => FriendController.Instance != null && FriendController.Instance.grid.transform.childCount > 0, 10f));
 		if (withFriend)
@@ -70,12 +72,11 @@ public class WorldTests
 		return GameFixture.RunUntil(() => GamePlayController.Instance != null && GamePlayController.Instance.manageResult != null && !GamePlayController.Instance.isGameLoading, 10f);
 	}
 
-	// A special stage from Home's boss or special panel (the special ones under their tab), the first one the member can still play
-	// (of that stageSpecialID when given), tapped; true when the battle opened.
-	public static bool StartSpecialStage(RegionName region, int stageSpecialID = 0)
+	// Home's boss or special panel opened by its hot-topic button (the special ones under their tab, tapped); its stages' list.
+	public static Transform OpenSpecial(RegionName region)
 	{
 		HotTopicManager topics = HotTopicManager.Instance;
-		topics.ChangePanel(region == RegionName.BossNest ? Topics.Boss : Topics.Special);
+		InboxTests.TapTopic(region == RegionName.BossNest ? "BossToppic" : "SpecialToppic");
 		GameFixture.RunUntil(() => false, 1f);
 		if (region != RegionName.BossNest)
 		{
@@ -84,6 +85,14 @@ public class WorldTests
 		}
 		Transform grid = region == RegionName.BossNest ? topics.bossManage.bossGrid.transform : topics.specialManage.specialGrid.transform;
 		Assert.True(GameFixture.RunUntil(() => grid.childCount > 0, 10f));
+		return grid;
+	}
+
+	// A special stage from Home's boss or special panel, the first one the member can still play (of that stageSpecialID when
+	// given), tapped; true when the battle opened.
+	public static bool StartSpecialStage(RegionName region, int stageSpecialID = 0)
+	{
+		Transform grid = OpenSpecial(region);
 		BossAndSpecialLevelButton stage = grid.Cast<Transform>().Select(t => t.GetComponents<BossAndSpecialLevelButton>().Single())
 			.First(b => b.isDailyStage ? !b.stageDailyHolding.isPlayed : b.stageHolding.remainRound > 0 && !b.isCleared && (stageSpecialID == 0 || b.stageHolding.stageSpecialID == stageSpecialID));
 		GameFixture.Tap(stage.gameObject);
@@ -109,7 +118,7 @@ public class WorldTests
 	{
 		GameFixture.SignIn("hero");
 		int energy = (int)fixture.ServerMember()["energy"];
-		Assert.True(StartForestStage(1, true));
+		Assert.True(StartMapStage(1, true));
 		Assert.Equal(1, (int)((StageGeneral)Main.GameManager.gameScence.stageChoose).id);
 		Assert.NotNull(GamePlayController.Instance.playerAttribute.friend);
 		Assert.Equal(energy - 3, (int)fixture.ServerMember()["energy"]);
@@ -136,7 +145,7 @@ public class WorldTests
 	{
 		GameFixture.SignIn("tired");
 		int energy = (int)fixture.ServerMember()["energy"];
-		Assert.False(StartForestStage(1));
+		Assert.False(StartMapStage(1));
 		Assert.Equal(GameManager.Scene.Friends, Main.GameManager.onScene);
 		Assert.True((int)fixture.ServerMember()["energy"] >= energy);
 		GameFixture.Tap(StatusBar.Instance.homeButton.gameObject);
@@ -152,9 +161,7 @@ public class WorldTests
 		GameFixture.SignIn("refresher");
 		Assert.True(StartSpecialStage(RegionName.BossNest));
 		GameFixture.SignIn("refresher");
-		HotTopicManager.Instance.ChangePanel(Topics.Boss);
-		Transform grid = HotTopicManager.Instance.bossManage.bossGrid.transform;
-		Assert.True(GameFixture.RunUntil(() => grid.childCount > 0, 10f));
+		Transform grid = OpenSpecial(RegionName.BossNest);
 		BossAndSpecialLevelButton boss = grid.GetChild(0).GetComponents<BossAndSpecialLevelButton>().Single();
 		Assert.Equal(0, boss.stageHolding.remainRound);
 		GameObject refresh = boss.transform.Find("RefeshButton").gameObject;
@@ -171,11 +178,7 @@ public class WorldTests
 	public void APastDaysDailyDungeonIsRefused()
 	{
 		GameFixture.SignIn("novice");
-		HotTopicManager.Instance.ChangePanel(Topics.Special);
-		GameFixture.RunUntil(() => false, 1f);
-		HotTopicManager.Instance.specialManage.SetSpecialStage(RegionName.DailyDungeon);
-		Transform grid = HotTopicManager.Instance.specialManage.specialGrid.transform;
-		Assert.True(GameFixture.RunUntil(() => grid.childCount > 0, 10f));
+		Transform grid = OpenSpecial(RegionName.DailyDungeon);
 		GameFixture.RunUntil(() => false, 0.5f);
 		BossAndSpecialLevelButton dungeon = grid.Cast<Transform>().Single().GetComponents<BossAndSpecialLevelButton>().Single();
 		Assert.Equal(TimeManager.Now.DayOfWeek, dungeon.stageDailyHolding.stageDaily.dayOfWeek);
@@ -183,7 +186,7 @@ public class WorldTests
 		fixture.Server.Server.AdvanceClock(System.TimeSpan.FromDays(1));
 		try
 		{
-			dungeon.ChooseStageLevel();
+			GameFixture.Tap(dungeon.gameObject);
 			string expired = DialogMessageUtil.GetCodeErrorMessage(StageDailyMethodStart.Code.EXPIRED_STAGE);
 			Assert.True(GameFixture.RunUntil(() => GameFixture.LastDialog() != null && GameFixture.LastDialog().messageLabel.text.StartsWith(expired), 10f));
 			Assert.Equal(energy, (int)fixture.ServerMember()["energy"]);
