@@ -83,7 +83,7 @@ public class FriendTests
 			friendCode.friendCodeObj.input.value = code;
 			GameFixture.Tap(friendCode.friendCodePanel.transform.Find("Redeem").gameObject);
 			GameFixture.RunUntil(() => false, 2f);
-			Assert.Equal(code == aliceCode ? "friend_code_success_message" : "friend_code_fail_wrong_code", AnswerDialog(d => d.confirmButton));
+			Assert.Equal(Localization.Get(code == aliceCode ? "friend_code_success_message" : "friend_code_fail_wrong_code"), AnswerDialog(d => d.confirmButton));
 		}
 		Assert.True(Main.GameManager.player.isFriendCodeRedeemed);
 		Assert.False(friendCode.friendCodeButton.activeSelf);

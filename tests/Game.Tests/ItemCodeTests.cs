@@ -24,10 +24,10 @@ public class ItemCodeTests
 	[Fact]
 	public void ACodeBringsItsGiftToTheInboxOnce()
 	{
-		Assert.Equal("item_code_success_message", Redeem("welcome"));
+		Assert.Equal(Localization.Get("item_code_success_message"), Redeem("welcome"));
 		Assert.Contains(Singleton<InboxModelContainer>.Instance.TempInboxData.gifts, g => g.title == "Item code WELCOME");
 		Assert.False(MonoInstance<ItemCodeController>.Instance.itemCodePanel.activeSelf);
-		Assert.Equal("item_code_fail_redeemed_code", Redeem("WELCOME"));
+		Assert.Equal(Localization.Get("item_code_fail_redeemed_code"), Redeem("WELCOME"));
 	}
 
 	[Theory]
@@ -35,7 +35,7 @@ public class ItemCodeTests
 	[InlineData("OLDCODE", "item_code_fail_expire_code")]
 	public void AnUnknownOrExpiredCodeIsRefused(string itemCode, string message)
 	{
-		Assert.Equal(message, Redeem(itemCode));
+		Assert.Equal(Localization.Get(message), Redeem(itemCode));
 	}
 
 	[Fact]
@@ -44,7 +44,7 @@ public class ItemCodeTests
 		Assert.Contains("Form field \"itemCode\" is missing.", Redeem(""));
 		Assert.Null(GameFixture.LastDialog());
 		Assert.True(MonoInstance<ItemCodeController>.Instance.itemCodePanel.activeSelf);
-		Assert.Equal("item_code_fail_wrong_code", Submit("NOPE"));
+		Assert.Equal(Localization.Get("item_code_fail_wrong_code"), Submit("NOPE"));
 	}
 
 	[Fact]
@@ -68,6 +68,6 @@ public class ItemCodeTests
 		}
 		FriendTests.AnswerDialog(d => d.confirmButton);
 		GameFixture.RunUntil(() => false, 2f);
-		Assert.Equal("item_code_fail_wrong_code", FriendTests.AnswerDialog(d => d.confirmButton));
+		Assert.Equal(Localization.Get("item_code_fail_wrong_code"), FriendTests.AnswerDialog(d => d.confirmButton));
 	}
 }
