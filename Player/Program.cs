@@ -46,7 +46,7 @@ public static class Program
 		Scene("Login", typeof(LoginSceneController));
 		Scene("Loading", typeof(AssetBundleManageUI), typeof(LoadingSceneController));
 		Scene("CreateNew", typeof(CreaterCtrl));
-		Scene("Home", typeof(HomeSceneController), typeof(StatusBar), typeof(TimeCounter), typeof(HotTopicManager), typeof(InboxManager), typeof(InAppPurchaseController), typeof(HomeSceneLoadAPI), typeof(SocialSceneController), typeof(FriendListManager), typeof(AddFriendManager), typeof(FriendCodeController), typeof(ItemCodeController), typeof(NotificationButton), typeof(EventController), typeof(ServerMessageController));
+		Scene("Home", typeof(HomeSceneController), typeof(StatusBar), typeof(TimeCounter), typeof(HotTopicManager), typeof(InboxManager), typeof(InAppPurchaseController), typeof(HomeSceneLoadAPI), typeof(FriendCodeController), typeof(ItemCodeController), typeof(NotificationButton), typeof(EventController), typeof(ServerMessageController));
 		Scene("World", typeof(WorldManage), typeof(StatusBar));
 		Scene("Game", typeof(GamePlayController), typeof(StatusBar), typeof(ServerMessageController));
 		Scene("Guardians", typeof(GuardianSceneController), typeof(StatusBar), typeof(HelpButton));
@@ -56,6 +56,7 @@ public static class Program
 		Scene("Training", typeof(TrainingSceneController), typeof(StatusBar), typeof(HelpButton));
 		Scene("Shop", typeof(ShopController), typeof(StatusBar), typeof(ShopTimeManager), typeof(ShopRefreshTimer));
 		Scene("Friends", typeof(FriendController), typeof(StatusBar));
+		Scene("Social", typeof(SocialSceneController), typeof(StatusBar), typeof(FriendListManager), typeof(AddFriendManager));
 	}
 
 	// Every scene has the NGUI root beside its controllers.

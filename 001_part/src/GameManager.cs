@@ -20,7 +20,8 @@ public class GameManager : MonoBehaviour
 		Training,
 		Shop,
 		Friends,
-		Loading
+		Loading,
+		Social
 	}
 
 	public enum Shop

@@ -2,12 +2,13 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-// The social panel: the friend list, the requests to accept, the search, and the Facebook friends to ask or to invite.
+// The social scene (Home's social button): the friend list, the requests to accept, the search, and the Facebook friends to ask or to invite.
 public class SocialSceneController : MonoInstance<SocialSceneController>
 {
 	public RequestFriendsPopup requestFriendsPopup;
 	public UIGrid pendingGrid;
 	public GameObject friendAvatarPrefab;
+	public UIInput searchInput;
 
 	private AddFriendManager addFriendManager;
 	private FriendListManager friendListManager;
@@ -15,6 +16,12 @@ public class SocialSceneController : MonoInstance<SocialSceneController>
 	private void Start()
 	{
 		requestFriendsPopup.gameObject.SetActive(false);
+		MonoInstance<StatusBar>.Instance.Init();
+		MonoInstance<StatusBar>.Instance.AddOnClickToBackButton(delegate
+		{
+			Main.GameManager.ChangeScene(GameManager.Scene.Home);
+		});
+		Init();
 	}
 
 	public void RegisterAddFriendManager(AddFriendManager manager)
@@ -66,6 +73,12 @@ public class SocialSceneController : MonoInstance<SocialSceneController>
 			};
 		});
 		pendingGrid.enabled = true;
+	}
+
+	// The search button: the ID or name typed in the search field.
+	public void SearchTyped()
+	{
+		SearchFriend(searchInput.value);
 	}
 
 	// The players found by ID or name, to send a friend request to.

@@ -33,14 +33,21 @@ public class FriendTests
 		return dialog.messageLabel.text;
 	}
 
-	// Opens Home's social panel as that member (the found players' list shows SocialFriendAvatar thumbs, as its prefab holds).
+	// Taps Home's social button as that member: the social scene, with the member's friend data loaded (the found players' list shows SocialFriendAvatar thumbs, as its prefab holds).
 	private static SocialSceneController OpenSocial(string userID)
 	{
 		GameFixture.SignIn(userID);
-		SocialSceneController social = MonoInstance<SocialSceneController>.Instance;
-		social.Init();
+		GameFixture.Tap(HomeSceneController.Instance.socialBtn);
+		Assert.True(GameFixture.RunUntil(() => Main.GameManager.onScene == GameManager.Scene.Social && UnityEngine.Object.FindObjectOfType<SocialSceneController>() != null, 5f));
 		GameFixture.RunUntil(() => false, 2f);
-		return social;
+		return UnityEngine.Object.FindObjectOfType<SocialSceneController>();
+	}
+
+	// The ID or name typed in the social scene's search field, then its search button.
+	private static void Search(SocialSceneController social, string keyword)
+	{
+		social.searchInput.value = keyword;
+		GameFixture.Tap(social.transform.Find("SearchButton").gameObject);
 	}
 
 	[Fact]
@@ -55,7 +62,7 @@ public class FriendTests
 		Assert.Empty(Names(social.pendingGrid));
 
 		string veraID = (string)Call("member.friends.search", "&keyword=Vera")["result"]["searchFriends"][0]["id"];
-		social.SearchFriend(veraID);
+		Search(social, veraID);
 		Assert.True(GameFixture.RunUntil(() => Names(social.requestFriendsPopup.scroll.uiGrid).Length == 1, 10f));
 		GameFixture.Tap(InboxTests.Thumbs<SocialFriendAvatar>(social.requestFriendsPopup.scroll.uiGrid).Single(a => a.nameLabel.text == "Vera").requestButton);
 		Assert.True(GameFixture.RunUntil(() => Call("member.friends.data")["result"]["member"]["request"].Any(f => (string)f["name"] == "Vera"), 10f));
@@ -69,6 +76,9 @@ public class FriendTests
 		GameFixture.RunUntil(() => false, 1f);
 		AnswerDialog(d => d.yesButton);
 		Assert.True(GameFixture.RunUntil(() => Names(list.grid).SequenceEqual(new[] { "Bob" }), 10f));
+
+		GameFixture.Tap(MonoInstance<StatusBar>.Instance.backButton.gameObject);
+		Assert.True(GameFixture.RunUntil(() => Main.GameManager.onScene == GameManager.Scene.Home, 5f));
 	}
 
 	[Fact]
@@ -95,7 +105,7 @@ public class FriendTests
 	public void AnUnknownIDIsReportedAndASecondGiftTheSameDayIsRefused()
 	{
 		SocialSceneController social = OpenSocial("veteran");
-		social.SearchFriend("999999");
+		Search(social, "999999");
 		GameFixture.RunUntil(() => false, 2f);
 		Assert.Contains("No member found.", AnswerDialog(d => d.confirmButton));
 
@@ -110,15 +120,12 @@ public class FriendTests
 	[Fact]
 	public void FacebookBindingFindsTheFacebookFriendsWhoPlayAndInvitesOthers()
 	{
-		OpenSocial("friendly");
-		Environment.SetEnvironmentVariable("FACEBOOK_USER_ID", "fb-finn");
 		Environment.SetEnvironmentVariable("FACEBOOK_FRIENDS", "fb-npc1,fb-npc2,fb-stranger");
 		try
 		{
-			bool bound = false;
-			MonoSingleton<FacebookAPI>.Instance.CheckFacebookLogin().Done(() => bound = true);
-			Assert.True(GameFixture.RunUntil(() => bound, 10f));
+			SettingsTests.TapFacebookButton("friendly", "fb-finn");
 			Assert.Equal("fb-finn", (string)InboxTests.Member(fixture)["FBID"]);
+			OpenSocial("friendly");
 			AddFriendManager addFriend = UnityEngine.Object.FindObjectOfType<AddFriendManager>();
 			GameFixture.Tap(addFriend.fbFriendButton);
 			Assert.True(GameFixture.RunUntil(() => Singleton<FriendsModelContainer>.Instance.fbFriendsList != null, 10f));

@@ -60,7 +60,7 @@ public class HomeTests
 	[InlineData("navigationFooterObj/SkillButton", GameManager.Scene.Skill)]
 	[InlineData("navigationFooterObj/TrainingButton", GameManager.Scene.Training)]
 	[InlineData("navigationFooterObj/ShopButton", GameManager.Scene.Shop)]
-	[InlineData("navigationFooterObj/FriendsButton", GameManager.Scene.Friends)]
+	[InlineData("navigationFooterObj/SocialButton", GameManager.Scene.Social)]
 	[InlineData("buttonContrainer/StatusButton", GameManager.Scene.Status)]
 	[InlineData("buttonContrainer/TrainingButton", GameManager.Scene.Training)]
 	public void TheFooterAndHomeButtonsLeadToTheirScenes(string button, GameManager.Scene scene)

@@ -1,9 +1,17 @@
+using System;
 using UnityEngine;
 using Xunit;
 
 [Collection("Game")]
 public class SettingsTests
 {
+	private readonly GameFixture fixture;
+
+	public SettingsTests(GameFixture fixture)
+	{
+		this.fixture = fixture;
+	}
+
 	// Home's setting button tapped as the member; the settings' button of that name.
 	public static GameObject OpenSettings(string button, string userID = "veteran")
 	{
@@ -12,6 +20,16 @@ public class SettingsTests
 		Tap(home.buttonContrainer.transform.Find("SettingButton").gameObject);
 		Assert.True(home.settingManage.settingPanel.activeSelf);
 		return home.settingManage.settingContrainer.transform.Find(button).gameObject;
+	}
+
+	// The profile page's Facebook button tapped as the member, with that Facebook user signed in to Facebook (null: none); the dialog's message.
+	public static string TapFacebookButton(string userID, string facebookUserID)
+	{
+		Tap(OpenSettings("UserProfile", userID));
+		Environment.SetEnvironmentVariable("FACEBOOK_USER_ID", facebookUserID);
+		Tap(HomeSceneController.Instance.settingManage.profileContrainer.transform.Find("FacebookButton").gameObject);
+		GameFixture.RunUntil(() => false, 2f);
+		return FriendTests.AnswerDialog(d => d.confirmButton);
 	}
 
 	private static void Tap(GameObject button)
@@ -72,5 +90,23 @@ public class SettingsTests
 		Tap(OpenSettings("Binding"));
 		Assert.Equal("Your account is bound.", GameFixture.LastDialog().messageLabel.text);
 		Assert.Equal("veteran", Singleton<SaveManager>.Instance.userID);
+	}
+
+	[Fact]
+	public void TheProfilesFacebookButtonLogsInOrSaysThereIsNoFacebookUser()
+	{
+		try
+		{
+			Assert.Contains("No Facebook user", TapFacebookButton("veteran", null));
+			Assert.Equal("setting_facebook_login", HomeSceneController.Instance.settingManage.facebookLabel.text);
+			Assert.Equal("You are now logged in.", TapFacebookButton("veteran", "fb-vera"));
+			Assert.Equal("fb-vera", (string)fixture.ServerMember()["FBID"]);
+			Assert.Equal("setting_facebook_logout", HomeSceneController.Instance.settingManage.facebookLabel.text);
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("FACEBOOK_USER_ID", null);
+			Main.FacebookManager.Logout();
+		}
 	}
 }
