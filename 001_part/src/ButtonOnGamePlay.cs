@@ -65,7 +65,7 @@ public class ButtonOnGamePlay : MonoBehaviour
         {
             sprite = MonoSingleton<GameObjectUtil>.Instance.FindChildGameObject(gameObject, "SoundEffect").GetComponent<UI2DSprite>();
 
-            if(PlayerPrefsUtil.GetBool("sfxActiveKey"))
+            if(PlayerPrefsUtil.GetBool("sfxActiveKey", true))
             {
                 sprite.sprite2D = MonoInstance<SpriteSheetUtil>.Instance.GetSpriteByName("button_paused_sfx_disable");
                 Main.SoundManager.DisableSfxSound();
@@ -80,7 +80,7 @@ public class ButtonOnGamePlay : MonoBehaviour
         {
             sprite = MonoSingleton<GameObjectUtil>.Instance.FindChildGameObject(gameObject, "Audio").GetComponent<UI2DSprite>();
 
-            if(PlayerPrefsUtil.GetBool("bgmActiveKey"))
+            if(PlayerPrefsUtil.GetBool("bgmActiveKey", true))
             {
                 sprite.sprite2D = MonoInstance<SpriteSheetUtil>.Instance.GetSpriteByName("button_paused_bgm_disable");
                 Main.SoundManager.DisableBgmSound();
@@ -108,7 +108,7 @@ public class ButtonOnGamePlay : MonoBehaviour
         {
             sprite = MonoSingleton<GameObjectUtil>.Instance.FindChildGameObject(gameObject, "Hint").GetComponent<UI2DSprite>();
 
-            if(PlayerPrefsUtil.GetInt("hintActiveKey") == 1)
+            if(PlayerPrefsUtil.GetInt("hintActiveKey", 1) == 1)
             {
                 sprite.sprite2D = MonoInstance<SpriteSheetUtil>.Instance.GetSpriteByName("button_paused_guide_disable");
                 PlayerPrefsUtil.SetInt("hintActiveKey", 0);

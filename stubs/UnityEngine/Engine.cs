@@ -168,7 +168,7 @@ namespace UnityEngine
 
 		// What the unwritten scenes lay out where the code depends on it (Resources/StandIn/SceneLayout.json):
 		// "OwnerType.field": "Path/Under/Owner" or {"path", "name" (of the object), "set": {"field": value} (of the component made),
-		// "children": [{"name", "add": component type (or a list, as "add"), "set"}], "count": objects of an array or list, or "names": [theirs] ("fill": true: made at the owner's depth, fields filled), "parts": {"PathPart": [component types]},
+		// "children": [{"name", "add": component type (or a list, as "add"), "set", "children": [its own, alike]}], "count": objects of an array or list, or "names": [theirs] ("fill": true: made at the owner's depth, fields filled), "parts": {"PathPart": [component types]},
 		// "add": [component types, or {"add", "set"}, on the object made], "click": "Type.Method" (its button's onClick), "layer": "UI" (its layer), "whole": true (no other component), "active": false (starts hidden), "fill": true (made at the
 		// owner's depth, its fields filled), "on": "field" (the component goes on the object of the owner's field declared before)};
 		// a "set" string for a GameObject field is a prefab's Resources path, "." the component's own object's; "." puts the component on the owner's own object; "^" takes the one above it; null leaves the field unset.
@@ -225,7 +225,7 @@ namespace UnityEngine
 			if (f.FieldType == typeof(GameObject)) return made.transform;
 			return Set(f.FieldType == typeof(Transform) ? made.transform : made.GetComponent(f.FieldType) ?? made.AddComponent(f.FieldType), obj);
 		}
-		// The layout's "children": [{"name", "add": component type or a list, "set", "click", "layer"}] under a blank object, and its own "click" and "layer".
+		// The layout's "children": [{"name", "add": component type or a list, "set", "click", "layer", "children"}] under a blank object, and its own "click" and "layer".
 		internal static void Children(GameObject made, Newtonsoft.Json.Linq.JToken entry)
 		{
 			Layer(made, entry);
@@ -235,8 +235,7 @@ namespace UnityEngine
 				var g = GameObject.Blank((string)child["name"], made.blankDepth, made.isPrefab);
 				g.transform.SetParent(made.transform, false);
 				if (child["add"] is Newtonsoft.Json.Linq.JArray several) Add(g, several); else if (child["add"] != null) Set(g.AddComponent(TypeNamed((string)child["add"])), child);
-				Layer(g, child);
-				Click(g, child);
+				Children(g, child);
 			}
 		}
 		// The layout's "layer": "UI", the object's layer by name, as the scene sets it (what NGUITools.AddChild puts under it takes it too).

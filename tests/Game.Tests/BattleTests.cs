@@ -131,7 +131,7 @@ public class BattleTests
 	[InlineData(RegionName.DiamondMine)]
 	[InlineData(RegionName.DailyDungeon)]
 	[InlineData(RegionName.BarbelTower)]
-	public void AWinSubmitsTheStageAndShowsTheRewards(RegionName region)
+	public void AWinSubmitsTheStageAndShowsTheRewardsThenItsHomeButtonLeadsHome(RegionName region)
 	{
 		GameFixture.SignIn("hero");
 		int exp = (int)fixture.ServerMember()["exp"];
@@ -146,6 +146,11 @@ public class BattleTests
 			Assert.Equal(exp + 15, (int)fixture.ServerMember()["exp"]);
 			Assert.Contains(fixture.ServerMember()["stageGenerals"], s => (int)s["stageGeneralID"] == 1 && (int)s["star"] >= 2);
 		}
+		// The region's own win panel: its buttons show once the result can be accepted.
+		GameObject buttons = Battle.manageResult.winPanel.transform.Find("ButtonContainer").gameObject;
+		Assert.True(GameFixture.RunUntil(() => buttons.activeSelf, 10f));
+		GameFixture.Tap(buttons.transform.Find("HomeBTN").gameObject);
+		Assert.True(GameFixture.RunUntil(() => Main.GameManager.onScene == GameManager.Scene.Home, 10f));
 	}
 
 	[Fact]
@@ -164,7 +169,7 @@ public class BattleTests
 		GameFixture.Tap(GameObjectUtil.Instance.FindChildGameObject(panel, "AcceptButton"));
 		Assert.True(GameFixture.RunUntil(() => dialog() == null, 5f));
 		// The way back: the region's stages, the next one open.
-		GameFixture.Tap(Battle.manageResult.winPanel.transform.Find("AcceptBTN").gameObject);
+		GameFixture.Tap(Battle.manageResult.winPanel.transform.Find("ButtonContainer/AcceptBTN").gameObject);
 		Assert.True(GameFixture.RunUntil(() => Main.GameManager.onScene == GameManager.Scene.World, 10f));
 		LevelManage levels = WorldTests.Comic();
 		Assert.True(WorldTests.Open(levels, 2));
@@ -201,6 +206,23 @@ public class BattleTests
 		Assert.True(GameFixture.RunUntil(() => Main.GameManager.onScene == GameManager.Scene.World, 10f));
 	}
 
+	// Playing again after a loss: the helper choice for the same stage, whose play button starts it anew.
+	[Fact]
+	public void ALostStagesRestartButtonLeadsToTheHelperChoiceForItAgain()
+	{
+		GameFixture.SignIn("hero");
+		Assert.True(WorldTests.StartMapStage(4, false, "SandStage")); // Beach 1, a deadly stage
+		PlayUntilResult();
+		GameObject lost = Battle.manageResult.losePanel;
+		Assert.True(lost.activeSelf);
+		GameFixture.Tap(lost.transform.Find("RestartBTN").gameObject);
+		Assert.True(GameFixture.RunUntil(() => FriendController.Instance != null && FriendController.Instance.grid.transform.childCount > 0, 10f));
+		Assert.Equal(4, (int)Main.GameManager.stageForReady.id);
+		GameFixture.Tap(FriendController.Instance.playButton.gameObject);
+		Assert.True(GameFixture.RunUntil(() => Battle != null && !Battle.isGameLoading, 10f));
+		Assert.Equal(4, (int)((StageGeneral)Main.GameManager.gameScence.stageChoose).id);
+	}
+
 	// The back key pauses the battle; the pause panel's home button, once confirmed, leaves it.
 	[Fact]
 	public void TheBackKeyPausesTheBattleWhoseHomeButtonLeavesIt()
@@ -214,6 +236,25 @@ public class BattleTests
 		GameFixture.Tap(pause.transform.Find("BackHomeBTN").gameObject);
 		GameFixture.Tap(GameFixture.LastDialog().yesButton);
 		Assert.True(GameFixture.RunUntil(() => Main.GameManager.onScene == GameManager.Scene.Home, 10f));
+	}
+
+	// The battle's pause button pauses it; the pause panel switches the sound and the music (kept in PlayerPrefs) and resumes it.
+	[Fact]
+	public void ThePauseButtonPausesTheBattleWhosePanelSwitchesTheSoundAndResumesIt()
+	{
+		EnsureBattle();
+		GameObject pause = Battle.manageUI.pausePanel;
+		GameFixture.Tap(Battle.transform.Find("PauseBTN").gameObject);
+		Assert.True(pause.activeSelf && Battle.isPauseGame);
+		GameObject sound = pause.transform.Find("SFX").gameObject, music = pause.transform.Find("BGM").gameObject;
+		GameFixture.Tap(sound);
+		GameFixture.Tap(music);
+		Assert.False(Main.SoundManager.isSfxEnabled || Main.SoundManager.isBgmEnabled);
+		GameFixture.Tap(sound);
+		GameFixture.Tap(music);
+		Assert.True(Main.SoundManager.isSfxEnabled && Main.SoundManager.isBgmEnabled);
+		GameFixture.Tap(pause.transform.Find("ResumeBTN").gameObject);
+		Assert.False(pause.activeSelf || Battle.isPauseGame);
 	}
 
 	[Fact]
