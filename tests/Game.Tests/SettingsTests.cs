@@ -98,10 +98,10 @@ public class SettingsTests
 		try
 		{
 			Assert.Contains("No Facebook user", TapFacebookButton("veteran", null));
-			Assert.Equal("setting_facebook_login", HomeSceneController.Instance.settingManage.facebookLabel.text);
+			Assert.Equal(Localization.Get("setting_facebook_login"), HomeSceneController.Instance.settingManage.facebookLabel.text);
 			Assert.Equal("You are now logged in.", TapFacebookButton("veteran", "fb-vera"));
 			Assert.Equal("fb-vera", (string)fixture.ServerMember()["FBID"]);
-			Assert.Equal("setting_facebook_logout", HomeSceneController.Instance.settingManage.facebookLabel.text);
+			Assert.Equal(Localization.Get("setting_facebook_logout"), HomeSceneController.Instance.settingManage.facebookLabel.text);
 		}
 		finally
 		{
