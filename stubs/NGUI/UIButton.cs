@@ -41,10 +41,11 @@ public class UIButton : UIButtonColor
 	public Sprite normalSprite2D, hoverSprite2D, pressedSprite2D, disabledSprite2D;
 	bool mEnabled = true;
 
-	// Disabled buttons show the disabled state and take no clicks (UICamera.Notify skips them).
+	// Disabled buttons show the disabled state and take no clicks (UICamera.Notify skips them); as in NGUI, so does a button
+	// whose colliders are all switched off.
 	public override bool isEnabled
 	{
-		get => mEnabled && enabled;
+		get => mEnabled && enabled && (GetComponents<Collider>().Length == 0 || System.Array.Exists(GetComponents<Collider>(), c => c.enabled));
 		set { mEnabled = value; SetState(value ? State.Normal : State.Disabled, false); }
 	}
 

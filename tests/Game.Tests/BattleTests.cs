@@ -358,4 +358,33 @@ public class BattleTests
 		Enemy monster = Singleton<EnemyModelContainer>.Instance.CreateStageEnemyFromID(monsterID, 1, EnemyType.Normal, 0);
 		Assert.Equal(percent, Main.ElementManager.modelContainer.GetGuardianAttackDamagePercent(guardian, monster, multiplier));
 	}
+
+	// Forest 3 with Alice as the helper (of "ally": a friend helps a member once a day): her button counts the moves down from 6.
+	// Before, a tap does nothing (its collider is off from the first move on); after, it brings her in and the count starts again.
+	[Fact]
+	public void TheHelpersButtonBringsTheFriendInOnceSixMovesAreMade()
+	{
+		GameFixture.SignIn("ally");
+		Assert.True(WorldTests.StartMapStage(3, true));
+		Assert.Equal("Alice", Battle.playerAttribute.friend.name);
+		GameObject button = Object.FindObjectsOfType<FriendButton>().Single().gameObject;
+		for (int move = 0; move < 6; move++)
+		{
+			Assert.True(Ready());
+			if (move == 1)
+			{
+				GameFixture.Tap(button);
+				Assert.False(Battle.isOnFriendAnimation);
+				Assert.Equal(5, (int)Battle.trunToFriend);
+			}
+			MoveAlongHint();
+			Settle();
+		}
+		Assert.True(Battle.onFriend);
+		GameFixture.Tap(button);
+		Assert.True(Battle.isOnFriendAnimation);
+		Assert.Equal(6, (int)Battle.trunToFriend);
+		Assert.False(Battle.onFriend);
+		Assert.True(GameFixture.RunUntil(() => !Battle.isOnFriendAnimation, 20f));
+	}
 }

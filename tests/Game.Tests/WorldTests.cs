@@ -57,7 +57,8 @@ public class WorldTests
 	{
 		TapStage(OpenRegion(mapButton), stageID);
 		GameFixture.Tap(WorldManage.Instance.readyToPlayManage.startButton);
-		Assert.True(GameFixture.RunUntil(() => FriendController.Instance != null && FriendController.Instance.grid.transform.childCount > 0, 10f));
+		// The friends drawn, then the play button on (its collider is off until the list is whole).
+		Assert.True(GameFixture.RunUntil(() => FriendController.Instance != null && FriendController.Instance.grid.transform.childCount > 0 && FriendController.Instance.playButton.GetComponents<BoxCollider>().All(box => box.enabled), 10f));
 		if (withFriend)
 		{
 			GameFixture.Tap(FriendController.Instance.grid.transform.GetChild(0).gameObject);
@@ -129,7 +130,7 @@ public class WorldTests
 	public void ReadyToPlayOpensAgainAfterTheEquipmentIsEdited()
 	{
 		GameFixture.SignIn("veteran");
-		TapStage(OpenRegion("ForestStage"), 2);
+		TapStage(OpenRegion("ForestStage"), 1);
 		GameFixture.Tap(WorldManage.Instance.readyToPlayManage.inventoryButton);
 		Assert.True(GameFixture.RunUntil(() => Main.GameManager.onScene == GameManager.Scene.Inventory, 10f));
 		GameFixture.RunUntil(() => false, 1f);
@@ -137,7 +138,7 @@ public class WorldTests
 		Assert.True(GameFixture.RunUntil(() => Main.GameManager.onScene == GameManager.Scene.World, 10f));
 		GameFixture.RunUntil(() => false, 1f);
 		Assert.True(WorldManage.Instance.readyToPlayManage.gameObject.activeInHierarchy);
-		Assert.Equal(2, (int)Main.GameManager.stageForReady.id);
+		Assert.Equal(1, (int)Main.GameManager.stageForReady.id);
 	}
 
 	[Fact]
