@@ -45,7 +45,7 @@ public class UIButton : UIButtonColor
 	// whose colliders are all switched off.
 	public override bool isEnabled
 	{
-		get => mEnabled && enabled && (GetComponents<Collider>().Length == 0 || System.Array.Exists(GetComponents<Collider>(), c => c.enabled));
+		get => mEnabled && enabled && GetComponents<Collider>() is var colliders && (colliders.Length == 0 || System.Array.Exists(colliders, c => c.enabled));
 		set { mEnabled = value; SetState(value ? State.Normal : State.Disabled, false); }
 	}
 

@@ -216,7 +216,7 @@ public class BattleTests
 		GameObject lost = Battle.manageResult.losePanel;
 		Assert.True(lost.activeSelf);
 		GameFixture.Tap(lost.transform.Find("RestartBTN").gameObject);
-		Assert.True(GameFixture.RunUntil(() => FriendController.Instance != null && FriendController.Instance.grid.transform.childCount > 0 && FriendController.Instance.playButton.GetComponents<BoxCollider>().All(box => box.enabled), 10f));
+		Assert.True(GameFixture.RunUntil(WorldTests.HelperChoiceReady, 10f));
 		Assert.Equal(4, (int)Main.GameManager.stageForReady.id);
 		GameFixture.Tap(FriendController.Instance.playButton.gameObject);
 		Assert.True(GameFixture.RunUntil(() => Battle != null && !Battle.isGameLoading, 10f));

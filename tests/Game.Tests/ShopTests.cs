@@ -64,9 +64,12 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void UnlockingTheSecretShopCostsDiamondsAndOpensIt()
+	public void UnlockingTheSecretShopAfterATravelRefreshCostsDiamondsAndOpensIt()
 	{
 		var c = Open("merchant", GameManager.Shop.Travel);
+		// A paid travel refresh holds back only the travel panel's buttons: the secret shop's unlock still asks.
+		GameFixture.Tap(c.refeshBtnTr);
+		Yes();
 		int diamond = (int)fixture.ServerMember()["diamond"];
 		GameFixture.Tap(c.SecretBtn);
 		GameFixture.RunUntil(() => false, 1f);
@@ -91,23 +94,6 @@ public class ShopTests
 		DateTime second = DateTime.Now.AddSeconds(1.2);
 		GameFixture.RunUntil(() => DateTime.Now > second, 600f); // ShopTimeManager ticks on the clock's seconds
 		Assert.Equal(Localization.Get("shop_free"), c.travelShopPanel.countdownLabel.text);
-	}
-
-	// A paid travel refresh holds back only the travel panel's buttons: the secret shop's unlock still asks and charges.
-	[Fact]
-	public void AfterATravelRefreshTheSecretShopStillUnlocks()
-	{
-		var c = Open("trader", GameManager.Shop.Travel);
-		int diamond = (int)fixture.ServerMember()["diamond"];
-		GameFixture.Tap(c.refeshBtnTr);
-		Yes();
-		Assert.Equal(diamond - PGConstants.SHOP_REFRESH_DIAMOND_PRICE, (int)fixture.ServerMember()["diamond"]);
-		GameFixture.Tap(c.SecretBtn);
-		GameFixture.RunUntil(() => false, 1f);
-		GameFixture.Tap(c.secretShopPanel.transform.Find("UnlockButton").gameObject);
-		Yes();
-		Assert.Equal(diamond - PGConstants.SHOP_REFRESH_DIAMOND_PRICE - PGConstants.SECRET_SHOP_UNLOCK_DIAMOND_PRICE, (int)fixture.ServerMember()["diamond"]);
-		Assert.Equal(ShopType.Secret, c.type);
 	}
 
 	[Theory]

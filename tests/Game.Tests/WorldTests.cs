@@ -57,14 +57,19 @@ public class WorldTests
 	{
 		TapStage(OpenRegion(mapButton), stageID);
 		GameFixture.Tap(WorldManage.Instance.readyToPlayManage.startButton);
-		// The friends drawn, then the play button on (its collider is off until the list is whole).
-		Assert.True(GameFixture.RunUntil(() => FriendController.Instance != null && FriendController.Instance.grid.transform.childCount > 0 && FriendController.Instance.playButton.GetComponents<BoxCollider>().All(box => box.enabled), 10f));
+		Assert.True(GameFixture.RunUntil(HelperChoiceReady, 10f));
 		if (withFriend)
 		{
 			GameFixture.Tap(FriendController.Instance.grid.transform.GetChild(0).gameObject);
 		}
 		GameFixture.Tap(FriendController.Instance.playButton.gameObject);
 		return Opened();
+	}
+
+	// The helper choice's friends drawn, then its play button on (its collider is off until the list is whole).
+	public static bool HelperChoiceReady()
+	{
+		return FriendController.Instance != null && FriendController.Instance.grid.transform.childCount > 0 && FriendController.Instance.playButton.GetComponents<BoxCollider>().All(box => box.enabled);
 	}
 
 	// The battle scene, loaded.
