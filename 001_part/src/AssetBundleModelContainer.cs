@@ -43,7 +43,8 @@ public class AssetBundleModelContainer : Singleton<AssetBundleModelContainer> {
     }
 
     public void Clear() {
-        this.assetBundleDict = null;
+        this.assetBundleDict = new Dictionary<int, AssetBundleBeans>();
+        assetBundleList = new List<AssetBundleBeans>();
     }
 
     public void SetAssetBundleData(Dictionary<int, AssetBundleBeans> assetBundleDict) {
