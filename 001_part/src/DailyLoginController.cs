@@ -61,6 +61,7 @@ public class DailyLoginController : MonoBehaviour
 			thumb.Init (dailyDatas [i]);
 		}
 		objList.ForEach(x=>x.SetPassStamp());
+		UIEventListener.Get (closeButton).onClick += closeDialog;
 
         this.SetIsShowDailyLoginToday();
 	}

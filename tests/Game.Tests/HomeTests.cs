@@ -130,5 +130,20 @@ public class HomeTests
 		Assert.True(today.stamp.activeSelf);
 		Assert.Equal("Day [3DFF00FF]1[-] x500", today.day.text + " " + today.rewardName.text);
 		Assert.Equal("3,500", MonoInstance<StatusBar>.Instance.coinLabel.text);
+
+		// Past the seventh day every stamp shows passed, and the close button closes the dialog.
+		Main.GameManager.ChangeScene(GameManager.Scene.Home);
+		Assert.True(GameFixture.RunUntil(() => HomeSceneController.Instance != home && HomeSceneController.Instance != null, 10f));
+		GameFixture.RunUntil(() => false, 2f);
+		DailyLoginController daily = HomeSceneController.Instance.dailyLogInController;
+		Main.GameManager.player.dailyLogin.dayCount = 8;
+		PlayerPrefsUtil.SetBool("isShowDailyLoginToday", false);
+		GameFixture.Tap(HomeSceneController.Instance.buttonContrainer.transform.Find("DailyLoginButton").gameObject);
+		GameFixture.RunUntil(() => false, 1f);
+		Assert.True(daily.widget.activeSelf);
+		Assert.All(daily.objList, day => Assert.True(day.stamp.activeSelf));
+		GameFixture.Tap(daily.closeButton);
+		GameFixture.RunUntil(() => false, 1f);
+		Assert.False(daily.widget.activeSelf);
 	}
 }
