@@ -184,7 +184,9 @@ public class Desk : MonoBehaviour, IGestureListener{
 			if(_dragObj != null){
 				_dragObj.GetComponent<ObjectDrag>().OnCollition -= HandleOnCollition;
 				Destroy(_dragObj.gameObject);
-				if(!_isContactObject){
+				bool isContact = _isContactObject;
+				_isContactObject = false;
+				if(!isContact){
 					Remove(_pet);
 				}else{
 					if(OnSwapGuardian.IsNotNull()){
@@ -273,6 +275,7 @@ public class Desk : MonoBehaviour, IGestureListener{
 		petIcon.sprite2D = null;
 		UIEventListener.Get(gameObject).onPress -= OnPressHolding;
 		UIEventListener.Get(gameObject).onDrag -= OnDraging;
+		UIEventListener.Get(gameObject).onClick -= onClickGuardainInDeck;
 		_pet = null;
 		ShowIcon();
 	}
