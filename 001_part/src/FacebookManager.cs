@@ -51,7 +51,8 @@ public class FacebookManager : MonoBehaviour
 		FB.API("/me/friends", HttpMethod.GET, result =>
 		{
 			int code = GetCode(result);
-			if (API_Code.CodeIsSuccess(code) && result.ResultList.Count == 0)
+			object data = null;
+			if (API_Code.CodeIsSuccess(code) && (result.ResultDictionary == null || !result.ResultDictionary.TryGetValue("data", out data) || !(data is List<object>) || ((List<object>)data).Count == 0))
 			{
 				code = FB_Code.NO_FRIENDS;
 			}

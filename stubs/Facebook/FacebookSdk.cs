@@ -21,7 +21,7 @@ namespace Facebook.Unity
 		IDictionary<string, object> ResultDictionary { get; }
 	}
 	public interface ILoginResult : IResult { AccessToken AccessToken { get; } }
-	public interface IGraphResult : IResult { IList<object> ResultList { get; } }
+	public interface IGraphResult : IResult { }
 	public interface IShareResult : IResult { string PostId { get; } }
 	public interface IAppRequestResult : IResult { string RequestID { get; } IEnumerable<string> To { get; } }
 	public interface IAppInviteResult : IResult { }
@@ -32,7 +32,6 @@ namespace Facebook.Unity
 		public bool Cancelled { get; set; }
 		public string RawResult { get; set; }
 		public IDictionary<string, object> ResultDictionary { get; set; } = new Dictionary<string, object>();
-		public IList<object> ResultList { get; set; }
 		public AccessToken AccessToken { get; set; }
 		public string PostId { get; set; }
 		public string RequestID { get; set; }
@@ -94,7 +93,6 @@ namespace Facebook.Unity
 			{
 				var friends = (Environment.GetEnvironmentVariable("FACEBOOK_FRIENDS") ?? "").Split(',').Select(id => id.Trim()).Where(id => id.Length > 0)
 					.Select(id => (object)new Dictionary<string, object> { { "id", id } }).ToList();
-				result.ResultList = friends;
 				result.ResultDictionary["data"] = friends;
 				result.ResultDictionary["summary"] = new Dictionary<string, object> { { "total_count", friends.Count } };
 			}
