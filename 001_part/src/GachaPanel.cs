@@ -754,7 +754,7 @@ public class GachaPanel : MonoBehaviour
         else
         {
           AlertDialog.AnimateFinishedDelegate retryButtonAction = () => {
-            GetItemFromAPI(type, val);
+            GetItemFromAPI(type, val, isFree);
           };
           Action showErrorPopupAction = () =>
           {
