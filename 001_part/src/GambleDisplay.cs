@@ -427,14 +427,14 @@ public class GambleDisplay : MonoBehaviour
         var limitAmount = 0;
         bonusList.ForEach(bonus =>
         {
-            var defaultPie = Mathf.FloorToInt(bonus.chance * 0.36f);
+            var defaultPie = Mathf.Max(1, Mathf.FloorToInt(bonus.chance * 0.36f));
             var roundPie = Mathf.RoundToInt(defaultPie);
             var lastPie = Mathf.Min(defaultPie, roundPie);
             pieList.Add(new PieGroup(bonus, lastPie, bonus.color));
             totalRequestPie += lastPie;
             limitAmount++;
         });
-        if (totalRequestPie < totalPie)
+        if (totalRequestPie != totalPie)
         {
             PieGroup biggestPieGroup = null;
             var biggestPie = 0;
