@@ -27,6 +27,8 @@ public class GambleManager : MonoBehaviour
     private Bonus currentBonus;
     private List<Bonus> getBonusFromServer;
     private bool isGetCallBack;
+    private bool isSpinning;
+    private bool isRequestPending;
     private int retiesCounter;
     private int retriedSpinCount;
 
@@ -83,6 +85,8 @@ public class GambleManager : MonoBehaviour
     public void GoSpin()
     {
         basePanel.SetActive(false);
+        isSpinning = true;
+        isGetCallBack = false;
         spin.GetComponent<BoxCollider>().enabled = false;
         wheel.StartSpin();
         if(!Main.GameManager.player.isTutorialComplete)
@@ -140,6 +144,7 @@ public class GambleManager : MonoBehaviour
     public void GetResult()
     {
         StageTreasureGetRequest param = new StageTreasureGetRequest();
+        isRequestPending = true;
         var currentStageChoose = Main.GameManager.gameScence.stageChoose;
         var currentWave = MonoInstance<GamePlayController>.Instance.manageEnemy.wave;
         param.stageBonusID = (int)currentStageChoose.enemyList.Find(enemy => enemy.index == currentWave).stageBonusID;
@@ -158,6 +163,7 @@ public class GambleManager : MonoBehaviour
                 Main.AchievementManager.CheckShowBanner(treasureGetData.unlockedAchievements, null);
 
                 retiesCounter = 0;
+                isRequestPending = false;
                 isGetCallBack = true;
                 SendCallBackToDisplay();
 
@@ -281,6 +287,7 @@ public class GambleManager : MonoBehaviour
     #region STEP 5
     public void SendCallBackToDisplay()
     {
+        isSpinning = false;
         base.StartCoroutine(SetFinalSpinToDisplay());
     }
     IEnumerator SetFinalSpinToDisplay()
@@ -297,9 +304,11 @@ public class GambleManager : MonoBehaviour
 
     void OnApplicationPause(bool status)
     {
+        if (status || !isSpinning)
+        { return; }
         if (isGetCallBack)
         { SendCallBackToDisplay(); }
-        else
+        else if (!isRequestPending)
         { GetResult(); }
     }
     #endregion

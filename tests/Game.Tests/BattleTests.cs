@@ -319,6 +319,11 @@ public class BattleTests
 		GambleManager gamble = Battle.gembleManage;
 		Assert.True(GameFixture.RunUntil(() => gamble.gameObject.activeSelf && UIEventListener.Get(gamble.spin).onClick != null, 10f));
 		Assert.True(Battle.isPauseGame);
+		// The app paused and resumed before the spin asks the server for nothing.
+		gamble.gameObject.SendMessage("OnApplicationPause", true);
+		gamble.gameObject.SendMessage("OnApplicationPause", false);
+		GameFixture.RunUntil(() => false, 2f);
+		Assert.Equal(wealth, Wealth());
 		GameFixture.Tap(gamble.spin);
 		Assert.True(GameFixture.RunUntil(() => gamble.retryContinuePanel.activeSelf, 20f));
 		Assert.NotEqual(wealth, Wealth());
