@@ -104,10 +104,11 @@ public class GamePlayGemPathFinding {
     }
 
     private Vector2 GetNearestTargetPosFromPairGem(Vector2 targetGemPos) {
-        int leftUpSideTargetDistance = FinDistanceBetweenNodeAndTarget(targetGemPos, leftUpSideTargetPos);
-        int rightDownSideTargetDistance = FinDistanceBetweenNodeAndTarget(targetGemPos, rightDownSideTargetPos);
+        Vector2 targetGemRowCol = new Vector2(targetGemPos.y, targetGemPos.x);
+        int leftUpSideTargetDistance = FinDistanceBetweenNodeAndTarget(targetGemRowCol, leftUpSideTargetPos);
+        int rightDownSideTargetDistance = FinDistanceBetweenNodeAndTarget(targetGemRowCol, rightDownSideTargetPos);
      
-        if (leftUpSideTargetDistance < rightDownSideTargetDistance) {
+        if (rightDownSideTargetPos == none || (leftUpSideTargetPos != none && leftUpSideTargetDistance < rightDownSideTargetDistance)) {
             return leftUpSideTargetPos;
         }
         else {
@@ -169,7 +170,7 @@ public class GamePlayGemPathFinding {
                         SetUpObstacle(r, c, 0, -1);
                     } else if (c > 0 && c < (maxCol - 1) && gemArray[r, c + 1].gemType == targetGemType) {
                         rightDownSideTargetPos = new Vector2(r, c - 1);
-                        leftUpSideTargetPos = new Vector2(r, c + 2);
+                        leftUpSideTargetPos = (c + 2 < maxCol) ? new Vector2(r, c + 2) : none;
                         SetUpObstacle(r, c, 0, 1);
                     } else if (r == 0 && gemArray[r + 1, c].gemType == targetGemType) {
                         rightDownSideTargetPos = new Vector2(r + 2, c);
@@ -179,7 +180,7 @@ public class GamePlayGemPathFinding {
                         SetUpObstacle(r, c, -1, 0);
                     } else if (r > 0 && r < (maxRow - 1) && gemArray[r + 1, c].gemType == targetGemType) {
                         leftUpSideTargetPos = new Vector2(r - 1, c);
-                        rightDownSideTargetPos = new Vector2(r + 2, c);
+                        rightDownSideTargetPos = (r + 2 < maxRow) ? new Vector2(r + 2, c) : none;
                         SetUpObstacle(r, c, 1, 0);
                     }
                 }

@@ -360,6 +360,7 @@ public class BattleTests
 	[InlineData("0,0;0,1;3,4")]
 	[InlineData("0,0;0,2;3,4")]
 	[InlineData("0,5;1,5;4,0")]
+	[InlineData("3,1;4,1;0,5")]
 	public void TheHintLeadsAGemToLineUpThree(string cells)
 	{
 		EnsureBattle();
