@@ -317,6 +317,7 @@ public class GamePlayTutorialPlugin : MonoBehaviour, ITutorialController {
         }
         else {
             Main.TutorialManager.SetPositionOfPointer(MonoInstance<CameraUtil>.Instance.GetPivotCenterOfObjectFromOtherPivot(this.petButtonGrid.transform.GetChild(1).gameObject, CameraUtil.Pivot.TopLeft), false, TutorialEventLists.PointerAction.Hold, false, false);
+            Main.TutorialManager.OnClickPointer -= ReClickPet;
             Main.TutorialManager.OnClickPointer += ReClickPet;
         }
     }
