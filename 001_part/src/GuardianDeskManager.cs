@@ -534,8 +534,8 @@ public class GuardianDeskManager
                 UIWidget get = smallGrid.GetChild(count).GetComponent<UIWidget>();
                 Desk check = get.GetComponent<Desk>();
                 check.init(pet);
-                check.OnRemovePetFromDesk += OnRemovedPet;
-				check.OnClickGuardain += OnClickGuardain;
+                removeDelegateDesk(check);
+                addDelegateDesk(check);
             }
         }
     }
