@@ -12,7 +12,7 @@ public class GuardianLevelUpRenderer : MonoBehaviour
 	private IEnumerator Load(Action action)
 	{
 		yield return new WaitForSeconds(0.3f);
-		action();
+		if (action != null) action();
 		yield break;
 	}
 }
