@@ -277,8 +277,8 @@ public class GuardianManageOnGamePlay
 		combo--;
 		int rate = (int)MonoInstance<GamePlayController>.Instance.playerAttribute.guardianRate;
 		int baseMana = numberGem * rate;
-		int chainBonus = (numberGem - 3) * (rate * (PGConstants.GAMEPLAY_GUARDIANRATE_CHAIN_BONUS / 100));
-		int comboBonus = combo * (rate * (PGConstants.GAMEPLAY_GUARDIANRATE_COMBO_BONUS / 100));
+		int chainBonus = (numberGem - 3) * (rate * PGConstants.GAMEPLAY_GUARDIANRATE_CHAIN_BONUS / 100);
+		int comboBonus = combo * (rate * PGConstants.GAMEPLAY_GUARDIANRATE_COMBO_BONUS / 100);
 		int manaGain = baseMana + chainBonus + comboBonus;
 		GameObject damageObj = MonoSingleton<GameObjectUtil>.Instance.AddChild(_guardianComponent.damageNode, _guardianComponent.damagePrefab);
 		DamageActionScript damageScript = damageObj.GetComponent<DamageActionScript>();
