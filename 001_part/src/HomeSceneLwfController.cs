@@ -102,21 +102,21 @@ public class HomeSceneLwfController : MonoBehaviour {
 		List<Guardians> gdList = GetPlayerGuardianList();
 		for (int i = 0; i < checkLocation; i++) {
 			if (currentGuardianDeck.IsNotNull()) {
-				Guardians gd = currentGuardianDeck.Count > 0 ? currentGuardianDeck[i] : null;
-				Guardians gd2 = gdList.Count > 0 ? gdList[i] : null;
+				Guardians gd = currentGuardianDeck.Count > i ? currentGuardianDeck[i] : null;
+				Guardians gd2 = gdList.Count > i ? gdList[i] : null;
 
 				if (gd.IsNotNull() && gd2.IsNotNull()) {
 					if (gd.refID != gd2.refID) {
 						return true;
 					} else {
-						return false;
+						continue;
 					}
-				} else {
+				} else if (gd.IsNotNull() || gd2.IsNotNull()) {
 					return true;
 				}
 			}
 		}
-		return true;
+		return currentGuardianDeck == null;
 	}
 
 

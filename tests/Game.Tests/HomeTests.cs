@@ -27,6 +27,14 @@ public class HomeTests
 		Assert.Equal("2", bar.levelLabel.text);
 		Assert.Equal(player.energy.value + "/32", bar.energyLabel.text);
 		Assert.Equal(player.playerDiamond.ToString("#,0"), bar.diamondLabel.text);
+
+		// A member whose deck is empty: Home draws no guardian, and draws it once.
+		GameFixture.SignIn("merchant");
+		HomeSceneLwfController guardians = HomeSceneController.Instance.guardianLwfCtrl;
+		System.Collections.Generic.List<Guardians> drawn = guardians.currentGuardianDeck;
+		GameFixture.RunUntil(() => false, 0.5f);
+		Assert.Empty(drawn);
+		Assert.Same(drawn, guardians.currentGuardianDeck);
 	}
 
 	// Home's hot-topic buttons open their panels; the special panel's chapter tabs open their stages.
