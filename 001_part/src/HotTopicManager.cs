@@ -263,7 +263,7 @@ public class HotTopicManager : MonoInstance<HotTopicManager>
                 HomeOnAndroidBackButton();
             };
             hottopicPanel.SetActive(true);
-            questPanel.SetActive(true);
+            _currentPanel.SetActive(true);
         });
         MonoInstance<StatusBar>.Instance.AddOnClickToOpenPurchasePanelButton((GameObject button) =>
         {
@@ -271,7 +271,7 @@ public class HotTopicManager : MonoInstance<HotTopicManager>
             {
                 UIEventListener.Get(MonoInstance<StatusBar>.Instance.purchaseBackButton.gameObject).onClick(MonoInstance<StatusBar>.Instance.purchaseBackButton.gameObject);
             };
-            questPanel.SetActive(false);
+            _currentPanel.SetActive(false);
         });
     }
 

@@ -56,8 +56,19 @@ public class HomeTests
 			Assert.True(GameFixture.RunUntil(() => topics.specialManage.specialGrid.transform.childCount > 0, 10f));
 		}
 		Assert.True(topics.hottopicPanel.activeSelf);
-		Assert.True(((GameObject)typeof(HotTopicManager).GetField(panel).GetValue(topics)).activeSelf);
+		GameObject shown = (GameObject)typeof(HotTopicManager).GetField(panel).GetValue(topics);
+		Assert.True(shown.activeSelf);
 		Assert.Equal(Localization.Get(title), MonoInstance<StatusBar>.Instance.titleLabel.text);
+		if (panel == "questPanel" || panel == "newsPanel")
+		{
+			// The status bar's purchase panel covers the quest or news panel, and its back button brings that one back.
+			StatusBar bar = MonoInstance<StatusBar>.Instance;
+			GameFixture.Tap(bar.addCoinButton.gameObject);
+			Assert.False(shown.activeSelf);
+			GameFixture.Tap(bar.purchaseBackButton.gameObject);
+			Assert.True(shown.activeSelf);
+			Assert.False((panel == "newsPanel" ? topics.questPanel : topics.newsPanel).activeSelf);
+		}
 	}
 
 	// The footer's buttons, and Home's status and training buttons, lead to their scenes.
