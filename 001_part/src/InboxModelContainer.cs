@@ -43,7 +43,7 @@ public class InboxModelContainer : Singleton<InboxModelContainer>
         }
         else
         {
-            TempInboxData = new InboxData
+            _tempInboxData = new InboxData
             {
                 gifts = new List<GiftData>(),
                 mails = new List<MailData>()
