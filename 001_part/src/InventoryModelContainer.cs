@@ -124,11 +124,12 @@ public class InventoryModelContainer : Singleton<InventoryModelContainer> {
 	public string GetEquipmentSetName() {
 		List<string> keyNames = new List<string>();
 		foreach (var equipment in equipmentList) {
-			if (!keyNames.Contains(equipment.path)) {
+			if (!keyNames.Contains(equipment.path) && CheckEquipmentSet(equipment.path)) {
 				keyNames.Add(equipment.path);
 			}
 		}
 
+		if (keyNames.Count == 0) return null;
 		int getIndex = UnityEngine.Random.Range(0, keyNames.Count);
 		string pathMostUse = keyNames [getIndex];
 
