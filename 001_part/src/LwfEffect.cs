@@ -49,7 +49,7 @@ public class LwfEffect : LWFObject
 			{
 				return bundle.LoadAsset<Texture2D>("assets/assetbundles/assetdata/" + name + ".png");
 			}, null);
-			this.isLoaded = base.Load(this.pathByte, this.path, string.Empty, 0f, 1f, 0, null, null, true, false, null, new Action<LWFObject>(this.load_callback_nosound), null, null, null, null);
+			this.isLoaded = base.Load(this.pathByte, this.path, string.Empty, 0f, 1f, 0, null, null, true, false, null, new Action<LWFObject>(delegate(LWFObject lwfobject) { this.PlayMovieLabel(movieName); }), null, null, null, null);
 		}
 		else
 		{
