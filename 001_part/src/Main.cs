@@ -133,8 +133,9 @@ public static class Main
 
 	public static T Add<T>(T member) where T : Component
 	{
-		Object.DontDestroyOnLoad((Object)member);
-		return SafeGetComponent<T>();
+		var result = SafeGetComponent<T>();
+		Object.DontDestroyOnLoad((Object)result);
+		return result;
 	}
 
 	public static void Ping(GameObject go) {
