@@ -658,7 +658,7 @@ public class ManageResult : MonoBehaviour, IVungleButton
 			{
 				AlertDialog.AnimateFinishedDelegate confirmButtonAction = delegate
 				{
-					OnSubmitRevive();
+					OnSubmitRevive(isVungleFreeRevive);
 				};
 				Action fallbackApiAction = delegate
 				{
