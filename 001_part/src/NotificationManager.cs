@@ -47,7 +47,8 @@ public class NotificationManager : MonoBehaviour
 	public void SendCallBackToNotificationButton()
 	{
 		isAPILoading = true;
-		regCallback ();
+		if (regCallback != null)
+			regCallback ();
 	}
 
 	public void ClearAll()
