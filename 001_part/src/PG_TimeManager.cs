@@ -40,7 +40,7 @@ public class PG_TimeManager : TimeManager {
         {
             if (onReadyToCounter)
             {
-                timeModels.ForEach(timeModel => timeModel.UpdateRemainingTime(Now));
+                new List<TimeModel>(timeModels).ForEach(timeModel => timeModel.UpdateRemainingTime(Now));
             }
 
             yield return new WaitForSeconds(0.5f);

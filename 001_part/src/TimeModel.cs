@@ -35,13 +35,10 @@ public class TimeModel
 		if (remainingTime == TimeSpan.Zero)
 		{
 			isFinished = true;
-			TimeManager.CallAfterUpdate(() =>
+			if (onFinish != null)
 			{
-				if (onFinish != null)
-				{
-					onFinish();
-				}
-			});
+				onFinish();
+			}
 		}
 	}
 }
