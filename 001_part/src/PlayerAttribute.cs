@@ -106,8 +106,8 @@ public class PlayerAttribute
 	public void AddBuffList (Skill buff)
 	{
 		bool isNewBuff = true;
-		List<Skill> tmpBuffList = buffList;
-		tmpBuffList.ForEach ((s) => {
+		List<Skill> tmpBuffList = new List<Skill> (buffList);
+		buffList.ForEach ((s) => {
 			if (s.name == buff.name) {
 				tmpBuffList.Remove (s);
 				isNewBuff = false;

@@ -278,6 +278,19 @@ public class BattleTests
 		Settle();
 	}
 
+	// A buff won again while it is on (at the gamble, from a guardian) takes the place of the one on: its turns start again.
+	[Fact]
+	public void ABuffWonAgainWhileItIsOnIsRenewed()
+	{
+		EnsureBattle();
+		PlayerAttribute hero = Battle.playerAttribute;
+		hero.AddBuffList(new Skill("Attack", "Attack", (int)SkillType.Buff, 1, 20, 1, 1));
+		hero.AddBuffList(new Skill("Attack", "Attack", (int)SkillType.Buff, 1, 20, 3, 1));
+		Skill buff = hero.buffList.Single(s => s.name == "Attack");
+		Assert.Equal(3, (int)buff.sl.turn);
+		hero.RemoveBuffList(buff);
+	}
+
 	[Fact]
 	public void PetGemsChargeTheGuardianWhoseSkillStrikesTheMonster()
 	{
