@@ -63,6 +63,10 @@ public class PlayerGuardians
         {
             lastDeck.guardiansList.Add(newGuardian);
         }
+        else if (slotIndex >= 0 && lastDeck.guardiansList[slotIndex] == null)
+        {
+            lastDeck.guardiansList[slotIndex] = newGuardian;
+        }
     }
 
     public void RemoveGuardianFromDeckSlot(int deskIndex, int slotIndex)
