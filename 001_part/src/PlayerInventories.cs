@@ -110,10 +110,12 @@ public class PlayerInventories
     {
         if(item is GarbageInventory)
         {
-            Main.GameManager.player.inventories.playerGarbageList.Remove((GarbageInventory)item);
+            playerGarbageList.Remove((GarbageInventory)item);
+            SetPlayerGarbageList(playerGarbageList);
         }
 		else if (item is EquipmentInventory) {
-			Main.GameManager.player.inventories.playerEquipmentList.Remove((EquipmentInventory)item);
+			playerEquipmentList.Remove((EquipmentInventory)item);
+			SetPlayerEquipmentList(playerEquipmentList);
 		}
     }
 		
@@ -123,6 +125,14 @@ public class PlayerInventories
 		playerEquipmentList.Remove (item);
 
 		SetPlayerEquipmentList (playerEquipmentList);
+	}
+
+	int NextFreeItemID(){
+		int id = playerGarbageList.Count + playerEquipmentList.Count + 100;
+		while (playerGarbageList.Exists(x => x.id == id) || playerEquipmentList.Exists(x => x.id == id)) {
+			id++;
+		}
+		return id;
 	}
 
 	int GenerateItemID(){
@@ -183,7 +193,7 @@ public class PlayerInventories
 
 	public void AddItemListToList(List<ItemInventory> items){        
 		items.ForEach (item => {
-            item.id = playerGarbageList.Count + playerEquipmentList.Count + 100;
+            item.id = NextFreeItemID();
             if (item.inventoryType == InventoryType.Garbage)
             {
                 playerGarbageList.Add((GarbageInventory)item);
