@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 public class PlayerSkill : MonoBehaviour
 {
     public PlayerCharacter playerCharacter;
@@ -75,7 +76,18 @@ public class PlayerSkill : MonoBehaviour
         playerCharacter.effect.SetLabelName(skill.iconPath);
         playerCharacter.effect.SetEffect();
 
-        Invoke(name, 0);
+        StartCoroutine(RunSkillNextFrame(name, skill));
+    }
+
+    private System.Collections.IEnumerator RunSkillNextFrame(string name, Skill skill)
+    {
+        yield return null;
+        skillOnActive = skill;
+        MethodInfo method = GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, System.Type.EmptyTypes, null);
+        if (method != null)
+        {
+            method.Invoke(this, null);
+        }
     }
 
     string GenerateName(string name)

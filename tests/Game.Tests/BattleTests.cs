@@ -278,17 +278,28 @@ public class BattleTests
 		Settle();
 	}
 
-	// A buff won again while it is on (at the gamble, from a guardian) takes the place of the one on: its turns start again.
+	// The buffs on (won at the gamble, from a guardian's skill): one won again while it is on takes the place of the one on,
+	// and at the start of the next turn each works with its own value and turns.
 	[Fact]
-	public void ABuffWonAgainWhileItIsOnIsRenewed()
+	public void BuffsWorkEachWithItsOwnValueAndOneWonAgainIsRenewed()
 	{
 		EnsureBattle();
 		PlayerAttribute hero = Battle.playerAttribute;
-		hero.AddBuffList(new Skill("Attack", "Attack", (int)SkillType.Buff, 1, 20, 1, 1));
-		hero.AddBuffList(new Skill("Attack", "Attack", (int)SkillType.Buff, 1, 20, 3, 1));
-		Skill buff = hero.buffList.Single(s => s.name == "Attack");
-		Assert.Equal(3, (int)buff.sl.turn);
-		hero.RemoveBuffList(buff);
+		hero.AddBuffList(new Skill("Power Up", "Power Up", (int)SkillType.Buff, 1, 150, 1, 1));
+		hero.AddBuffList(new Skill("Power Up", "Power Up", (int)SkillType.Buff, 1, 150, 3, 1));
+		hero.AddBuffList(new Skill("Coin Buff", "Coin Buff", (int)SkillType.Buff, 1, 50, 3, 1));
+		Assert.Equal(3, (int)hero.buffList.Single(s => s.name == "Power Up").sl.turn);
+		SetBoard("2,0;2,1;3,2");
+		Drag(Cells((3, 2), (2, 2)));
+		Settle();
+		if (!Battle.manageResult.resultPanel.activeSelf)
+		{
+			Assert.Equal((150, 50), ((int)hero.attackBuffValue, (int)hero.coinBuffValue));
+			Assert.Equal(new[] { 2, 2 }, hero.buffList.Select(s => (int)s.sl.turn));
+		}
+		hero.buffList.ToList().ForEach(hero.RemoveBuffList);
+		hero.attackBuffValue = 100;
+		hero.coinBuffValue = 0;
 	}
 
 	[Fact]
