@@ -20,6 +20,7 @@ public class PlayerSkillModel : ICloneable {
 
         skillComboList = new List<Skill>();
         skillPassiveList = new List<Skill>();
+        highestGemCombo = null;
 
 
         foreach (var skill in playerSkillList)
