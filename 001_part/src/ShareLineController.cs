@@ -11,7 +11,7 @@ public class ShareLineController : MonoBehaviour
   public void Share()
   {
     storeURl = "https://play.google.com/store/apps/details?id=jp.naver.line.android";
-    shareUrl = "line://msg/text/" + shareMessage;
+    shareUrl = "line://msg/text/" + System.Uri.EscapeDataString(shareMessage ?? "");
     lineUrl = "jp.naver.line.android";
 
     string url = PackageUtil.CanOpenUrl(lineUrl) ? shareUrl : storeURl;

@@ -27,7 +27,7 @@ public class ShareTests
 			Assert.Contains(logs, l => l.StartsWith("Facebook share: {\"postId\""));
 			ShareLineController line = UnityEngine.Object.FindObjectsOfType<ShareLineController>().Last();
 			GameFixture.Tap(line.gameObject);
-			Assert.Equal("line://msg/text/" + message, line.shareUrl);
+			Assert.Equal("line://msg/text/" + Uri.EscapeDataString(message), line.shareUrl);
 			Assert.Contains("OpenURL: " + line.storeURl, logs);
 		}
 		finally
