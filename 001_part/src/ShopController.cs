@@ -291,6 +291,7 @@ public class ShopController : SceneInstance<ShopController>, ITutorialController
                 currentPanel.SetActive(false);
                 currentPanel.SetActive(true);
                 GetShopData(type, false);
+                MonoSingleton<GameObjectUtil>.Instance.ActiveOrDisableButton(parentPanel, true);
             }
             else
             {
@@ -327,9 +328,9 @@ public class ShopController : SceneInstance<ShopController>, ITutorialController
             dataApiList
         )
     {
-        if (dataApiList.IsNull() || dataApiList.Count == 0)
+        if (dataApiList.IsNull())
         {
-            return;     // no item in data. nothing to do here
+            return;     // no data. nothing to do here
         }
 
         if (type == ShopType.Travel)

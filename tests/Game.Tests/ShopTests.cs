@@ -67,7 +67,7 @@ public class ShopTests
 	public void UnlockingTheSecretShopAfterATravelRefreshCostsDiamondsAndOpensIt()
 	{
 		var c = Open("merchant", GameManager.Shop.Travel);
-		// A paid travel refresh holds back only the travel panel's buttons: the secret shop's unlock still asks.
+		// After a paid travel refresh the secret shop's unlock still asks.
 		GameFixture.Tap(c.refeshBtnTr);
 		Yes();
 		int diamond = (int)fixture.ServerMember()["diamond"];
@@ -88,6 +88,9 @@ public class ShopTests
 		GameFixture.Tap(c.refeshBtnTr);
 		Yes();
 		Assert.Equal(diamond - PGConstants.SHOP_REFRESH_DIAMOND_PRICE, (int)fixture.ServerMember()["diamond"]);
+		GameFixture.Tap(c.refeshBtnTr); // the refresh button takes a tap again after a paid refresh
+		Yes();
+		Assert.Equal(diamond - 2 * PGConstants.SHOP_REFRESH_DIAMOND_PRICE, (int)fixture.ServerMember()["diamond"]);
 		Assert.All(c.travelItemList, item => Assert.False(item.purchased));
 		var left = TimeSpan.Parse(UnityEngine.Object.FindObjectOfType<ShopRefreshTimer>().GetComponent<UILabel>().text);
 		Assert.InRange((TimeManager.Now.Date.AddDays(1) - TimeManager.Now - left).TotalSeconds, -2, 2);
