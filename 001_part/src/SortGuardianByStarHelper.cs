@@ -19,7 +19,11 @@ public class SortGuardianByStarHelper : IComparer<Guardians>
 			Element element3 = (Element)Enum.Parse(typeof(Element), element);
 			Element element4 = (Element)Enum.Parse(typeof(Element), element2);
 			int result = 0;
-			if (ga.level >= 1)
+			if ((ga.level >= 1) != (gb.level >= 1))
+			{
+				result = (ga.level >= 1) ? -1 : 1;
+			}
+			else if (ga.level >= 1)
 			{
 				result = gb.star - ga.star;
 				if (result == 0)

@@ -111,12 +111,12 @@ public class GuardianTests
 	}
 
 	// The sort button goes round element, star, default (SortGuardianBy…Helper): the member's own guardians' order
-	// (the list also holds every other guardian of the master data, not owned).
+	// (the list also holds every other guardian of the master data, not owned: by star and by default after the own ones).
 	[Theory]
-	[InlineData(1, "Flame Cub,Rock Golem,Tide Pup")]
-	[InlineData(2, "Rock Golem,Flame Cub,Tide Pup")]
-	[InlineData(3, "Rock Golem,Flame Cub,Tide Pup")]
-	public void SortButtonOrdersTheList(int taps, string order)
+	[InlineData(1, "Flame Cub,Rock Golem,Tide Pup", false)]
+	[InlineData(2, "Rock Golem,Flame Cub,Tide Pup", true)]
+	[InlineData(3, "Rock Golem,Flame Cub,Tide Pup", true)]
+	public void SortButtonOrdersTheList(int taps, string order, bool ownedFirst)
 	{
 		GuardianSceneController scene = Open();
 		GameObject sort = MonoSingleton<GameObjectUtil>.Instance.FindChildGameObject(scene.guardiansInformation.gameObject, "SortBtn");
@@ -126,5 +126,9 @@ public class GuardianTests
 			GameFixture.Tap(sort);
 		}
 		Assert.Equal(order, Names(Main.GameManager.player.guardians.guardiansList.Where(g => g.level > 0)));
+		if (ownedFirst)
+		{
+			Assert.Equal(order, Names(Main.GameManager.player.guardians.guardiansList.Take(3)));
+		}
 	}
 }
