@@ -51,6 +51,7 @@ public class TimeCounter : MonoSingleton<TimeCounter>
         this._active = true;
         this.secTimeCount = sec;
         this.StartCoroutine("CountDown");
+        this.StopCoroutine("ViewTimeForEnergy");
         this.StartCoroutine("ViewTimeForEnergy");
     }
 
