@@ -228,8 +228,8 @@ public class LoginSceneController : SceneInstance<LoginSceneController>
 		{
 			APIAlertDialog.ShowWithConfirmButtonAction(code, message, retryButtonAction);
 		};
-		bool flag = MonoSingleton<CheckDefaultAPIHelper>.Instance.CheckAndHandleDefaultSyncAPICode(code, message, showApiAlert);
-		if (!flag)
+		bool handled = MonoSingleton<CheckDefaultAPIHelper>.Instance.CheckAndHandleDefaultSyncAPICode(code, message, showApiAlert);
+		if (!handled)
 		{
 			APIAlertDialog.ShowWithYesNoButtonAction(code, message, retryButtonAction, null);
 		}
@@ -258,8 +258,8 @@ public class LoginSceneController : SceneInstance<LoginSceneController>
 							{
 								APIAlertDialog.ShowWithConfirmButtonAction(resultCode, resultMessage, null);
 							};
-							bool flag = MonoSingleton<CheckDefaultAPIHelper>.Instance.CheckAndHandleDefaultSyncAPICode(resultCode, resultMessage, action);
-							if (!flag)
+							bool handled = MonoSingleton<CheckDefaultAPIHelper>.Instance.CheckAndHandleDefaultSyncAPICode(resultCode, resultMessage, action);
+							if (!handled)
 							{
 								APIAlertDialog.ShowWithConfirmButtonAction(resultCode, resultMessage, null);
 							}

@@ -315,8 +315,8 @@ public class ManageResult : MonoBehaviour, IVungleButton
 				{
 					APIAlertDialog.ShowWithConfirmButtonAction(code, message, confirmButtonAction);
 				};
-				bool flag = MonoSingleton<CheckDefaultAPIHelper>.Instance.CheckAndHandleDefaultSyncAPICode(code, message, fallbackApiAction);
-				if (!flag)
+				bool handled = MonoSingleton<CheckDefaultAPIHelper>.Instance.CheckAndHandleDefaultSyncAPICode(code, message, fallbackApiAction);
+				if (!handled)
 				{
 					APIAlertDialog.ShowWithConfirmButtonAction(code, message, confirmButtonAction);
 				}
@@ -343,8 +343,8 @@ public class ManageResult : MonoBehaviour, IVungleButton
 				{
 					APIAlertDialog.ShowWithConfirmButtonAction(code, message, confirmButtonAction);
 				};
-				bool flag = MonoSingleton<CheckDefaultAPIHelper>.Instance.CheckAndHandleDefaultSyncAPICode(code, message, fallbackApiAction);
-				if (!flag)
+				bool handled = MonoSingleton<CheckDefaultAPIHelper>.Instance.CheckAndHandleDefaultSyncAPICode(code, message, fallbackApiAction);
+				if (!handled)
 				{
 					APIAlertDialog.ShowWithConfirmButtonAction(code, message, confirmButtonAction);
 				}
@@ -371,8 +371,8 @@ public class ManageResult : MonoBehaviour, IVungleButton
 				{
 					APIAlertDialog.ShowWithConfirmButtonAction(code, message, confirmButtonAction);
 				};
-				bool flag = MonoSingleton<CheckDefaultAPIHelper>.Instance.CheckAndHandleDefaultSyncAPICode(code, message, fallbackApiAction);
-				if (!flag)
+				bool handled = MonoSingleton<CheckDefaultAPIHelper>.Instance.CheckAndHandleDefaultSyncAPICode(code, message, fallbackApiAction);
+				if (!handled)
 				{
 					APIAlertDialog.ShowWithConfirmButtonAction(code, message, confirmButtonAction);
 				}
@@ -400,8 +400,8 @@ public class ManageResult : MonoBehaviour, IVungleButton
 				{
 					APIAlertDialog.ShowWithConfirmButtonAction(code, message, confirmButtonAction);
 				};
-				bool flag = MonoSingleton<CheckDefaultAPIHelper>.Instance.CheckAndHandleDefaultSyncAPICode(code, message, fallbackApiAction);
-				if (!flag)
+				bool handled = MonoSingleton<CheckDefaultAPIHelper>.Instance.CheckAndHandleDefaultSyncAPICode(code, message, fallbackApiAction);
+				if (!handled)
 				{
 					APIAlertDialog.ShowWithConfirmButtonAction(code, message, confirmButtonAction);
 				}
@@ -428,8 +428,8 @@ public class ManageResult : MonoBehaviour, IVungleButton
 				{
 					APIAlertDialog.ShowWithConfirmButtonAction(code, message, confirmButtonAction);
 				};
-				bool flag = MonoSingleton<CheckDefaultAPIHelper>.Instance.CheckAndHandleDefaultSyncAPICode(code, message, fallbackApiAction);
-				if (!flag)
+				bool handled = MonoSingleton<CheckDefaultAPIHelper>.Instance.CheckAndHandleDefaultSyncAPICode(code, message, fallbackApiAction);
+				if (!handled)
 				{
 					APIAlertDialog.ShowWithConfirmButtonAction(code, message, confirmButtonAction);
 				}
@@ -664,8 +664,8 @@ public class ManageResult : MonoBehaviour, IVungleButton
 				{
 					APIAlertDialog.ShowWithConfirmButtonAction(code, message, confirmButtonAction);
 				};
-				bool flag = MonoSingleton<CheckDefaultAPIHelper>.Instance.CheckAndHandleDefaultSyncAPICode(code, message, fallbackApiAction);
-				if (!flag)
+				bool handled = MonoSingleton<CheckDefaultAPIHelper>.Instance.CheckAndHandleDefaultSyncAPICode(code, message, fallbackApiAction);
+				if (!handled)
 				{
 					APIAlertDialog.ShowWithYesNoButtonAction(code, message, confirmButtonAction);
 				}

@@ -461,8 +461,8 @@ public class RevolutionInventoryController : SceneInstance<RevolutionInventoryCo
 				{
 					APIAlertDialog.ShowWithConfirmButtonAction(code, message, retryButtonAction);
 				};
-				bool flag = MonoSingleton<CheckDefaultAPIHelper>.Instance.CheckAndHandleDefaultSyncAPICode(code, message, action2);
-				if (!flag)
+				bool handled = MonoSingleton<CheckDefaultAPIHelper>.Instance.CheckAndHandleDefaultSyncAPICode(code, message, action2);
+				if (!handled)
 				{
 					APIAlertDialog.ShowWithYesNoButtonAction(code, message, retryButtonAction);
 				}

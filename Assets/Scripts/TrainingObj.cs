@@ -216,8 +216,8 @@ public class TrainingObj : MonoBehaviour
 				{
 					APIAlertDialog.ShowWithConfirmButtonAction(code, message, retryButtonAction);
 				};
-				bool flag = MonoSingleton<CheckDefaultAPIHelper>.Instance.CheckAndHandleDefaultSyncAPICode(code, message, callback);
-				if (!flag)
+				bool handled = MonoSingleton<CheckDefaultAPIHelper>.Instance.CheckAndHandleDefaultSyncAPICode(code, message, callback);
+				if (!handled)
 				{
 					APIAlertDialog.ShowWithYesNoButtonAction(code, message, retryButtonAction);
 				}
@@ -263,8 +263,8 @@ public class TrainingObj : MonoBehaviour
 				{
 					APIAlertDialog.ShowWithConfirmButtonAction(code, message, retryButtonAction);
 				};
-				bool flag = MonoSingleton<CheckDefaultAPIHelper>.Instance.CheckAndHandleDefaultSyncAPICode(code, message, callback);
-				if (!flag)
+				bool handled = MonoSingleton<CheckDefaultAPIHelper>.Instance.CheckAndHandleDefaultSyncAPICode(code, message, callback);
+				if (!handled)
 				{
 					APIAlertDialog.ShowWithYesNoButtonAction(code, message, retryButtonAction);
 				}
