@@ -14,10 +14,10 @@ public class SortGuardianByStarHelper : IComparer<Guardians>
 
 		public int Compare(Guardians ga, Guardians gb)
 		{
-			string element = ga.element.ToString();
-			string element2 = gb.element.ToString();
-			Element element3 = (Element)Enum.Parse(typeof(Element), element);
-			Element element4 = (Element)Enum.Parse(typeof(Element), element2);
+			string _e1 = ga.element.ToString();
+			string _e2 = gb.element.ToString();
+			Element a = (Element)Enum.Parse(typeof(Element), _e1);
+			Element b = (Element)Enum.Parse(typeof(Element), _e2);
 			int result = 0;
 			if ((ga.level >= 1) != (gb.level >= 1))
 			{
@@ -28,7 +28,7 @@ public class SortGuardianByStarHelper : IComparer<Guardians>
 				result = gb.star - ga.star;
 				if (result == 0)
 				{
-					result = element3 - element4;
+					result = a - b;
 				}
 				if (result == 0)
 				{
