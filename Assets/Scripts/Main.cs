@@ -134,7 +134,7 @@ public static class Main
 	public static T Add<T>(T member) where T : Component
 	{
 		var result = SafeGetComponent<T>();
-		Object.DontDestroyOnLoad((Object)result);
+		Object.DontDestroyOnLoad(result);
 		return result;
 	}
 
