@@ -132,10 +132,6 @@ public class InventoryModelContainer : Singleton<InventoryModelContainer> {
 		if (keyNames.Count == 0) return null;
 		int getIndex = UnityEngine.Random.Range(0, keyNames.Count);
 		string pathMostUse = keyNames [getIndex];
-
-		if (!CheckEquipmentSet(pathMostUse)) {
-			pathMostUse = GetEquipmentSetName();
-		}
 		return pathMostUse;
 	}
 
